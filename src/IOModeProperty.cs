@@ -1,0 +1,103 @@
+using System;
+using de.belderio.VideoLibrary.Common;
+
+namespace de.belderio.VideoLibrary.Source.DXM.Controls
+{
+    /// <summary>
+    /// I/O mode byte with range and step from the device constructor.
+    /// </summary>
+    [Serializable]
+	public class IOModeProperty : KVL_Byte
+	{
+		[NonSerialized] private DXMBaseControl baseCtrl;
+		[NonSerialized] private IDXMDevice2 device;
+
+        /// <summary>
+        /// ctor with current value only. Just sets the internal values without accessing the device
+        /// </summary>
+        /// <param name="currentVal">current value</param>
+        public IOModeProperty(byte currentVal)
+            : base("IOMode", currentVal, true)
+        {
+        }
+        
+		/// <summary>
+		/// ctor sets all internal members & retrieves the current value from the device
+		/// </summary>
+		/// <param name="minVal"></param>
+		/// <param name="maxVal"></param>
+		/// <param name="defaultVal"></param>
+		/// <param name="baseCtrl"></param>
+		public IOModeProperty(byte minVal, byte maxVal, byte defaultVal, byte stepSize, DXMBaseControl baseCtrl)
+            : base("IOMode", minVal, maxVal, defaultVal, stepSize)
+		{
+			// When baseCtrl is null the property is neither connected nor registered.
+			this.baseCtrl = baseCtrl;
+			if (baseCtrl != null)
+			{
+				device = baseCtrl.dxm2Control;
+				if (device != null)
+				{
+					try
+					{
+                        // A read failure leaves the default value; unimplemented reads also block
+                        // every later set.
+                        base.Current = device.IOMode;
+					}
+					catch (NotImplementedException e)
+					{
+						NotImplemented = true;
+						Logger.Write("IOModeProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, LogLvl.ERROR);
+					}
+					catch (Exception e)
+					{
+						Enabled = false;
+						Logger.Write("IOModeProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, LogLvl.ERROR);
+					}
+				}
+
+                baseCtrl.propList.Add(this);
+			}
+		}
+
+		/// <summary>
+		/// sets the device and the internal current value
+		/// </summary>
+        public override byte Current
+        {
+            set
+            {
+                if (NotImplemented)
+                    return;
+
+				if (!Equals(value))
+				{
+                    // The cached value is set before the write and not rolled back on failure.
+                    base.Current = value;
+
+					if (device != null)
+					{
+						try
+						{
+                            // Written even in UpdateMode, unlike the timer and line size.
+                            device.IOMode = value;
+						}
+						catch (Exception e)
+						{
+							if (e is NotImplementedException)
+							{
+                                Logger.Write("IOModeProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, LogLvl.ERROR);
+								NotImplemented = true;
+							} 
+							if (e is ArgumentException)
+							{
+                                Logger.Write("IOModeProperty", Name + " Value out of range: " + value.ToString(), LogLvl.WARN);
+                                throw new ArgumentException(Name + " Value out of range: " + value.ToString(), e);
+							}
+						}
+					}
+				}
+			}
+		}
+	}
+}
