@@ -558,7 +558,11 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
             /// <summary>
             /// active readout area.
             /// </summary>
-            active = 2
+            active = 2,
+            /// <summary>
+            /// number of readout areas.
+            /// </summary>
+            count = 3
         }
     
         /// <summary>
@@ -577,7 +581,11 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
             /// <summary>
             /// maximum sensor size.
             /// </summary>
-            min = 3
+            min = 3,
+            /// <summary>
+            /// number of readout areas, index 0 unused.
+            /// </summary>
+            count = 4
         }
     
         /// <summary>
@@ -696,5 +704,25 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
             /// </summary>
             Push = 2
         }
+
+        /// <summary>
+        /// Line generator lines.
+        /// </summary>
+        public enum LineIndex { line0 = 0, line1 = 1, count }
+
+        /// <summary>
+        /// Measure windows.
+        /// </summary>
+        public enum MeasureWindowIndex { S0 = 0, S1 = 1, count }
+
+        /// <summary>
+        /// Measure values: window 0, window 1, full picture.
+        /// </summary>
+        public enum MeasureValueIndex { W0pc = 0, W1pc = 1, FullPic = 2, count }
+
+        /// <summary>
+        /// Temperature sensors: internal reference (PCB) and external (CCD).
+        /// </summary>
+        public enum TempSensor { internalReference = 0, external = 1, count }
     }
 }

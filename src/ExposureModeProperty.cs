@@ -144,7 +144,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                                 // value, keeping the device error as inner exception.
                                 throw new ArgumentException(Name + " Value out of range: " + value.ToString(), e);
 							}
-                            Logger.Write(e.TargetSite.ToString()+": "+e.Message+ " \n" + e.StackTrace, LogLvl.ERROR);
+                            Logger.Write("ExposureModeProperty", e.TargetSite.ToString()+": "+e.Message+ " \n" + e.StackTrace, LogLvl.ERROR);
                             throw;
 						}
                         if (baseCtrl.IsSigningCamera)

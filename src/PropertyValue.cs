@@ -182,9 +182,9 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                 if (typeString == "String")
                 {
                     valueType = typeof(string);
-                    // String values keep everything after the second comma, including commas and
-                    // the leading space, so strings do not round-trip exactly.
-                    string val = str;
+                    // String values keep everything after the second comma, including commas;
+                    // only the space the writer puts after that comma is dropped.
+                    string val = str.StartsWith(" ") ? str.Substring(1) : str;
                     propValue = val;
                     return;
                 }

@@ -20,7 +20,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Color
 	{
 		private DXMComponent
 			dxmComponent = null;
-		private TALLEVO_Enum
+		private KVL_Enum
 			lightSourceCtrl = null;
 		private System.Resources.ResourceManager
 			resourceManager;
@@ -33,7 +33,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Color
 
 		private delegate void UpdateLightSourceDelegate();
 
-		public void LightSourceChangedEvent(System.Object sender, de.belderio.VideoLibrary.Common.TALLEVO_PropertyEventArgs args)
+		public void LightSourceChangedEvent(System.Object sender, de.belderio.VideoLibrary.Common.KVL_PropertyEventArgs args)
 		{
 			if (lightSourceCtrl != null)
 				UpdateLightSource();
@@ -120,7 +120,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Color
 					/// Register the changed event for the control and update it with the
 					/// actual value.
 					/// 
-					lightSourceCtrl.PropertyChanged +=new de.belderio.VideoLibrary.Common.TALLEVO_PropertyEventHandler(LightSourceChangedEvent);
+					lightSourceCtrl.PropertyChanged +=new de.belderio.VideoLibrary.Common.KVL_PropertyEventHandler(LightSourceChangedEvent);
 
 					/// 
 					/// Fill the combobox with the values from the enum.
@@ -169,7 +169,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Color
 				/// is deinitialized.
 				/// 
 				if (lightSourceCtrl != null)
-					lightSourceCtrl.PropertyChanged -= new de.belderio.VideoLibrary.Common.TALLEVO_PropertyEventHandler(LightSourceChangedEvent);
+					lightSourceCtrl.PropertyChanged -= new de.belderio.VideoLibrary.Common.KVL_PropertyEventHandler(LightSourceChangedEvent);
 				lightSourceCtrl = null;
 			}
 		}

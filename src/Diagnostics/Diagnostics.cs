@@ -243,16 +243,16 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Diagnostics
 					// Every row gets an empty second column up front, so the Update methods
 					// normally take the branch that sets the existing text.
 					listView.Items[i].SubItems.Add("");
-					listView.Items[i].ForeColor = Color.Black;
+					listView.Items[i].ForeColor = System.Drawing.Color.Black;
 					// Even rows are white and odd rows are light grey, giving alternating row
 					// shading.
 					if (((i / 2) * 2) == i)
 					{
-						listView.Items[i].BackColor = Color.White;
+						listView.Items[i].BackColor = System.Drawing.Color.White;
 					}
 					else
 					{
-						listView.Items[i].BackColor = Color.WhiteSmoke;
+						listView.Items[i].BackColor = System.Drawing.Color.WhiteSmoke;
 					}
 				}
 			}

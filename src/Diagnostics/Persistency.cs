@@ -16,32 +16,32 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Diagnostics {
 	public class Persistency : System.Windows.Forms.UserControl {
 
 		private DXMComponent dxmComponent;
-		private TALLEVO_String deviceNameCtrl;
-		private TALLEVO_Version fumoVersionCtrl;
-		private TALLEVO_Exposure exposureCtrl;
-        private TALLEVO_UInt32 pixelClockCtrl;
-        private TALLEVO_UInt16 gainCtrl;
-		private TALLEVO_Byte autoLevelCtrl;
-		private TALLEVO_SByte gammaIndexCtrl;
-		private TALLEVO_Byte contrastCtrl;
-		private TALLEVO_UInt16 brightnessCtrl;
-		private TALLEVO_Byte edgeCtrl;
-		private TALLEVO_Enum lightSourceCtrl;
-		private TALLEVO_RGB rgbCtrl;
-		private TALLEVO_Byte saturationCtrl;
-		private TALLEVO_Binning binningCtrl;
-		private TALLEVO_Area aoiCtrl;
-		private TALLEVO_Area measureWindowCtrl;
-		private TALLEVO_Bool lgShow1Ctrl;
-		private TALLEVO_Bool lgShow2Ctrl;
-		private TALLEVO_Position lgPosition1Ctrl;
-		private TALLEVO_Position lgPosition2Ctrl;
-		private TALLEVO_StyleLG lgStyle1Ctrl;
-		private TALLEVO_StyleLG lgStyle2Ctrl;
-		private TALLEVO_SizeLG lgSizeCtrl;
-		private TALLEVO_Enum patternGeneratorCtrl;
-		private TALLEVO_Enum loadSettingsCtrl;
-		private TALLEVO_UInt32 readoutTimeCtrl;
+		private KVL_String deviceNameCtrl;
+		private KVL_Version fumoVersionCtrl;
+		private KVL_Exposure exposureCtrl;
+        private KVL_UInt32 pixelClockCtrl;
+        private KVL_UInt16 gainCtrl;
+		private KVL_Byte autoLevelCtrl;
+		private KVL_SByte gammaIndexCtrl;
+		private KVL_Byte contrastCtrl;
+		private KVL_UInt16 brightnessCtrl;
+		private KVL_Byte edgeCtrl;
+		private KVL_Enum lightSourceCtrl;
+		private KVL_RGB rgbCtrl;
+		private KVL_Byte saturationCtrl;
+		private KVL_Binning binningCtrl;
+		private KVL_Area aoiCtrl;
+		private KVL_Area measureWindowCtrl;
+		private KVL_Bool lgShow1Ctrl;
+		private KVL_Bool lgShow2Ctrl;
+		private KVL_Position lgPosition1Ctrl;
+		private KVL_Position lgPosition2Ctrl;
+		private KVL_StyleLG lgStyle1Ctrl;
+		private KVL_StyleLG lgStyle2Ctrl;
+		private KVL_SizeLG lgSizeCtrl;
+		private KVL_Enum patternGeneratorCtrl;
+		private KVL_Enum loadSettingsCtrl;
+		private KVL_UInt32 readoutTimeCtrl;
 
 		private string deviceName;
 		private KVersion fumoVersion;
@@ -98,133 +98,133 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Diagnostics {
 		/// <summary>
 		/// Each change handler only caches the new value. The next timer tick redraws the row.
 		/// </summary>
-		public void DeviceNameChangedEvent(object sender, TALLEVO_PropertyEventArgs args) {
+		public void DeviceNameChangedEvent(object sender, KVL_PropertyEventArgs args) {
 			if (this.deviceNameCtrl != null) {
 				deviceName = deviceNameCtrl.Current;
 			}
 		}
 
-		public void ExposureChangedEvent(object sender, TALLEVO_PropertyEventArgs args) {
+		public void ExposureChangedEvent(object sender, KVL_PropertyEventArgs args) {
 			if (this.exposureCtrl != null) {
 				exposure = exposureCtrl.Current;
 			}
 		}
 
-		public void GainChangedEvent(object sender, TALLEVO_PropertyEventArgs args) {
+		public void GainChangedEvent(object sender, KVL_PropertyEventArgs args) {
 			if (this.gainCtrl != null) {
 				gain = gainCtrl.Current;
 			}
 		}
 
-		public void AutoLevelChangedEvent(object sender, TALLEVO_PropertyEventArgs args) {
+		public void AutoLevelChangedEvent(object sender, KVL_PropertyEventArgs args) {
 			if (this.autoLevelCtrl != null) {
 				autoLevel = autoLevelCtrl.Current;
 			}
 		}
 
-		public void GammaIndexChangedEvent(object sender, TALLEVO_PropertyEventArgs args) {
+		public void GammaIndexChangedEvent(object sender, KVL_PropertyEventArgs args) {
 			if (this.gammaIndexCtrl != null) {
 				gammaIndex = gammaIndexCtrl.Current;
 			}
 		}
 
-		public void ContrastChangedEvent(object sender, TALLEVO_PropertyEventArgs args) {
+		public void ContrastChangedEvent(object sender, KVL_PropertyEventArgs args) {
 			if (this.contrastCtrl != null) {
 				contrast = contrastCtrl.Current;
 			}
 		}
 
-		public void BrightnessChangedEvent(object sender, TALLEVO_PropertyEventArgs args) {
+		public void BrightnessChangedEvent(object sender, KVL_PropertyEventArgs args) {
 			if (this.brightnessCtrl != null) {
 				brightness = brightnessCtrl.Current;
 			}
 		}
 
-		public void EdgeChangedEvent(object sender, TALLEVO_PropertyEventArgs args) {
+		public void EdgeChangedEvent(object sender, KVL_PropertyEventArgs args) {
 			if (this.edgeCtrl != null) {
 				edge = edgeCtrl.Current;
 			}
 		}
 
-		public void LightSourceChangedEvent(object sender, TALLEVO_PropertyEventArgs args) {
+		public void LightSourceChangedEvent(object sender, KVL_PropertyEventArgs args) {
 			if (this.lightSourceCtrl != null) {
 				lightSource = lightSourceCtrl.Current;
 			}
 		}
 
-		public void RGBChangedEvent(object sender, TALLEVO_PropertyEventArgs args) {
+		public void RGBChangedEvent(object sender, KVL_PropertyEventArgs args) {
 			if (this.rgbCtrl != null) {
 				rgb = rgbCtrl.Current;
 			}
 		}
 
-		public void SaturationChangedEvent(object sender, TALLEVO_PropertyEventArgs args) {
+		public void SaturationChangedEvent(object sender, KVL_PropertyEventArgs args) {
 			if (this.saturationCtrl != null) {
 				saturation = saturationCtrl.Current;
 			}
 		}
 
-		public void BinningChangedEvent(object sender, TALLEVO_PropertyEventArgs args) {
+		public void BinningChangedEvent(object sender, KVL_PropertyEventArgs args) {
 			if (this.binningCtrl != null) {
 				binning = binningCtrl.Current;
 			}
 		}
 
-		public void AOIChangedEvent(object sender, TALLEVO_PropertyEventArgs args) {
+		public void AOIChangedEvent(object sender, KVL_PropertyEventArgs args) {
 			if (this.aoiCtrl != null) {
 				aoi = aoiCtrl.Current;
 			}
 		}
 
-		public void MeasureWindowChangedEvent(object sender, TALLEVO_PropertyEventArgs args) {
+		public void MeasureWindowChangedEvent(object sender, KVL_PropertyEventArgs args) {
 			if (this.measureWindowCtrl != null) {
 				measureWindow = measureWindowCtrl.Current;
 			}
 		}
 
-		public void LgShow1ChangedEvent(object sender, TALLEVO_PropertyEventArgs args) {
+		public void LgShow1ChangedEvent(object sender, KVL_PropertyEventArgs args) {
 			if (this.lgShow1Ctrl != null) {
 				lgShow1 = lgShow1Ctrl.Current;
 			}
 		}
 
-		public void LgShow2ChangedEvent(object sender, TALLEVO_PropertyEventArgs args) {
+		public void LgShow2ChangedEvent(object sender, KVL_PropertyEventArgs args) {
 			if (this.lgShow2Ctrl != null) {
 				lgShow2 = lgShow2Ctrl.Current;
 			}
 		}
 
-		public void LgPosition1ChangedEvent(object sender, TALLEVO_PropertyEventArgs args) {
+		public void LgPosition1ChangedEvent(object sender, KVL_PropertyEventArgs args) {
 			if (this.lgPosition1Ctrl != null) {
 				lgPosition1 = lgPosition1Ctrl.Current;
 			}
 		}
 
-		public void LgPosition2ChangedEvent(object sender, TALLEVO_PropertyEventArgs args) {
+		public void LgPosition2ChangedEvent(object sender, KVL_PropertyEventArgs args) {
 			if (this.lgPosition2Ctrl != null) {
 				lgPosition2 = lgPosition2Ctrl.Current;
 			}
 		}
 
-		public void LgStyle1ChangedEvent(object sender, TALLEVO_PropertyEventArgs args) {
+		public void LgStyle1ChangedEvent(object sender, KVL_PropertyEventArgs args) {
 			if (this.lgStyle1Ctrl != null) {
 				lgStyle1 = lgStyle1Ctrl.Current;
 			}
 		}
 
-		public void LgStyle2ChangedEvent(object sender, TALLEVO_PropertyEventArgs args) {
+		public void LgStyle2ChangedEvent(object sender, KVL_PropertyEventArgs args) {
 			if (this.lgStyle2Ctrl != null) {
 				lgStyle2 = lgStyle2Ctrl.Current;
 			}
 		}
 
-		public void LgSizeChangedEvent(object sender, TALLEVO_PropertyEventArgs args) {
+		public void LgSizeChangedEvent(object sender, KVL_PropertyEventArgs args) {
 			if (this.lgSizeCtrl != null) {
 				lgSize = lgSizeCtrl.Current;
 			}
 		}
 
-		public void PatternGeneratorChangedEvent(object sender, TALLEVO_PropertyEventArgs args) {
+		public void PatternGeneratorChangedEvent(object sender, KVL_PropertyEventArgs args) {
 			if (this.patternGeneratorCtrl != null) {
 				patternGenerator = patternGeneratorCtrl.Current;
 			}
@@ -234,7 +234,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Diagnostics {
 		/// A pixel clock change alters the exposure text without changing the exposure base or
 		/// counter, so the row is redrawn at once rather than on the next tick.
 		/// </summary>
-		public void PixelClockChangedEvent(object sender, TALLEVO_PropertyEventArgs args) {
+		public void PixelClockChangedEvent(object sender, KVL_PropertyEventArgs args) {
 			if (this.pixelClockCtrl != null) {
 				pixelClock = pixelClockCtrl.Current;
 				UpdateExposure();
@@ -245,7 +245,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Diagnostics {
 		/// A readout time change is handled the same way: no value is cached, and only the exposure
 		/// row is redrawn.
 		/// </summary>
-		public void ReadoutTimeChangedEvent(object sender, TALLEVO_PropertyEventArgs args) {
+		public void ReadoutTimeChangedEvent(object sender, KVL_PropertyEventArgs args) {
 			if (this.readoutTimeCtrl != null) {
 				UpdateExposure();
 			}
@@ -1198,7 +1198,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Diagnostics {
 				this.readoutTimeCtrl = baseCamera.ReadoutTime;
 				
 				if (this.deviceNameCtrl != null) {
-					this.deviceNameCtrl.PropertyChanged += new TALLEVO_PropertyEventHandler(this.DeviceNameChangedEvent);
+					this.deviceNameCtrl.PropertyChanged += new KVL_PropertyEventHandler(this.DeviceNameChangedEvent);
 					this.deviceName = deviceNameCtrl.Current;
 				}
 				if (this.fumoVersionCtrl != null) {
@@ -1206,13 +1206,13 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Diagnostics {
 				}
 				if (this.pixelClockCtrl != null) {
 					this.pixelClock = pixelClockCtrl.Current;
-					this.pixelClockCtrl.PropertyChanged += new TALLEVO_PropertyEventHandler(this.PixelClockChangedEvent);
+					this.pixelClockCtrl.PropertyChanged += new KVL_PropertyEventHandler(this.PixelClockChangedEvent);
 				}
 				if (this.readoutTimeCtrl != null) {
-					this.readoutTimeCtrl.PropertyChanged += new TALLEVO_PropertyEventHandler(this.ReadoutTimeChangedEvent);
+					this.readoutTimeCtrl.PropertyChanged += new KVL_PropertyEventHandler(this.ReadoutTimeChangedEvent);
 				}
 				if (this.exposureCtrl != null) {
-					this.exposureCtrl.PropertyChanged += new TALLEVO_PropertyEventHandler(this.ExposureChangedEvent);
+					this.exposureCtrl.PropertyChanged += new KVL_PropertyEventHandler(this.ExposureChangedEvent);
 					this.exposure = exposureCtrl.Current;
 				}
 				// The exposure text comes from the exposure LUT, so it is drawn only once both
@@ -1221,101 +1221,101 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Diagnostics {
 					UpdateExposure();
 				}
 				if (this.gainCtrl != null) {
-					this.gainCtrl.PropertyChanged += new TALLEVO_PropertyEventHandler(this.GainChangedEvent);
+					this.gainCtrl.PropertyChanged += new KVL_PropertyEventHandler(this.GainChangedEvent);
 					this.gain = gainCtrl.Current;
 					UpdateGain();
 				}
 				if (this.autoLevelCtrl != null) {
-					this.autoLevelCtrl.PropertyChanged += new TALLEVO_PropertyEventHandler(this.AutoLevelChangedEvent);
+					this.autoLevelCtrl.PropertyChanged += new KVL_PropertyEventHandler(this.AutoLevelChangedEvent);
 					this.autoLevel = autoLevelCtrl.Current;
 					UpdateAutoLevel();
 				}
 				if (this.gammaIndexCtrl != null) {
-					this.gammaIndexCtrl.PropertyChanged += new TALLEVO_PropertyEventHandler(this.GammaIndexChangedEvent);
+					this.gammaIndexCtrl.PropertyChanged += new KVL_PropertyEventHandler(this.GammaIndexChangedEvent);
 					this.gammaIndex = gammaIndexCtrl.Current;
 					UpdateGammaIndex();
 				}
 				if (this.contrastCtrl != null) {
-					this.contrastCtrl.PropertyChanged += new TALLEVO_PropertyEventHandler(this.ContrastChangedEvent);
+					this.contrastCtrl.PropertyChanged += new KVL_PropertyEventHandler(this.ContrastChangedEvent);
 					this.contrast = contrastCtrl.Current;
 					UpdateContrast();
 				}
 				if (this.brightnessCtrl != null) {
-					this.brightnessCtrl.PropertyChanged += new TALLEVO_PropertyEventHandler(this.BrightnessChangedEvent);
+					this.brightnessCtrl.PropertyChanged += new KVL_PropertyEventHandler(this.BrightnessChangedEvent);
 					this.brightness = brightnessCtrl.Current;
 					UpdateBrightness();
 				}
 				if (this.edgeCtrl != null) {
-					this.edgeCtrl.PropertyChanged += new TALLEVO_PropertyEventHandler(this.EdgeChangedEvent);
+					this.edgeCtrl.PropertyChanged += new KVL_PropertyEventHandler(this.EdgeChangedEvent);
 					this.edge = edgeCtrl.Current;
 					UpdateEdge();
 				}
 				if (this.lightSourceCtrl != null) {
-					this.lightSourceCtrl.PropertyChanged += new TALLEVO_PropertyEventHandler(this.LightSourceChangedEvent);
+					this.lightSourceCtrl.PropertyChanged += new KVL_PropertyEventHandler(this.LightSourceChangedEvent);
 					this.lightSource = lightSourceCtrl.Current;
 					UpdateLightSource();
 				}
 				if (this.rgbCtrl != null) {
-					this.rgbCtrl.PropertyChanged += new TALLEVO_PropertyEventHandler(this.RGBChangedEvent);
+					this.rgbCtrl.PropertyChanged += new KVL_PropertyEventHandler(this.RGBChangedEvent);
 					this.rgb = rgbCtrl.Current;
 					UpdateRGB();
 				}
 				if (this.saturationCtrl != null) {
-					this.saturationCtrl.PropertyChanged += new TALLEVO_PropertyEventHandler(this.SaturationChangedEvent);
+					this.saturationCtrl.PropertyChanged += new KVL_PropertyEventHandler(this.SaturationChangedEvent);
 					this.saturation = saturationCtrl.Current;
 					UpdateSaturation();
 				}
 				if (this.binningCtrl != null) {
-					this.binningCtrl.PropertyChanged += new TALLEVO_PropertyEventHandler(this.BinningChangedEvent);
+					this.binningCtrl.PropertyChanged += new KVL_PropertyEventHandler(this.BinningChangedEvent);
 					this.binning = binningCtrl.Current;
 					UpdateBinning();
 				}
 				if (this.aoiCtrl != null) {
-					this.aoiCtrl.PropertyChanged += new TALLEVO_PropertyEventHandler(this.AOIChangedEvent);
+					this.aoiCtrl.PropertyChanged += new KVL_PropertyEventHandler(this.AOIChangedEvent);
 					this.aoi = aoiCtrl.Current;
 					UpdateAOI();
 				}
 				if (this.measureWindowCtrl != null) {
-					this.measureWindowCtrl.PropertyChanged += new TALLEVO_PropertyEventHandler(this.MeasureWindowChangedEvent);
+					this.measureWindowCtrl.PropertyChanged += new KVL_PropertyEventHandler(this.MeasureWindowChangedEvent);
 					this.measureWindow = measureWindowCtrl.Current;
 					UpdateMeasureWindow();
 				}
 				// Line size and the two show flags are cached before UpdateReticle1 and
 				// UpdateReticle2 run, because those methods read lgSize and lgShow1 or lgShow2.
 				if (this.lgSizeCtrl != null) {
-					this.lgSizeCtrl.PropertyChanged += new TALLEVO_PropertyEventHandler(this.LgSizeChangedEvent);
+					this.lgSizeCtrl.PropertyChanged += new KVL_PropertyEventHandler(this.LgSizeChangedEvent);
 					this.lgSize = lgSizeCtrl.Current;
 				}
 				if (this.lgShow1Ctrl != null){
-					this.lgShow1Ctrl.PropertyChanged += new TALLEVO_PropertyEventHandler(this.LgShow1ChangedEvent);
+					this.lgShow1Ctrl.PropertyChanged += new KVL_PropertyEventHandler(this.LgShow1ChangedEvent);
 					this.lgShow1 = lgShow1Ctrl.Current;
 				}
 				if (this.lgPosition1Ctrl != null){
-					this.lgPosition1Ctrl.PropertyChanged += new TALLEVO_PropertyEventHandler(this.LgPosition1ChangedEvent);
+					this.lgPosition1Ctrl.PropertyChanged += new KVL_PropertyEventHandler(this.LgPosition1ChangedEvent);
 					this.lgPosition1 = lgPosition1Ctrl.Current;
 				}
 				if (this.lgStyle1Ctrl != null){
-					this.lgStyle1Ctrl.PropertyChanged += new TALLEVO_PropertyEventHandler(this.LgStyle1ChangedEvent);
+					this.lgStyle1Ctrl.PropertyChanged += new KVL_PropertyEventHandler(this.LgStyle1ChangedEvent);
 					this.lgStyle1 = lgStyle1Ctrl.Current;
 					// Reticle rows are drawn only after position, show flag and style are all
 					// cached.
 					UpdateReticle1();
 				}
 				if (this.lgShow2Ctrl != null){
-					this.lgShow2Ctrl.PropertyChanged += new TALLEVO_PropertyEventHandler(this.LgShow2ChangedEvent);
+					this.lgShow2Ctrl.PropertyChanged += new KVL_PropertyEventHandler(this.LgShow2ChangedEvent);
 					this.lgShow2 = lgShow2Ctrl.Current;
 				}
 				if (this.lgPosition2Ctrl != null){
-					this.lgPosition2Ctrl.PropertyChanged += new TALLEVO_PropertyEventHandler(this.LgPosition2ChangedEvent);
+					this.lgPosition2Ctrl.PropertyChanged += new KVL_PropertyEventHandler(this.LgPosition2ChangedEvent);
 					this.lgPosition2 = lgPosition2Ctrl.Current;
 				}
 				if (this.lgStyle2Ctrl != null){
-					this.lgStyle2Ctrl.PropertyChanged += new TALLEVO_PropertyEventHandler(this.LgStyle2ChangedEvent);
+					this.lgStyle2Ctrl.PropertyChanged += new KVL_PropertyEventHandler(this.LgStyle2ChangedEvent);
 					this.lgStyle2 = lgStyle2Ctrl.Current;
 					UpdateReticle2();
 				}
 				if (this.patternGeneratorCtrl != null) {
-					this.patternGeneratorCtrl.PropertyChanged += new TALLEVO_PropertyEventHandler(this.PatternGeneratorChangedEvent);
+					this.patternGeneratorCtrl.PropertyChanged += new KVL_PropertyEventHandler(this.PatternGeneratorChangedEvent);
 					this.patternGenerator = patternGeneratorCtrl.Current;
 					UpdatePatternGenerator();
 				}

@@ -280,7 +280,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
             radioButtonT.Enabled = expModeCtrl.Enabled;
             switch (expModeCtrl.Current)
             {
-                case (byte)DXMEnums.ExpMode.ActualValue:
+                case (byte)DXMEnums.ExpMode.Zero:
                     radioButtonFrp.Checked = false;
                     radioButtonFrs.Checked = false;
                     radioButtonT.Checked = false;

@@ -297,7 +297,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
             // values leave the buttons as they are.
             switch (expModeCtrl.Current)
             {
-                case (Byte)DXMEnums.ExpMode.ModeManual:
+                case (Byte)DXMEnums.ExpMode.Zero:
                     radioButtonFreeRunP.Checked = false;
                     radioButtonFreeRunS.Checked = false;
                     radioButtonResetRestart.Checked = false;

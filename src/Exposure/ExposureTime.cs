@@ -131,8 +131,8 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure {
         if(expModeCtrl != null) {
           // Both trigger pulse modes map to one of the trigger radio buttons; the stored logical
           // mode picks internal or external, because the camera register does not tell them apart.
-          if(expModeCtrl.Current == (ushort)(DXMEnums.ExpMode.TrigPulseSeqStart) ||
-             expModeCtrl.Current == (ushort)(DXMEnums.ExpMode.TrigPulseParStart)) {
+          if(expModeCtrl.Current == (ushort)(DXMEnums.ExpMode.FrameOnDemand) ||
+             expModeCtrl.Current == (ushort)(DXMEnums.ExpMode.ResetRestart)) {
             dxmExpTimeControl.ExpTimeLUT.TriggerMode = true;
             if(this.logExpMode == LogicalExposureMode.ExternalTrigger) {
               radioButtonExternalTrigger.Checked = true;
@@ -307,7 +307,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure {
       else if(rbCurrent.Checked && rbCurrent == radioButtonInternalTrigger) {
         this.logExpMode = LogicalExposureMode.InternalTrigger;
         if(dxmExpTimeControl != null) {
-          if(expModeCtrl != null) expModeCtrl.Current = (byte)(DXMEnums.ExpMode.TrigPulseParStart);
+          if(expModeCtrl != null) expModeCtrl.Current = (byte)(DXMEnums.ExpMode.ResetRestart);
           dxmExpTimeControl.ExpTimeLUT.TriggerMode = true;
           SetExpTime(trackBarWithLabel_Time.trackBar.Value);
         }
@@ -316,7 +316,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure {
       else if(rbCurrent.Checked && rbCurrent == radioButtonExternalTrigger) {
         this.logExpMode = LogicalExposureMode.ExternalTrigger;
         if(dxmExpTimeControl != null) {
-          if(expModeCtrl != null) expModeCtrl.Current = (byte)(DXMEnums.ExpMode.TrigPulseParStart);
+          if(expModeCtrl != null) expModeCtrl.Current = (byte)(DXMEnums.ExpMode.ResetRestart);
           dxmExpTimeControl.ExpTimeLUT.TriggerMode = true;
           SetExpTime(trackBarWithLabel_Time.trackBar.Value);
         }

@@ -27,10 +27,10 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
         private System.Windows.Forms.TextBox textBoxTime;
         private System.Windows.Forms.Button buttonSetTime;
         private DXMComponent dxmComponent;
-        private TALLEVO_Exposure exposureCtrl;
-        private TALLEVO_Enum expModeCtrl;
-        private TALLEVO_UInt32 readoutTimeCtrl;
-        private TALLEVO_UInt32 pixelClockCtrl;
+        private KVL_Exposure exposureCtrl;
+        private KVL_Enum expModeCtrl;
+        private KVL_UInt32 readoutTimeCtrl;
+        private KVL_UInt32 pixelClockCtrl;
         /// <summary>
         /// Slider range. Slider positions are indices into the exposure-time LUT.
         /// </summary>
@@ -229,14 +229,14 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
             }
         }
         #endregion ExposureModeEvent
-        public void ExposureChangedEvent(System.Object sender, TALLEVO_PropertyEventArgs args)
+        public void ExposureChangedEvent(System.Object sender, KVL_PropertyEventArgs args)
         {
             if ((expModeCtrl != null) && (exposureCtrl != null))
             {
                 UpdateExposure();
             }
         }
-        public void ExpModeChangedEvent(System.Object sender, TALLEVO_PropertyEventArgs args)
+        public void ExpModeChangedEvent(System.Object sender, KVL_PropertyEventArgs args)
         {
             if ((expModeCtrl != null) && (exposureCtrl != null))
             {
@@ -244,7 +244,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
             }
         }
         
-        public void ReadoutTimeChangedEvent(System.Object sender, TALLEVO_PropertyEventArgs args)
+        public void ReadoutTimeChangedEvent(System.Object sender, KVL_PropertyEventArgs args)
         {
             if ((pixelClockCtrl != null) && (readoutTimeCtrl != null))
             {
@@ -259,7 +259,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
                 }
             }
         }
-        private void PixelClockChangedEvent(System.Object sender, TALLEVO_PropertyEventArgs args)
+        private void PixelClockChangedEvent(System.Object sender, KVL_PropertyEventArgs args)
         {
             if ((pixelClockCtrl != null) && (readoutTimeCtrl != null))
             {
@@ -308,7 +308,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
                     // The radio buttons are set with updateState raised, so ExpModeChanged returns
                     // early and does not push the mode back to the camera.
                     updateState = true;
-                    if (expModeCtrl.Current == (byte)DXMEnums.ExpMode.TriggeredParallel || expModeCtrl.Current == (byte)DXMEnums.ExpMode.TriggeredSequential)
+                    if (expModeCtrl.Current == (byte)DXMEnums.ExpMode.ResetRestart || expModeCtrl.Current == (byte)DXMEnums.ExpMode.FrameOnDemand)
                     {
                         // Internal and external trigger both write TriggeredSequential to the
                         // camera, so the camera value cannot tell them apart. The remembered
@@ -401,20 +401,20 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
                 if (pixelClockCtrl != null)
                 {
                     pixelClock = 1.0 / pixelClockCtrl.Current;
-                    pixelClockCtrl.PropertyChanged +=new TALLEVO_PropertyEventHandler(PixelClockChangedEvent);
+                    pixelClockCtrl.PropertyChanged +=new KVL_PropertyEventHandler(PixelClockChangedEvent);
                 }
                 if (readoutTimeCtrl != null)
                 {
                     readoutTime = readoutTimeCtrl.Current * pixelClock;
-                    readoutTimeCtrl.PropertyChanged += new TALLEVO_PropertyEventHandler(ReadoutTimeChangedEvent);
+                    readoutTimeCtrl.PropertyChanged += new KVL_PropertyEventHandler(ReadoutTimeChangedEvent);
                 }
                 // The exposure handlers are attached and the slider is enabled only when exposure,
                 // mode and readout controls all exist. Otherwise the slider stays disabled.
                 if (exposureCtrl != null && expModeCtrl != null && readoutTimeCtrl != null)
                 {
                     dxmExpTimeControl = baseControl.DxmExposureTimeExponControl;
-                    exposureCtrl.PropertyChanged += new TALLEVO_PropertyEventHandler(ExposureChangedEvent);
-                    expModeCtrl.PropertyChanged += new TALLEVO_PropertyEventHandler(ExpModeChangedEvent);
+                    exposureCtrl.PropertyChanged += new KVL_PropertyEventHandler(ExposureChangedEvent);
+                    expModeCtrl.PropertyChanged += new KVL_PropertyEventHandler(ExpModeChangedEvent);
                     trackBarTime.Minimum = min;
                     trackBarTime.Maximum = max;
                     UpdateExposure();
@@ -445,22 +445,22 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
                 {
                     // Removing works with a new delegate instance because delegates compare equal
                     // by target and method.
-                    exposureCtrl.PropertyChanged -= new TALLEVO_PropertyEventHandler(ExposureChangedEvent);
+                    exposureCtrl.PropertyChanged -= new KVL_PropertyEventHandler(ExposureChangedEvent);
                 }
                 exposureCtrl = null;
                 if (expModeCtrl != null)
                 {
-                    expModeCtrl.PropertyChanged -= new TALLEVO_PropertyEventHandler(ExpModeChangedEvent);
+                    expModeCtrl.PropertyChanged -= new KVL_PropertyEventHandler(ExpModeChangedEvent);
                 }
                 expModeCtrl = null;
                 if (readoutTimeCtrl != null)
                 {
-                    readoutTimeCtrl.PropertyChanged -= new TALLEVO_PropertyEventHandler(ReadoutTimeChangedEvent);
+                    readoutTimeCtrl.PropertyChanged -= new KVL_PropertyEventHandler(ReadoutTimeChangedEvent);
                 }
                 readoutTimeCtrl = null;
                 if (pixelClockCtrl != null)
                 {
-                    pixelClockCtrl.PropertyChanged -= new TALLEVO_PropertyEventHandler(PixelClockChangedEvent);
+                    pixelClockCtrl.PropertyChanged -= new KVL_PropertyEventHandler(PixelClockChangedEvent);
                 }
                 pixelClockCtrl = null;
             }
@@ -519,7 +519,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
                     dxmExpTimeControl.ExpTimeLUT.TriggerMode = true;
                     if (expModeCtrl != null)
                     {
-                        expModeCtrl.Current = (byte)DXMEnums.ExpMode.TriggeredSequential;
+                        expModeCtrl.Current = (byte)DXMEnums.ExpMode.FrameOnDemand;
                     }
                     SetExpTime(trackBarTime.Value);
                 }
@@ -533,7 +533,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
                     dxmExpTimeControl.ExpTimeLUT.TriggerMode = true;
                     if (expModeCtrl != null)
                     {
-                        expModeCtrl.Current = (byte)DXMEnums.ExpMode.TriggeredSequential;
+                        expModeCtrl.Current = (byte)DXMEnums.ExpMode.FrameOnDemand;
                     }
                     SetExpTime(trackBarTime.Value);
                 }
@@ -744,7 +744,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
             double time = (double)counterValue;
             switch (Convert.ToInt32(baseValue))
             {
-                case (int)DXMEnums.ExposureBase.Base_PixelClk:
+                case (int)DXMEnums.ExposureBase.Base_PixelClock:
                     // pixelClock holds the reciprocal of the clock value, so counter times
                     // pixelClock is the duration in clock periods.
                     time *= pixelClock;

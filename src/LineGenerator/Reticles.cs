@@ -328,15 +328,15 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.LineGenerator
             // write the Gray25, Gray50 and Gray75 values, so only their look changes.
             if (dxmComponent.BaseCameraControl.IsColorCamera)
             {
-                radioButtonG25.BackColor = Color.Red;
-                radioButtonG50.BackColor = Color.Green;
-                radioButtonG75.BackColor = Color.Blue;
+                radioButtonG25.BackColor = System.Drawing.Color.Red;
+                radioButtonG50.BackColor = System.Drawing.Color.Green;
+                radioButtonG75.BackColor = System.Drawing.Color.Blue;
             }
             else
             {
-                radioButtonG25.BackColor = Color.DimGray;
-                radioButtonG50.BackColor = Color.DarkGray;
-                radioButtonG75.BackColor = Color.LightGray;
+                radioButtonG25.BackColor = System.Drawing.Color.DimGray;
+                radioButtonG50.BackColor = System.Drawing.Color.DarkGray;
+                radioButtonG75.BackColor = System.Drawing.Color.LightGray;
             }
 
             lineColor = l.color;

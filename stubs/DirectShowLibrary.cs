@@ -1,0 +1,129 @@
+// Stand-in for the host's DirectShow interop declarations: the real ones wrap native COM filter,
+// pin and statistics interfaces that are not available here. Only what the library touches is
+// declared, as plain managed interfaces, plus a pin class for the stand-in device filters.
+using System;
+
+namespace DirectShowLibrary
+{
+	public enum PinDirection
+	{
+		Input,
+		Output
+	}
+
+	/// <summary>
+	/// A pin of a native filter. Connect is called on an output pin with the input pin that is to
+	/// receive its data.
+	/// </summary>
+	public interface IPin
+	{
+		PinDirection Direction { get; }
+		IPin ConnectedTo { get; }
+		void Connect(IPin receivePin);
+		void Disconnect();
+	}
+
+	/// <summary>
+	/// A native filter; its pins in a fixed order.
+	/// </summary>
+	public interface IBaseFilter
+	{
+		IPin[] Pins { get; }
+	}
+
+	/// <summary>
+	/// Frame counters of a capture filter. Both return 0 on success.
+	/// </summary>
+	public interface IAMDroppedFrames
+	{
+		int GetNumDropped(ref int dropped);
+		int GetNumNotDropped(ref int notDropped);
+	}
+
+	/// <summary>
+	/// A pin of the stand-in filters. A link is kept on both sides: Connect stores the peer on
+	/// each pin, Disconnect clears both.
+	/// </summary>
+	public class Pin : IPin
+	{
+		private static readonly object links = new object();
+		private readonly PinDirection direction;
+		private readonly string name;
+		private Pin peer;
+
+		public Pin(PinDirection direction, string name)
+		{
+			this.direction = direction;
+			this.name = name;
+		}
+
+		public PinDirection Direction
+		{
+			get { return direction; }
+		}
+
+		public string Name
+		{
+			get { return name; }
+		}
+
+		public IPin ConnectedTo
+		{
+			get { lock (links) return peer; }
+		}
+
+		/// <summary>
+		/// Links this output pin to an input pin of a stand-in filter. Linking a pair again does
+		/// nothing; an earlier link of either pin is dropped first.
+		/// </summary>
+		public void Connect(IPin receivePin)
+		{
+			Pin other = receivePin as Pin;
+			if (other == null)
+				throw new ArgumentException("Not a pin of a stand-in filter", "receivePin");
+			if (direction != PinDirection.Output || other.direction != PinDirection.Input)
+				throw new InvalidOperationException("Connect links an output pin to an input pin");
+			lock (links)
+			{
+				if (peer == other)
+					return;
+				Unlink();
+				other.Unlink();
+				peer = other;
+				other.peer = this;
+			}
+		}
+
+		public void Disconnect()
+		{
+			lock (links)
+				Unlink();
+		}
+
+		public override string ToString()
+		{
+			return name;
+		}
+
+		private void Unlink()
+		{
+			if (peer != null)
+			{
+				peer.peer = null;
+				peer = null;
+			}
+		}
+	}
+}
+
+namespace DirectShowLib
+{
+	/// <summary>Placeholder: the sources only import this namespace and use nothing from it.</summary>
+	internal static class NamespacePlaceholder { }
+}
+
+namespace DirectShowLib.DxMedia
+{
+	/// <summary>Placeholder: the sources only import this namespace and use nothing from it.</summary>
+	internal static class NamespacePlaceholder { }
+}
