@@ -30,6 +30,16 @@ namespace DXMDemo
 		public readonly Panels.Enhancement.Enhancement Enhancement = new Panels.Enhancement.Enhancement();
 		public readonly Panels.Gamma.GammaIndex Gamma = new Panels.Gamma.GammaIndex();
 		public readonly Panels.Color.ColorTypeOfLightSource LightSource = new Panels.Color.ColorTypeOfLightSource();
+		public readonly Panels.LineGenerator.Reticles Reticles = new Panels.LineGenerator.Reticles();
+		public readonly Panels.LineGenerator.Reticles2 Reticles2 = new Panels.LineGenerator.Reticles2();
+		public readonly Panels.MeasureWindow.MeasureWindow MeasureWindow = new Panels.MeasureWindow.MeasureWindow();
+		public readonly Panels.Measurement.Measurement Measurement = new Panels.Measurement.Measurement();
+		public readonly Panels.Diagnostics.Diagnostics Diagnostics = new Panels.Diagnostics.Diagnostics();
+		public readonly Panels.Diagnostics.Persistency Persistency = new Panels.Diagnostics.Persistency();
+		public readonly Panels.Acquire.AcquireStandard AcquireStandard = new Panels.Acquire.AcquireStandard();
+		public readonly Panels.Acquire.AcquireSave AcquireSave = new Panels.Acquire.AcquireSave();
+		public readonly Panels.Acquire.AcquireFormat AcquireFormat = new Panels.Acquire.AcquireFormat();
+		public readonly Panels.Preview.PreviewFormat PreviewFormat = new Panels.Preview.PreviewFormat();
 
 		public MainForm(string profile)
 		{
@@ -46,6 +56,24 @@ namespace DXMDemo
 			Enhancement.Component = Camera;
 			Gamma.Component = Camera;
 			LightSource.Component = Camera;
+			Reticles.Component = Camera;
+			Reticles2.Component = Camera;
+			MeasureWindow.Component = Camera;
+			Measurement.Component = Camera;
+			Diagnostics.Component = Camera;
+			Persistency.Component = Camera;
+			AcquireStandard.Component = Acquire;
+			AcquireSave.Component = Acquire;
+			AcquireFormat.Component = Acquire;
+			PreviewFormat.Component = Preview;
+
+			string dataFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "DXMDemo");
+			Measurement.ApplicationName = "DXMDemo";
+			Measurement.AppParams = new AppParams { measurementStorageFolder = dataFolder, measurementStorageName = "measurements.txt" };
+			Persistency.ProfilePropList = new List<string> { "Exposure", "ExposureMode", "Gain", "AGC", "AET", "Automatic Level",
+				"GammaIndex", "Contrast", "Brightness", "Sharpness", "LightSource", "ColorBalanceRGB", "ColorSaturation", "Binning",
+				"MeasureWindow0", "ShowMeasureFrame", "LGShow0", "LGShow1", "LGPosition0", "LGPosition1", "LGStyle0", "LGStyle1",
+				"LGSize", "PatternGenerator" };
 
 			AddTab("Exposure", Exposure);
 			AddTab("Exposure LUT", ExposureTime);
@@ -54,8 +82,21 @@ namespace DXMDemo
 			AddTab("Enhancement", Enhancement);
 			AddTab("Gamma", Gamma);
 			AddTab("Light source", LightSource);
+			AddTab("Reticles", Reticles);
+			AddTab("Reticles 2", Reticles2);
+			AddTab("Measure window", MeasureWindow);
+			AddTab("Measurement", Measurement);
+			AddTab("Diagnostics", Diagnostics);
+			AddTab("Persistency", Persistency);
+			AddTab("Acquire", AcquireStandard);
+			AddTab("Save", AcquireSave);
+			AddTab("Format", AcquireFormat);
+			AddTab("Preview", PreviewFormat);
 
 			Camera.Profile = profile;
+			MeasureWindow.AddMeasureValuesHandler();
+			Diagnostics.AddMeasureValuesHandler();
+			Acquire.VideoSource = Camera.Filter;
 		}
 
 		private void AddTab(string title, Control panel)
