@@ -49,7 +49,7 @@ namespace DirectShowLibrary
 		private static readonly object links = new object();
 		private readonly PinDirection direction;
 		private readonly string name;
-		private Pin peer;
+		private IPin peer;
 
 		public Pin(PinDirection direction, string name)
 		{
@@ -73,24 +73,27 @@ namespace DirectShowLibrary
 		}
 
 		/// <summary>
-		/// Links this output pin to an input pin of a stand-in filter. Linking a pair again does
-		/// nothing; an earlier link of either pin is dropped first.
+		/// Links this output pin to an input pin. Linking a pair again does nothing; an earlier
+		/// link of either pin is dropped first. A pin that is not a stand-in pin is told of the link.
 		/// </summary>
 		public void Connect(IPin receivePin)
 		{
-			Pin other = receivePin as Pin;
-			if (other == null)
-				throw new ArgumentException("Not a pin of a stand-in filter", "receivePin");
-			if (direction != PinDirection.Output || other.direction != PinDirection.Input)
+			if (direction != PinDirection.Output || receivePin.Direction != PinDirection.Input)
 				throw new InvalidOperationException("Connect links an output pin to an input pin");
 			lock (links)
 			{
-				if (peer == other)
+				if (peer == receivePin)
 					return;
 				Unlink();
-				other.Unlink();
-				peer = other;
-				other.peer = this;
+				Pin other = receivePin as Pin;
+				if (other != null)
+				{
+					other.Unlink();
+					other.peer = this;
+				}
+				else
+					receivePin.Connect(this);
+				peer = receivePin;
 			}
 		}
 
@@ -107,11 +110,12 @@ namespace DirectShowLibrary
 
 		private void Unlink()
 		{
-			if (peer != null)
-			{
-				peer.peer = null;
-				peer = null;
-			}
+			Pin other = peer as Pin;
+			if (other != null)
+				other.peer = null;
+			else if (peer != null)
+				peer.Disconnect();
+			peer = null;
 		}
 	}
 }

@@ -44,7 +44,7 @@ namespace DXMDemo
 		public MainForm(string profile)
 		{
 			Text = "DXM camera: " + profile;
-			ClientSize = new System.Drawing.Size(300, 560);
+			ClientSize = new System.Drawing.Size(320, 600);
 			Tabs.Dock = DockStyle.Fill;
 			Tabs.Multiline = true;
 			Controls.Add(Tabs);
