@@ -112,11 +112,12 @@ namespace de.belderio.VideoLibrary.Source.DXM
 			signing = head.IndexOf('S', 2) != -1;
 			cooling = head.IndexOf('C', 2) != -1;
 			fw = name.Contains("FW");
-			string proto = ProfileValue(profile, "PROTO");
-			ping = proto.Length > 0 ? uint.Parse(proto) : 3u;
-			string[] version = ProfileValue(profile, "FUMO").Split('.');
-			fumo.major = version.Length == 2 ? byte.Parse(version[0]) : (byte)2;
-			fumo.minor = version.Length == 2 ? byte.Parse(version[1]) : (byte)1;
+			string proto = ProfileValue(profile, "PROTO"), version = ProfileValue(profile, "FUMO");
+			string[] parts = (version.Length > 0 ? version : "2.1").Split('.');
+			ping = 3;
+			if ((proto.Length > 0 && !uint.TryParse(proto, out ping)) || parts.Length != 2
+				|| !byte.TryParse(parts[0], out fumo.major) || !byte.TryParse(parts[1], out fumo.minor))
+				throw new ArgumentException("Bad PROTO or FUMO in profile: " + profile);
 			int dash = name.IndexOf('-');
 			string model = "";
 			for (int i = dash + 1; dash >= 0 && i < name.Length && char.IsDigit(name[i]); i++)

@@ -251,10 +251,12 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
 
 
             // Setting the track bar value here raises ValueChanged, so CounterChanged runs and
-            // writes the same base and counter back to the camera.
-            trackBarWithLabel_Counter.trackBar.Value = Convert.ToInt32(exposureCtrl.Current.exCounter);
+            // writes the counter with the old base; the base set next from the same camera value
+            // writes both again.
+            KExposureTime current = exposureCtrl.Current;
+            trackBarWithLabel_Counter.trackBar.Value = Convert.ToInt32(current.exCounter);
 
-            comboBox_Base.SelectedIndex = (int)exposureCtrl.Current.exBase;
+            comboBox_Base.SelectedIndex = (int)current.exBase;
             // The base is recorded only after the text and selection have been updated, so the
             // next call can tell whether the base changed.
             oldExposureBase = exposureCtrl.Current.exBase;

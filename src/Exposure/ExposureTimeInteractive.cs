@@ -659,13 +659,9 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
             string unit2 = "";
             foreach (char c in carr)
             {
-                if (c == '.')
+                if (c == '.' || c == ',')
                 {
-                    unit2 += ',';
-                }
-                else if (c == ',')
-                {
-                    unit2 += c;
+                    unit2 += System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalSeparator;
                 }
                 else if (c == ' ')
                 {
