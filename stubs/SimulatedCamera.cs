@@ -598,11 +598,6 @@ namespace de.belderio.VideoLibrary.Source.DXM
 			}
 		}
 
-		internal string Name
-		{
-			get { return name; }
-		}
-
 		#endregion
 
 		#region IGufi

@@ -113,6 +113,7 @@ namespace DXMControls.Tests
 				camera.Control.AGC.Current = true;
 
 				Assert.True(Camera.WaitFor(() => events > 0 && camera.Control.Gain.Current != start));
+				camera.Control.AGC.Current = false;
 			}
 		}
 
@@ -122,6 +123,7 @@ namespace DXMControls.Tests
 			string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".dxm");
 			using (Camera camera = new Camera())
 			{
+				camera.Control.AGC.Current = false;
 				camera.Control.Gain.Current = 123;
 				camera.Control.GammaIndex.Current = -5;
 				camera.Control.SaveProfile(new List<string> { "Gain", "GammaIndex" }, path);

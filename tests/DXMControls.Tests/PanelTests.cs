@@ -12,6 +12,9 @@ using de.belderio.VideoLibrary.Source.DXM;
 using DXMDemo;
 using Xunit;
 
+// All tests share the simulated camera of one profile, so they run one after another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace DXMControls.Tests
 {
 	/// <summary>The example's window on the simulated camera; the panels are driven through their own controls.</summary>
@@ -39,6 +42,14 @@ namespace DXMControls.Tests
 		public static T Get<T>(object owner, string field)
 		{
 			return (T)owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
+		}
+
+		/// <summary>Shows the panel's tab, then clicks the button as a user does.</summary>
+		public void Click(Control panel, string button)
+		{
+			Form.Tabs.SelectedTab = (TabPage)panel.Parent;
+			Pump(50);
+			Get<Button>(panel, button).PerformClick();
 		}
 
 		public static void Pump(int milliseconds)
@@ -77,13 +88,14 @@ namespace DXMControls.Tests
 				object autoPanel = Window.Get<object>(w.Form.Exposure, "exposureAutomaticControl");
 				object timePanel = Window.Get<object>(w.Form.Exposure, "exposureTimeInteractiveControl");
 				Window.Get<TrackBarWithLabel>(gainPanel, "trackBarWithLabel_Gain").trackBar.Value = 200;
-				Window.Get<CheckBox>(autoPanel, "checkBox_AGC").Checked = true;
+				Assert.Equal(200, (int)w.Device.Gain);
 				Window.Get<TextBox>(timePanel, "textBoxTime").Text = "20 ms";
 				Window.Get<Button>(timePanel, "buttonSetTime").PerformClick();
-
-				Assert.Equal(200, (int)w.Device.Gain);
-				Assert.Equal(1, w.Device.AGC);
 				Assert.Equal(0.020, w.Form.Camera.BaseCameraControl.DxmLinearExposureTime.Current, 4);
+
+				Window.Get<CheckBox>(autoPanel, "checkBox_AGC").Checked = true;
+				Assert.Equal(1, w.Device.AGC);
+				Window.Get<CheckBox>(autoPanel, "checkBox_AGC").Checked = false;
 			}
 		}
 

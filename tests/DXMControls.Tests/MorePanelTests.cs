@@ -1,0 +1,132 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+using de.belderio.VideoLibrary.Common;
+using de.belderio.VideoLibrary.Preview;
+using de.belderio.VideoLibrary.Source.DXM.Controls.Measurement;
+using DXMDemo;
+using Xunit;
+
+namespace DXMControls.Tests
+{
+	public class MeasurementPanelTests
+	{
+		[Fact]
+		public void ReticlesAndMeasureWindowWriteTheLineGeneratorAndWindows()
+		{
+			using (Window w = new Window())
+			{
+				Window.Get<CheckBox>(w.Form.Reticles, "checkBoxShow").Checked = true;
+				Window.Get<RadioButton>(w.Form.Reticles, "radioButtonDashed").Checked = true;
+				Window.Get<CheckBox>(w.Form.MeasureWindow, "checkBoxShow").Checked = true;
+				Window.Get<RadioButton>(w.Form.MeasureWindow, "radioButtonIntegral").Checked = true;
+				KArea area = w.Device.ReadoutArea;
+
+				Assert.Equal(1, w.Device.get_LGShow(0));
+				Assert.Equal(0, w.Device.get_LGShow(1));
+				Assert.NotEqual(0, w.Device.get_LGStyle(0).style);
+				Assert.Equal(1, w.Device.ShowMeasureFrame);
+				Assert.Equal(area.end.x - area.start.x, w.Device.get_MeasureWindow(0).end.x - w.Device.get_MeasureWindow(0).start.x);
+				Assert.Equal(w.Device.get_MeasureWindow(0), w.Device.get_MeasureWindow(1));
+			}
+		}
+
+		[Fact]
+		public void CalibrationIsStoredPerSerialAndReadBackAfterReopening()
+		{
+			using (Window w = new Window())
+			{
+				List<CalibrationStruct> list = Window.Get<List<CalibrationStruct>>(w.Form.Measurement, "calibrationList");
+				string name = "test " + Guid.NewGuid();
+				list.Add(new CalibrationStruct { identification = name, unit = "mm", pixelsPerUnit = 12.5 });
+
+				w.Form.Camera.Profile = null;
+				w.Form.Camera.Profile = MainForm.DefaultProfile;
+
+				list = Window.Get<List<CalibrationStruct>>(w.Form.Measurement, "calibrationList");
+				Assert.Contains(list, c => c.identification == name && c.pixelsPerUnit == 12.5);
+				list.RemoveAll(c => c.identification == name);
+			}
+		}
+
+		[Fact]
+		public void DiagnosticsShowsTheCameraAndWritesTheTestPattern()
+		{
+			using (Window w = new Window())
+			{
+				ListView list = Window.Get<ListView>(w.Form.Diagnostics, "listView");
+				Window.Wait(() => list.Items[0].SubItems.Count > 1 && list.Items[0].SubItems[1].Text != "");
+				Window.Get<ComboBox>(w.Form.Diagnostics, "comboBoxTestPattern").SelectedIndex = 1;
+
+				Assert.Equal("DX40-285CL", list.Items[0].SubItems[1].Text);
+				Assert.Equal(1, w.Device.PatternGenerator);
+			}
+		}
+
+		[Fact]
+		public void PersistencyProfileListRestoresTheSettings()
+		{
+			string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".dxm");
+			using (Window w = new Window())
+			{
+				var control = w.Form.Camera.BaseCameraControl;
+				control.Gain.Current = 222;
+				control.SaveProfile(Window.Get<List<string>>(w.Form.Persistency, "profilePropList"), path);
+				control.Gain.Current = 10;
+
+				control.LoadProfile(path);
+
+				Assert.Equal(222, (int)w.Device.Gain);
+			}
+			File.Delete(path);
+		}
+	}
+
+	public class AcquirePanelTests
+	{
+		[Fact]
+		public void SnapKeepsAFrameOfTheCameraSize()
+		{
+			using (Window w = new Window())
+			{
+				w.Click(w.Form.AcquireStandard, "buttonSnap");
+
+				Assert.True(Window.Wait(() => w.Form.AcquireStandard.SnapppedBitmap != null));
+				KSize size = w.Device.ImageSize;
+				Assert.Equal(new Size((int)size.w, (int)size.h), w.Form.AcquireStandard.SnapppedBitmap.Size);
+			}
+		}
+
+		[Fact]
+		public void SnapAndSaveWritesABitmapOfTheCameraSize()
+		{
+			string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".bmp");
+			using (Window w = new Window("FG=MVG;CAM=DX20-285CL"))
+			{
+				Window.Get<TextBox>(w.Form.AcquireSave, "textBoxFileName").Text = path;
+				w.Click(w.Form.AcquireSave, "buttonSnap");
+
+				Assert.True(Window.Wait(() => File.Exists(path) && new FileInfo(path).Length > 0));
+				Window.Pump(200);
+				using (Bitmap saved = new Bitmap(path))
+					Assert.Equal((int)w.Device.ImageSize.w, saved.Width);
+			}
+			File.Delete(path);
+		}
+
+		[Fact]
+		public void PreviewComboSetsTheDisplayMode()
+		{
+			using (Window w = new Window())
+			{
+				ComboBox modes = Window.Get<ComboBox>(w.Form.PreviewFormat, "comboBoxMode");
+				modes.SelectedItem = VideoDisplayMode.KeepAspectRatio.ToString();
+
+				Assert.Equal(Enum.GetNames(typeof(VideoDisplayMode)).Length, modes.Items.Count);
+				Assert.Equal(VideoDisplayMode.KeepAspectRatio, w.Form.Preview.DisplayMode);
+			}
+		}
+	}
+}
