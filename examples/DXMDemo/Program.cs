@@ -68,6 +68,7 @@ namespace DXMDemo
 			PreviewFormat.Component = Preview;
 
 			string dataFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "DXMDemo");
+			Directory.CreateDirectory(dataFolder);
 			Measurement.ApplicationName = "DXMDemo";
 			Measurement.AppParams = new AppParams { measurementStorageFolder = dataFolder, measurementStorageName = "measurements.txt" };
 			Persistency.ProfilePropList = new List<string> { "Exposure", "ExposureMode", "Gain", "AGC", "AET", "Automatic Level",

@@ -52,6 +52,54 @@ namespace DXMControls.Tests
 		}
 
 		[Fact]
+		public void MeasurementShowsReticleDistancesAndAppendsThemToTheFile()
+		{
+			using (Window w = new Window())
+			{
+				string file = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "DXMDemo", "measurements.txt");
+				long before = File.Exists(file) ? File.ReadAllLines(file).Length : 0;
+				KPosition line1 = new KPosition { x = 100, y = 200 };
+				w.Form.Camera.BaseCameraControl.LineGeneratorPosition(1).Current = line1;
+				Window.Get<CheckBox>(w.Form.Reticles, "checkBoxShow").Checked = true;
+				Window.Get<RadioButton>(w.Form.Reticles, "radioButtonRet2").Checked = true;
+				Window.Get<CheckBox>(w.Form.Reticles, "checkBoxShow").Checked = true;
+				KPosition line0 = w.Device.get_LGPosition(0);
+
+				Assert.Equal(Math.Abs(line0.x - line1.x).ToString(), Window.Get<Label>(w.Form.Measurement, "labelDistPixelsX").Text);
+				Assert.Equal(Math.Abs(line0.y - line1.y).ToString(), Window.Get<Label>(w.Form.Measurement, "labelDistPixelsY").Text);
+				Window.Get<List<CalibrationStruct>>(w.Form.Measurement, "calibrationList").Add(new CalibrationStruct { identification = "half", unit = "mm", pixelsPerUnit = 2 });
+				ComboBox calibrations = Window.Get<ComboBox>(w.Form.Measurement, "comboBoxCalibrations");
+				calibrations.SelectedIndex = calibrations.Items.Add("half");
+				Assert.Equal((Math.Abs(line0.x - line1.x) / 2.0).ToString("0.00"), Window.Get<Label>(w.Form.Measurement, "labelDistCalibX").Text);
+				w.Click(w.Form.Measurement, "buttonSaveMeasurement");
+				Assert.Equal(before == 0 ? 3 : before + 1, File.ReadAllLines(file).Length);
+				Window.Get<List<CalibrationStruct>>(w.Form.Measurement, "calibrationList").Clear();
+			}
+		}
+
+		[Fact]
+		public void CalibrationDialogRefusesBadLengthsAndAddsGoodOnes()
+		{
+			List<CalibrationStruct> list = new List<CalibrationStruct>();
+			using (CalibrationDialog dialog = new CalibrationDialog(250, ref list))
+			{
+				dialog.Show();
+				Window.Get<TextBox>(dialog, "textBoxIdentification").Text = "lens";
+				foreach (string bad in new[] { "", "abc" })
+				{
+					Window.Get<TextBox>(dialog, "textBoxUnitValue").Text = bad;
+					Window.Get<Button>(dialog, "buttonSave").PerformClick();
+					Assert.Empty(list);
+				}
+				Window.Get<TextBox>(dialog, "textBoxUnitValue").Text = "2";
+				Window.Get<Button>(dialog, "buttonSave").PerformClick();
+			}
+
+			Assert.Equal(125, Assert.Single(list).pixelsPerUnit);
+			Assert.Equal("mm", list[0].unit);
+		}
+
+		[Fact]
 		public void DiagnosticsShowsTheCameraAndWritesTheTestPattern()
 		{
 			using (Window w = new Window())
