@@ -25,27 +25,7 @@ namespace DXMControls.Tests
 
 		public DXMBaseControl Control { get { return Component.BaseCameraControl; } }
 
-		public IDXMDevice2 Device
-		{
-			get
-			{
-				object device;
-				((DXMFilter)Component.Filter).FindObject("Camera", out device);
-				return (IDXMDevice2)device;
-			}
-		}
-
-		public static bool WaitFor(Func<bool> condition, int milliseconds = 4000)
-		{
-			DateTime end = DateTime.Now.AddMilliseconds(milliseconds);
-			while (!condition())
-			{
-				if (DateTime.Now > end)
-					return false;
-				Thread.Sleep(20);
-			}
-			return true;
-		}
+		public IDXMDevice2 Device { get { return Window.DeviceOf(Component); } }
 
 		public void Dispose()
 		{
@@ -112,7 +92,7 @@ namespace DXMControls.Tests
 
 				camera.Control.AGC.Current = true;
 
-				Assert.True(Camera.WaitFor(() => events > 0 && camera.Control.Gain.Current != start));
+				Assert.True(Window.Wait(() => events > 0 && camera.Control.Gain.Current != start));
 				camera.Control.AGC.Current = false;
 			}
 		}
@@ -146,7 +126,7 @@ namespace DXMControls.Tests
 				int images = 0;
 				camera.Component.ImageReceive += (s, e) => Interlocked.Increment(ref images);
 
-				Assert.True(Camera.WaitFor(() => images > 1));
+				Assert.True(Window.Wait(() => images > 1));
 				var statistics = camera.Component.BaseStatisticControl;
 				Assert.True(statistics.Count > 0);
 				Assert.InRange(statistics.Mean, statistics.Min, statistics.Max);
@@ -159,7 +139,7 @@ namespace DXMControls.Tests
 			Camera camera = new Camera();
 			int images = 0;
 			camera.Component.ImageReceive += (s, e) => Interlocked.Increment(ref images);
-			Camera.WaitFor(() => images > 0);
+			Window.Wait(() => images > 0);
 
 			camera.Component.Profile = null;
 			int after = images;

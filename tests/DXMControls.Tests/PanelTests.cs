@@ -31,12 +31,15 @@ namespace DXMControls.Tests
 
 		public IDXMDevice2 Device
 		{
-			get
-			{
-				object device;
-				((DXMFilter)Form.Camera.Filter).FindObject("Camera", out device);
-				return (IDXMDevice2)device;
-			}
+			get { return DeviceOf(Form.Camera); }
+		}
+
+		/// <summary>The simulated camera behind an opened component.</summary>
+		public static IDXMDevice2 DeviceOf(de.belderio.VideoLibrary.Source.DXM.Controls.DXMComponent component)
+		{
+			object device;
+			((DXMFilter)component.Filter).FindObject("Camera", out device);
+			return (IDXMDevice2)device;
 		}
 
 		public static T Get<T>(object owner, string field)
@@ -96,6 +99,23 @@ namespace DXMControls.Tests
 				Window.Get<CheckBox>(autoPanel, "checkBox_AGC").Checked = true;
 				Assert.Equal(1, w.Device.AGC);
 				Window.Get<CheckBox>(autoPanel, "checkBox_AGC").Checked = false;
+			}
+		}
+
+		[Fact]
+		public void WithAetTheTimeFollowsTheCamera()
+		{
+			using (Window w = new Window())
+			{
+				object autoPanel = Window.Get<object>(w.Form.Exposure, "exposureAutomaticControl");
+				TextBox time = Window.Get<TextBox>(Window.Get<object>(w.Form.Exposure, "exposureTimeInteractiveControl"), "textBoxTime");
+				string start = time.Text;
+				Window.Get<TrackBarWithLabel>(autoPanel, "trackBarWithLabel_Level").trackBar.Value = 250;
+				Window.Get<CheckBox>(autoPanel, "checkBox_AET").Checked = true;
+
+				Assert.True(Window.Wait(() => time.Text != start));
+				Window.Get<CheckBox>(autoPanel, "checkBox_AET").Checked = false;
+				Assert.Equal(250, w.Device.AutomaticLevel);
 			}
 		}
 
