@@ -269,17 +269,14 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.LineGenerator
         {
             KSizeLG s = lgSizeCtrl.Current;
 
-            // Widths 1 and 2 show as Thin. Every other width, including 0, shows as Thick. Only
-            // one size control is shared by both reticles.
+            // Width 0 shows as Thin and every other width as Thick, as in Reticles2. Only one size
+            // control is shared by both reticles.
             switch (Convert.ToInt32(s.width))
             {
-                case 1: case 2:
+                case 0:
                     // Setting Checked here raises LineThicknessChanged, which writes the size back
-                    // to the camera. A width of 2 or 4 is therefore rewritten as 1 or 3.
+                    // to the camera. A width of 2 to 4 is therefore rewritten as 1.
                     radioButtonThin.Checked = true;
-                    break;
-                case 3: case 4:
-                    radioButtonThick.Checked = true;
                     break;
                 default:
                     radioButtonThick.Checked = true;
@@ -631,17 +628,17 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.LineGenerator
 
                 if (radioButton.Checked)
                 {
-                    // Only widths 1 and 3 are ever written. UpdateLgSize maps them back to Thin
+                    // Only widths 0 and 1 are ever written. UpdateLgSize maps them back to Thin
                     // and Thick. Length is always sent as 0.
                     KSizeLG s = default(KSizeLG);
 
                     if (radioButton == radioButtonThin)
                     {
-                        s.width = Convert.ToByte(1);
+                        s.width = Convert.ToByte(0);
                     }
                     else if (radioButton == radioButtonThick)
                     {
-                        s.width = Convert.ToByte(3);
+                        s.width = Convert.ToByte(1);
                     }
                     s.length = 0;
 

@@ -20,6 +20,8 @@ namespace DXMControls.Tests
 			{
 				Window.Get<CheckBox>(w.Form.Reticles, "checkBoxShow").Checked = true;
 				Window.Get<RadioButton>(w.Form.Reticles, "radioButtonDashed").Checked = true;
+				Window.Get<RadioButton>(w.Form.Reticles, "radioButtonThin").Checked = true;
+				Window.Get<RadioButton>(w.Form.Reticles, "radioButtonThick").Checked = true;
 				Window.Get<CheckBox>(w.Form.MeasureWindow, "checkBoxShow").Checked = true;
 				Window.Get<RadioButton>(w.Form.MeasureWindow, "radioButtonIntegral").Checked = true;
 				KArea area = w.Device.ReadoutArea;
@@ -27,9 +29,29 @@ namespace DXMControls.Tests
 				Assert.Equal(1, w.Device.get_LGShow(0));
 				Assert.Equal(0, w.Device.get_LGShow(1));
 				Assert.NotEqual(0, w.Device.get_LGStyle(0).style);
+				Assert.True(Window.Get<RadioButton>(w.Form.Reticles2, "radioButtonThick").Checked);
+				Assert.NotEqual(0, w.Device.LGSize.width);
 				Assert.Equal(1, w.Device.ShowMeasureFrame);
 				Assert.Equal(area.end.x - area.start.x, w.Device.get_MeasureWindow(0).end.x - w.Device.get_MeasureWindow(0).start.x);
 				Assert.Equal(w.Device.get_MeasureWindow(0), w.Device.get_MeasureWindow(1));
+			}
+		}
+
+		[Fact]
+		public void Reticles2MovesAndStylesTheChosenLine()
+		{
+			using (Window w = new Window())
+			{
+				Window.Get<RadioButton>(w.Form.Reticles2, "radioButtonRet2").Checked = true;
+				Window.Get<CheckBox>(w.Form.Reticles2, "checkBoxShow").Checked = true;
+				Window.Get<RadioButton>(w.Form.Reticles2, "radioButtonThin").Checked = true;
+				Window.Get<RadioButton>(w.Form.Reticles2, "radioButtonThick").Checked = true;
+				TrackBar x = Window.Get<TrackBar>(w.Form.Reticles2, "trackBarPosX");
+				x.Value = x.Minimum + 10;
+
+				Assert.Equal(1, w.Device.get_LGShow(1));
+				Assert.Equal(1, w.Device.LGSize.width);
+				Assert.Equal(x.Value, w.Device.get_LGPosition(1).x);
 			}
 		}
 
@@ -165,7 +187,7 @@ namespace DXMControls.Tests
 		}
 
 		[Fact]
-		public void PreviewComboSetsTheDisplayMode()
+		public void PreviewComboSetsTheDisplayModeAndAcquireFormatIsEnabled()
 		{
 			using (Window w = new Window())
 			{
@@ -174,6 +196,7 @@ namespace DXMControls.Tests
 
 				Assert.Equal(Enum.GetNames(typeof(VideoDisplayMode)).Length, modes.Items.Count);
 				Assert.Equal(VideoDisplayMode.KeepAspectRatio, w.Form.Preview.DisplayMode);
+				Assert.True(Window.Get<ComboBox>(w.Form.AcquireFormat, "comboBoxPixelFormat").Enabled);
 			}
 		}
 	}

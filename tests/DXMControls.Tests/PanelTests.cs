@@ -144,15 +144,15 @@ namespace DXMControls.Tests
 			using (Window w = new Window())
 			{
 				var linear = w.Form.Camera.BaseCameraControl.DxmLinearExposureTime;
+				double start = linear.Current;
 				w.Form.ExposureTime.trackBarWithLabel_Time.trackBar.Value = 100;
-				double lut = linear.Current;
+				Assert.NotEqual(start, linear.Current, 6);
 
 				Window.Get<TrackBarWithLabel>(w.Form.ExposureBaseCounter, "trackBarWithLabel_Counter").trackBar.Value = 77;
 				Assert.Equal(77U, w.Device.Exposure.exCounter);
 
 				Window.Get<TrackBarWithLabel>(w.Form.ExposureLinear, "trackBarWithLabelCounter").trackBar.Value = 1500;
 				Assert.Equal(0.015, linear.Current, 5);
-				Assert.NotEqual(0.015, lut, 5);
 			}
 		}
 
