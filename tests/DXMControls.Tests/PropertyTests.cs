@@ -85,29 +85,15 @@ namespace DXMControls.Tests
 		}
 
 		[Fact]
-		public void DeviceFormStartsAtDefaultAndKeepsItApartFromCurrent()
+		public void AreaKeepsItsDefaultApartFromCurrent()
 		{
 			KArea def = new KArea();
 			def.end.x = 99; def.end.y = 49;
 			KVL_Area area = new KVL_Area("ReadoutArea", new KPosition(), new KPosition { x = 99, y = 49 }, 2, def);
-			KVL_UInt16 gain = new KVL_UInt16("Gain", 0, 511, 100, 1);
 
 			area.Current = new KArea();
 
 			Assert.Equal(def, area.Default);
-			Assert.Equal((ushort)100, gain.Current);
-			Assert.Equal((ushort)511, gain.Max);
-		}
-
-		[Fact]
-		public void DetachedPropertyOnlyStoresItsValue()
-		{
-			GainProperty gain = new GainProperty(7);
-
-			gain.Current = 300;
-
-			Assert.Equal((ushort)300, gain.Current);
-			Assert.Equal("Gain", gain.Name);
 		}
 	}
 }

@@ -1,0 +1,92 @@
+using System;
+using System.IO;
+using System.Runtime.InteropServices;
+using de.belderio.VideoLibrary.Helpers;
+using Xunit;
+
+namespace DXMControls.Tests
+{
+	public class HelperTests
+	{
+		[Theory]
+		[InlineData(" fg = fw ; Cam=DX20-285CL;PORT=1", "fw", "DX20-285CL")]
+		[InlineData("CAM=null", "", "null")]
+		[InlineData("", "", "")]
+		public void ProfileParserSplitsTheProfileAndNeverGivesNull(string profile, string fg, string cam)
+		{
+			IProfileParser parser = new ProfileParser();
+			parser.ProfileString = profile;
+
+			Assert.Equal(fg, parser.FGName);
+			Assert.Equal(cam, parser.CamName);
+		}
+
+		private class Region : IROASource
+		{
+			public int X, Y, CX, CY;
+
+			public void GetROA(out int x, out int y, out int cx, out int cy, StatisticMode mode)
+			{
+				x = X; y = Y; cx = CX; cy = CY;
+			}
+		}
+
+		/// <summary>A 4x3 Y12 frame whose pixel (x, y) holds 100 * y + x.</summary>
+		private static StatisticEngine Run(Region region, StatisticMode mode)
+		{
+			short[] pixels = new short[12];
+			for (int i = 0; i < pixels.Length; i++)
+				pixels[i] = (short)(100 * (i / 4) + i % 4);
+			StatisticEngine engine = new StatisticEngine(region) { Mode = mode };
+			GCHandle handle = GCHandle.Alloc(pixels, GCHandleType.Pinned);
+			engine.RawDataCB(4, 3, 4, handle.AddrOfPinnedObject(), 24);
+			handle.Free();
+			return engine;
+		}
+
+		[Fact]
+		public void FrameStatisticsClipTheRegionToTheImage()
+		{
+			StatisticEngine engine = Run(new Region { X = 5, Y = 3, CX = -3, CY = -2 }, StatisticMode.Frame);
+
+			Assert.Equal(4, engine.Count);
+			Assert.Equal(102, engine.Min);
+			Assert.Equal(203, engine.Max);
+		}
+
+		[Fact]
+		public void LineStatisticsFollowTheSegment()
+		{
+			StatisticEngine engine = Run(new Region { X = 0, Y = 0, CX = 3, CY = 2 }, StatisticMode.Line);
+
+			Assert.Equal(4, engine.Count);
+			Assert.Equal(0, engine.Min);
+			Assert.Equal(203, engine.Max);
+		}
+
+		[Fact]
+		public void IniFileKeepsOtherSectionsWhenOneIsReplaced()
+		{
+			string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString(), "app.ini");
+			Inifile ini = new Inifile();
+			Assert.False(ini.Open(path, Inifile.Modes.Reading));
+			ini.Open(path, Inifile.Modes.Writing);
+			ini.WriteString("Calibration A", "Unit_1", "mm");
+			ini.WriteDouble("Calibration B", "PixelsPerUnit_1", 12.345, 2);
+			ini.WriteString("Calibration A", "Abbreviation_1", null);
+			ini.Close();
+
+			ini.Open(path, Inifile.Modes.Writing);
+			int start = 0, end = 0;
+			Assert.True(ini.FindSection("Calibration A", ref start, ref end));
+			ini.DeleteSection("Calibration A");
+			ini.Close();
+
+			Assert.True(ini.Open(path, Inifile.Modes.Reading));
+			Assert.Equal("No Entry", ini.ReadString("Calibration A", "Unit_1", "No Entry"));
+			Assert.Equal(12.35, ini.ReadDouble("Calibration B", "PixelsPerUnit_1", -1));
+			ini.Close();
+			Directory.Delete(Path.GetDirectoryName(path), true);
+		}
+	}
+}
