@@ -1,13 +1,9 @@
 using System;
-using System.Collections.Generic;
-using System.Drawing;
-using System.IO;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using de.belderio.VideoLibrary.Common;
 using de.belderio.VideoLibrary.Controls.General;
-using de.belderio.VideoLibrary.Preview;
 using de.belderio.VideoLibrary.Source.DXM;
 using DXMDemo;
 using Xunit;
