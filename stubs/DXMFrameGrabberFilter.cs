@@ -206,7 +206,7 @@ namespace de.belderio.VideoLibrary.Source.DXM
 		/// </summary>
 		private static int Encode(SensorImage img, ref byte[] buf)
 		{
-			int bpp = SensorImage.BytesPerPixel(img.Codec);
+			int bpp = StatisticEngine.BytesPerPixel(img.Codec);
 			if (bpp == 0)
 				throw new NotSupportedException("Colour coding " + img.Codec);
 			int w = img.Width, length = w * img.Height * bpp;

@@ -322,7 +322,7 @@ namespace de.belderio.VideoLibrary.Source.DXM
 			if (fw)
 			{
 				KSize size = Size();
-				frame = Math.Max(frame, size.w * size.h * SensorImage.BytesPerPixel(s.colorCoding) / (s.packetSize * 8000.0));
+				frame = Math.Max(frame, size.w * size.h * de.belderio.VideoLibrary.Helpers.StatisticEngine.BytesPerPixel(s.colorCoding) / (s.packetSize * 8000.0));
 			}
 			return frame;
 		}
@@ -1359,18 +1359,6 @@ namespace de.belderio.VideoLibrary.Source.DXM
 			Green = new int[width];
 			Blue = new int[width];
 			Row = new int[height];
-		}
-
-		/// <summary>Bytes per pixel of a colour coding, 0 for an unknown one.</summary>
-		internal static int BytesPerPixel(int codec)
-		{
-			switch (codec)
-			{
-				case 0: return 1;
-				case 4: case 8: case 51: case 151: return 2;
-				case 101: return 3;
-				default: return 0;
-			}
 		}
 
 		internal void Mark(int x0, int y0, int x1, int y1, int[] rgb)

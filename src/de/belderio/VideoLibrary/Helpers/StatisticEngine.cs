@@ -102,7 +102,7 @@ namespace de.belderio.VideoLibrary.Helpers
 		}
 
 		/// <summary>Bytes per pixel of a ColorCoding value; 0 for an unknown codec.</summary>
-		private static int BytesPerPixel(int codec)
+		internal static int BytesPerPixel(int codec)
 		{
 			switch (codec)
 			{
