@@ -716,7 +716,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
         public enum MeasureWindowIndex { S0 = 0, S1 = 1, count }
 
         /// <summary>
-        /// Measure values: window 0, window 1, full picture.
+        /// Measure values inside measure window 0: mean, minimum, maximum.
         /// </summary>
         public enum MeasureValueIndex { W0pc = 0, W1pc = 1, FullPic = 2, count }
 

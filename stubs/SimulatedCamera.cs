@@ -108,7 +108,7 @@ namespace de.belderio.VideoLibrary.Source.DXM
 			this.profile = profile;
 			name = ProfileValue(profile, "CAM");
 			color = name.Contains("40") || name.Contains("c100");
-			string head = name.Length > 7 ? name.Substring(0, 7) : "";
+			string head = name.Length > 7 ? name.Substring(0, 7) : "  ";
 			signing = head.IndexOf('S', 2) != -1;
 			cooling = head.IndexOf('C', 2) != -1;
 			fw = name.Contains("FW");
@@ -410,7 +410,7 @@ namespace de.belderio.VideoLibrary.Source.DXM
 		{
 			SensorImage img = Build(s.balance, false);
 			KArea w = s.measureWindow[0];
-			double mean = img.Mean(w.start.x / StepX, w.start.y / StepY, w.end.x / StepX, w.end.y / StepY);
+			double mean = img.Measure(w.start.x / StepX, w.start.y / StepY, w.end.x / StepX, w.end.y / StepY)[0];
 			double f = Math.Sqrt(Math.Max(s.autoLevel, (byte)1) * 16.0 / Math.Max(mean, 1));
 			if (Math.Abs(Math.Log(f)) < 0.01)
 				return;
@@ -764,8 +764,8 @@ namespace de.belderio.VideoLibrary.Source.DXM
 		}
 
 		/// <summary>
-		/// Mean 12-bit level, overlays left out: 0 of measure window 0, 1 of measure window 1,
-		/// 2 of the full picture.
+		/// Luminance inside measure window 0 on 0..255 (the 12-bit level / 16), overlays left
+		/// out: 0 the mean, 1 the minimum, 2 the maximum.
 		/// </summary>
 		public UInt32 get_MeasureValues(int index)
 		{
@@ -774,10 +774,8 @@ namespace de.belderio.VideoLibrary.Source.DXM
 				Check(index >= 0 && index <= 2, "MeasureValues index");
 				Update();
 				SensorImage img = Build(s.balance, false);
-				if (index == 2)
-					return (uint)Math.Round(img.Mean(0, 0, img.Width - 1, img.Height - 1));
-				KArea w = s.measureWindow[index];
-				return (uint)Math.Round(img.Mean(w.start.x / StepX, w.start.y / StepY, w.end.x / StepX, w.end.y / StepY));
+				KArea w = s.measureWindow[0];
+				return (uint)(img.Measure(w.start.x / StepX, w.start.y / StepY, w.end.x / StepX, w.end.y / StepY)[index] / 16);
 			}
 		}
 
@@ -1384,21 +1382,30 @@ namespace de.belderio.VideoLibrary.Source.DXM
 			return (77 * Level(Red, x, y) + 150 * Level(Green, x, y) + 29 * Level(Blue, x, y)) >> 8;
 		}
 
-		/// <summary>Mean luminance of a rectangle (clipped to the image), from at most 48x48 samples.</summary>
-		internal double Mean(int x0, int y0, int x1, int y1)
+		/// <summary>
+		/// Mean, minimum and maximum luminance of a rectangle (clipped to the image), from at most
+		/// 48x48 samples.
+		/// </summary>
+		internal double[] Measure(int x0, int y0, int x1, int y1)
 		{
 			x0 = Math.Max(0, x0);
 			y0 = Math.Max(0, y0);
 			x1 = Math.Min(Width - 1, x1);
 			y1 = Math.Min(Height - 1, y1);
 			if (x1 < x0 || y1 < y0)
-				return 0;
+				return new double[3];
 			int nx = Math.Min(48, x1 - x0 + 1), ny = Math.Min(48, y1 - y0 + 1);
-			double sum = 0;
+			double[] m = { 0, 4095, 0 };
 			for (int j = 0; j < ny; j++)
 				for (int i = 0; i < nx; i++)
-					sum += Luma(x0 + (int)((long)(x1 - x0) * i / Math.Max(1, nx - 1)), y0 + (int)((long)(y1 - y0) * j / Math.Max(1, ny - 1)));
-			return sum / (nx * ny);
+				{
+					int v = Luma(x0 + (int)((long)(x1 - x0) * i / Math.Max(1, nx - 1)), y0 + (int)((long)(y1 - y0) * j / Math.Max(1, ny - 1)));
+					m[0] += v;
+					m[1] = Math.Min(m[1], v);
+					m[2] = Math.Max(m[2], v);
+				}
+			m[0] /= nx * ny;
+			return m;
 		}
 	}
 }

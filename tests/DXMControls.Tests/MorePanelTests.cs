@@ -122,15 +122,18 @@ namespace DXMControls.Tests
 		}
 
 		[Fact]
-		public void DiagnosticsShowsTheCameraAndWritesTheTestPattern()
+		public void DiagnosticsShowsTheCameraAndItsMeasureValuesAndWritesTheTestPattern()
 		{
 			using (Window w = new Window())
 			{
 				ListView list = Window.Get<ListView>(w.Form.Diagnostics, "listView");
-				Window.Wait(() => list.Items[0].SubItems.Count > 1 && list.Items[0].SubItems[1].Text != "");
+				Func<string, int> value = label => int.Parse(list.FindItemWithText(label).SubItems[1].Text);
+				Window.Wait(() => list.Items[0].SubItems.Count > 1 && list.Items[0].SubItems[1].Text != "" && value("CCD maximum") > 0);
+				int min = value("CCD minimum"), mean = value("CCD mean"), max = value("CCD maximum");
 				Window.Get<ComboBox>(w.Form.Diagnostics, "comboBoxTestPattern").SelectedIndex = 1;
 
 				Assert.Equal("DX40-285CL", list.Items[0].SubItems[1].Text);
+				Assert.True(min <= mean && mean <= max && max <= 255, min + " " + mean + " " + max);
 				Assert.Equal(1, w.Device.PatternGenerator);
 			}
 		}
