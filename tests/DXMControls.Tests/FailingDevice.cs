@@ -1,0 +1,48 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
+using de.belderio.VideoLibrary.Source.DXM;
+using Xunit;
+
+namespace DXMControls.Tests
+{
+	/// <summary>
+	/// The camera of a test behind a connection that fails on one member (e.g. "set_Gain") with an
+	/// IOException, as a broken camera link does; every other call reaches the camera.
+	/// </summary>
+	public class FailingDevice : RealProxy
+	{
+		private readonly object device;
+		private readonly string failing;
+
+		private FailingDevice(Type type, object device, string failing) : base(type)
+		{
+			this.device = device;
+			this.failing = failing;
+		}
+
+		public static T Wrap<T>(T device, string failing)
+		{
+			return (T)new FailingDevice(typeof(T), device, failing).GetTransparentProxy();
+		}
+
+		public override IMessage Invoke(IMessage message)
+		{
+			IMethodCallMessage call = (IMethodCallMessage)message;
+			if (call.MethodName == failing)
+				return new ReturnMessage(new IOException("camera link lost"), call);
+			object[] args = call.Args;
+			try
+			{
+				object result = call.MethodBase.Invoke(device, args);
+				return new ReturnMessage(result, args, args.Length, call.LogicalCallContext, call);
+			}
+			catch (TargetInvocationException e)
+			{
+				return new ReturnMessage(e.InnerException, call);
+			}
+		}
+	}
+}
