@@ -3,8 +3,6 @@ using System.IO;
 using System.Reflection;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
-using de.belderio.VideoLibrary.Source.DXM;
-using Xunit;
 
 namespace DXMControls.Tests
 {
@@ -26,6 +24,13 @@ namespace DXMControls.Tests
 		public static T Wrap<T>(T device, string failing)
 		{
 			return (T)new FailingDevice(typeof(T), device, failing).GetTransparentProxy();
+		}
+
+		/// <summary>Puts the failing connection behind a property's own device field, of its own interface.</summary>
+		public static void Break(object property, string failing, string field = "device")
+		{
+			FieldInfo info = property.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic);
+			info.SetValue(property, new FailingDevice(info.FieldType, info.GetValue(property), failing).GetTransparentProxy());
 		}
 
 		public override IMessage Invoke(IMessage message)
