@@ -44,9 +44,11 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 			{
 				Logger.Write("DXMComponent", "OpenDXMFilter", (short)Logger.ZONE.Information);
 
+				bool opened = false;
 				try
 				{
                     (Filter as DXMFilter).Open(profile);
+                    opened = true;
                     (Filter as DXMFilter).FindObject("Camera", out fumoDevice);
 				
 					datasource = (Filter as DXMFilter).FrameGrabberFilter.FilterImpl.DsFilter 
@@ -56,6 +58,8 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 				catch (Exception e)
 				{ 
 					Logger.Write("DXMFilter", "Open:" + e.Message, (short)Logger.ZONE.Error); 				
+					if (opened)
+						(Filter as DXMFilter).Close();
 					throw;
 				}
 
@@ -94,8 +98,8 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 		}
 		
 		/// <summary>
-		/// Shuts the camera control down before closing the filter, then raises the state event so
-		/// panels drop their control references.
+		/// Shuts the camera control down before closing the filter, drops it and the statistics
+		/// engine, then raises the state event so panels drop their control references.
 		/// </summary>
 		void CloseDXMFilter()
 		{
@@ -107,6 +111,8 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 					bc.Shutdown();
 				
 				(Filter as DXMFilter).Close();
+				bc = null;
+				statisticControl = null;
 				Initialized = false;
 				SendComponentStateChanged(this, new ComponentStateEventArgs(Initialized));
 			}

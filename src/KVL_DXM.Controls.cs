@@ -67,11 +67,11 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 
 				if( device != null )
 				{
+					// The link is re-established only if Unlink reported that it had been
+					// linked, so a link that was down before the load stays down.
+					bool linkState = false;
 					try
 					{ 
-						// The link is re-established only if Unlink reported that it had been
-						// linked, so a link that was down before the load stays down.
-						bool linkState = false;
 						if( baseCtrl.dynLinkControl != null )
 						{
 							linkState = baseCtrl.dynLinkControl.Unlink();
@@ -83,13 +83,6 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 						// After a preset load every other control object shows stale values, so
 						// they are all read back from the device before the link is restored.
 						GetAllProperties();
-
-						// If LoadSettings or GetAllProperties throws, this is skipped and the link
-						// stays unlinked.
-						if( linkState && baseCtrl.dynLinkControl != null )
-						{
-							baseCtrl.dynLinkControl.Link();
-						} // if
 					} 
 					catch( Exception e )
 					{
@@ -100,14 +93,28 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 							Logger.Write( "LoadSettingsProperty" , e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, (short) Logger.Messages.INFORMATION );
 							NotImplemented = true;
 						} // if
-						// Only an ArgumentException reaches the caller, rethrown with the name and
-						// value; any other exception is silently dropped.
+						// An ArgumentException is rethrown with the name and value; any other
+						// exception is logged and passed on unchanged.
 						if( e is ArgumentException )
 						{
 							Logger.Write( "LoadSettingsProperty" , Name + " Value out of range: " + value.ToString(), (short) Logger.Messages.NOTICE );
 							throw new ArgumentException( Name + " Value out of range: " + value.ToString(), e );
 						} // if
+						if( !( e is NotImplementedException ) )
+						{
+							Logger.Write( "LoadSettingsProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, (short) Logger.Messages.ERROR );
+							throw;
+						} // if
 					} // catch
+					finally
+					{
+						// Also runs when LoadSettings or GetAllProperties throws, so a failed
+						// load does not leave the video unlinked.
+						if( linkState && baseCtrl.dynLinkControl != null )
+						{
+							baseCtrl.dynLinkControl.Link();
+						} // if
+					} // finally
 				} // if
 			} // set
 		} // Current
@@ -412,9 +419,9 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 
 				if( device != null)
 				{
+					bool linkState = false;
 					try
 					{ 
-						bool linkState = false;
 						if( baseCtrl.dynLinkControl != null )
 						{
 							linkState = baseCtrl.dynLinkControl.Unlink();
@@ -423,11 +430,6 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 						// The write happens while the video link is suspended, as for
 						// LoadSettings.
 						device.SaveSettings = value;
-
-						if( linkState && baseCtrl.dynLinkControl != null )
-						{
-							baseCtrl.dynLinkControl.Link();
-						} // if
 					} 
 					catch( Exception e )
 					{
@@ -441,7 +443,19 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 							Logger.Write( "SaveSettingsProperty" , Name + " Value out of range: " + value.ToString(), (short) Logger.Messages.NOTICE );
 							throw new ArgumentException( Name + " Value out of range: " + value.ToString(), e );
 						} // if
+						if( !( e is NotImplementedException ) )
+						{
+							Logger.Write( "SaveSettingsProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, (short) Logger.Messages.ERROR );
+							throw;
+						} // if
 					} // catch
+					finally
+					{
+						if( linkState && baseCtrl.dynLinkControl != null )
+						{
+							baseCtrl.dynLinkControl.Link();
+						} // if
+					} // finally
 				} // if
 			} // set
 		} // Current
@@ -513,20 +527,15 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 
 					if( device != null )
 					{
+						bool linkState = false;
 						try
 						{ 
-							bool linkState = false;
 							if( baseCtrl.dynLinkControl != null )
 							{
 								linkState = baseCtrl.dynLinkControl.Unlink();
 							} // if
 
 							device.StartupSettings = value;
-
-							if( linkState && baseCtrl.dynLinkControl != null )
-							{
-								baseCtrl.dynLinkControl.Link();
-							} // if
 						} 
 						catch( Exception e )
 						{
@@ -540,7 +549,19 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 								Logger.Write( "StartupSettingsProperty" , Name + " Value out of range: " + value.ToString(), (short) Logger.Messages.NOTICE );
 								throw new ArgumentException( Name + " Value out of range: " + value.ToString(), e );
 							} // if
+							if( !( e is NotImplementedException ) )
+							{
+								Logger.Write( "StartupSettingsProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, (short) Logger.Messages.ERROR );
+								throw;
+							} // if
 						} // catch
+						finally
+						{
+							if( linkState && baseCtrl.dynLinkControl != null )
+							{
+								baseCtrl.dynLinkControl.Link();
+							} // if
+						} // finally
 					} // if
 				} // if
 			} // set
@@ -626,6 +647,11 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 								Logger.Write( "ShowMeasureFrameProperty" , Name + " Value out of range: " + value.ToString(), (short) Logger.Messages.NOTICE );
 								throw new ArgumentException( Name + " Value out of range: " + value.ToString(), e );
 							} // if
+							if( !( e is NotImplementedException ) )
+							{
+								Logger.Write( "ShowMeasureFrameProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, (short) Logger.Messages.ERROR );
+								throw;
+							} // if
 						} // catch
 					} // if
 				} // if
@@ -708,6 +734,11 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 							{
 								Logger.Write( "MeasureFrameColorProperty" , Name + " Value out of range: " + value.ToString(), (short) Logger.Messages.NOTICE );
 								throw new ArgumentException( Name + " Value out of range: " + value.ToString(), e );
+							} // if
+							if( !( e is NotImplementedException ) )
+							{
+								Logger.Write( "MeasureFrameColorProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, (short) Logger.Messages.ERROR );
+								throw;
 							} // if
 						} // catch
 					} // if
@@ -799,6 +830,11 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 							{
 								Logger.Write( "MeasureWindowProperty" , Name + " Value out of range: " + value.ToString(), (short) Logger.Messages.NOTICE );
 								throw new ArgumentException( Name + " Value out of range: " + value.ToString(), e );
+							} // if
+							if( !( e is NotImplementedException ) )
+							{
+								Logger.Write( "MeasureWindowProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, (short) Logger.Messages.ERROR );
+								throw;
 							} // if
 						} // catch
 					} // if
@@ -967,6 +1003,11 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 							{
 								Logger.Write( "ExposureSequenceModeProperty" , Name + " Value out of range: " + value.ToString(), (short) Logger.Messages.NOTICE );
 								throw new ArgumentException( Name + " Value out of range: " + value.ToString(), e );
+							} // if
+							if( !( e is NotImplementedException ) )
+							{
+								Logger.Write( "ExposureSequenceModeProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, (short) Logger.Messages.ERROR );
+								throw;
 							} // if
 						} // catch
 					} // if

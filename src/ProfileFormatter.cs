@@ -37,8 +37,8 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
         /// <summary>
         /// Writes one line per selected property to FileName, replacing any existing file. Lines
         /// follow the order of propNameList, then of propList within each entry. FileName must be
-        /// set first. Any exception, including a null or invalid FileName, is swallowed, so the
-        /// caller cannot tell whether the file was written.
+        /// set first. Any exception, including a null or invalid FileName, is logged and passed on
+        /// to the caller.
         /// </summary>
         public void Save(List<KVL_BaseProperty> propList, List<string> propNameList)
         {
@@ -468,8 +468,10 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception exc)
             {
+                Logger.Write("ProfileFormatter", "Error in Save: " + exc.Message, 1);
+                throw;
             }
         }
 

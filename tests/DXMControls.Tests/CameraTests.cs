@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Threading;
+using de.belderio.VideoLibrary;
 using de.belderio.VideoLibrary.Common;
 using de.belderio.VideoLibrary.Controls;
 using de.belderio.VideoLibrary.Source.DXM;
@@ -149,6 +151,120 @@ namespace DXMControls.Tests
 			Assert.False(camera.Component.Initialized);
 			Assert.Equal(after, images);
 			camera.Dispose();
+		}
+
+		[Theory]
+		[InlineData("LoadSettings", (byte)1)]
+		[InlineData("SaveSettings", (byte)1)]
+		[InlineData("StartupSettings", (byte)2)]
+		[InlineData("ShowMeasureFrame", true)]
+		[InlineData("MeasureFrameColor", (byte)3)]
+		[InlineData("ExposureSequenceMode", (byte)2)]
+		public void FailedSettingWriteIsReportedAndTheVideoRelinked(string name, object value)
+		{
+			using (Camera camera = new Camera())
+			{
+				object property = typeof(DXMBaseControl).GetProperty(name).GetValue(camera.Control);
+				FailingDevice.Break(property, "set_" + name);
+
+				Exception error = Assert.ThrowsAny<Exception>(() => property.GetType().GetProperty("Current").SetValue(property, value));
+
+				Assert.IsType<IOException>(error.InnerException);
+				Assert.Equal(GraphState.Run, ((DXMFilter)camera.Component.Filter).GraphDirector.State);
+			}
+		}
+
+		[Fact]
+		public void SavingAProfileToAFolderFails()
+		{
+			string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
+			using (Camera camera = new Camera())
+				Assert.Throws<UnauthorizedAccessException>(() => camera.Control.SaveProfile(new List<string> { "Gain" }, folder));
+			Directory.Delete(folder);
+		}
+
+		[Fact]
+		public void ProfileWithoutCameraDropsTheOldControl()
+		{
+			using (Camera camera = new Camera())
+			{
+				camera.Component.Profile = "FG=MVG;CAM=null";
+
+				Assert.True(camera.Component.Initialized);
+				Assert.Null(camera.Component.BaseCameraControl);
+				Assert.Null(camera.Component.BaseStatisticControl);
+			}
+		}
+
+		[Fact]
+		public void FrameGrabberWithTwoOutputsGivesCaptureAndPreview()
+		{
+			DXMFilter filter = new DXMFilter();
+			typeof(DXMFilter).GetField("fgFilter", BindingFlags.Instance | BindingFlags.NonPublic)
+				.SetValue(filter, new BaseFilter(new FilterImpl(new Device(null))));
+
+			filter.UpdateOutputPins();
+
+			Assert.NotNull(filter.CapturePin);
+			Assert.NotNull(filter.PreviewPin);
+			Assert.Null(filter.StillPin);
+		}
+
+		/// <summary>A camera without the device interface on the fw grabber, and a camera whose write fails.</summary>
+		[Theory]
+		[InlineData("FG=fw;CAM=DX40-285FW", null)]
+		[InlineData(Camera.Colour, "set_Binning")]
+		public void RefusedOrFailingCameraLeavesBothDevicesClosed(string profile, string failing)
+		{
+			DXMCameraFilter real = new DXMCameraFilter();
+			real.Open(profile);
+			object camera;
+			real.FindObject(null, out camera);
+			Device device = new Device(failing == null ? new object() : FailingDevice.Wrap((IDXMDevice2)camera, failing));
+			DXMFilter filter = new DXMFilter();
+			typeof(DXMFilter).GetField("camFilter", BindingFlags.Instance | BindingFlags.NonPublic)
+				.SetValue(filter, new BaseFilter(new FilterImpl(device)));
+
+			Exception error = Assert.ThrowsAny<Exception>(() => filter.Open(profile));
+
+			Assert.IsNotType<NullReferenceException>(error);
+			Assert.False(device.IsOpen);
+			((IConnection)filter.FrameGrabberFilter.FilterImpl.DsFilter).Open(profile);
+			((IConnection)filter.FrameGrabberFilter.FilterImpl.DsFilter).Close();
+			real.Close();
+		}
+
+		/// <summary>A camera filter that hands out the given device object; with no object, a frame grabber of two outputs.</summary>
+		private sealed class Device : DirectShowLibrary.IBaseFilter, IConnection
+		{
+			private readonly object camera;
+			public bool IsOpen;
+
+			public Device(object camera)
+			{
+				this.camera = camera;
+			}
+
+			public DirectShowLibrary.IPin[] Pins
+			{
+				get
+				{
+					if (camera != null)
+						return new DirectShowLibrary.IPin[] { Pin(false, "Camera") };
+					return new DirectShowLibrary.IPin[] { Pin(true, "Camera"), Pin(false, "Capture"), Pin(false, "Preview") };
+				}
+			}
+
+			private static DirectShowLibrary.IPin Pin(bool input, string name)
+			{
+				return new DirectShowLibrary.Pin(input ? DirectShowLibrary.PinDirection.Input : DirectShowLibrary.PinDirection.Output, name);
+			}
+
+			public void Open(string profile) { IsOpen = true; }
+
+			public void Close() { IsOpen = false; }
+
+			public void FindObject(string name, out object device) { device = camera; }
 		}
 	}
 }

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Runtime.Remoting;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
 
@@ -10,7 +11,7 @@ namespace DXMControls.Tests
 	/// The camera of a test behind a connection that fails on one member (e.g. "set_Gain") with an
 	/// IOException, as a broken camera link does; every other call reaches the camera.
 	/// </summary>
-	public class FailingDevice : RealProxy
+	public class FailingDevice : RealProxy, IRemotingTypeInfo
 	{
 		private readonly object device;
 		private readonly string failing;
@@ -31,6 +32,14 @@ namespace DXMControls.Tests
 		{
 			FieldInfo info = property.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic);
 			info.SetValue(property, new FailingDevice(info.FieldType, info.GetValue(property), failing).GetTransparentProxy());
+		}
+
+		/// <summary>The proxy casts to every interface of the device, as the camera object does.</summary>
+		public string TypeName { get; set; }
+
+		public bool CanCastTo(Type type, object proxy)
+		{
+			return type.IsInstanceOfType(device);
 		}
 
 		public override IMessage Invoke(IMessage message)

@@ -45,6 +45,7 @@ namespace de.belderio.VideoLibrary.Common
 		{
 			public const short INFORMATION = 0;
 			public const short NOTICE = 1;
+			public const short ERROR = 2;
 		}
 
 		public static class ZONE

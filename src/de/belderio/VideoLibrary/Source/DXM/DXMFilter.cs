@@ -47,14 +47,15 @@ namespace de.belderio.VideoLibrary.Source.DXM
         /// Rebuilds the list from the frame grabber's outputs in a fixed order: capture video,
         /// preview video, then trigger. CapturePin, PreviewPin and StillPin depend on this order.
         /// If the frame grabber has one output or none, the list stays empty and those properties
-        /// return null.
+        /// return null; with two outputs there is no trigger pin and StillPin returns null.
         /// </summary>
         public override void UpdateOutputPins(){
             outputPins.Clear();
             if (fgFilter.OutputPins.Count > 1) {
                 outputPins.Add( new VideoPin(this, fgFilter.OutputPins[0].DsPin) );
                 outputPins.Add(new VideoPin(this, fgFilter.OutputPins[1].DsPin));
-                outputPins.Add( new TriggerPin(this, fgFilter.OutputPins[2].DsPin) );
+                if (fgFilter.OutputPins.Count > 2)
+                    outputPins.Add( new TriggerPin(this, fgFilter.OutputPins[2].DsPin) );
             }
         }
 
@@ -249,8 +250,9 @@ namespace de.belderio.VideoLibrary.Source.DXM
                 throw new System.ArgumentOutOfRangeException("");
             }
 
-            // Protocol 3 is required unless the frame grabber is "fw".
-            if (kvlPing != 3 && deviceName.ToLower() != "fw")
+            // Protocol 3 is required unless the frame grabber is "fw"; a camera without the device
+            // interface is refused on any frame grabber.
+            if (kvlDXMDevice == null || (kvlPing != 3 && deviceName.ToLower() != "fw"))
             {
                 ((IConnection)camFilter.FilterImpl.DsFilter).Close();
                 ((IConnection)fgFilter.FilterImpl.DsFilter).Close();
@@ -277,6 +279,8 @@ namespace de.belderio.VideoLibrary.Source.DXM
                 string kvlDeviceName;
                 string kvlSerialNumber;
 
+            try
+            {
                 kvlDeviceName = kvlGufi.DeviceName;
                 kvlRevisionVersion = kvlDXMDevice.Revision;
                 kvlSoftwareVersion = kvlDXMDevice.SoftwareVersion;
@@ -284,49 +288,57 @@ namespace de.belderio.VideoLibrary.Source.DXM
                 kvlHardwareVersion = kvlDXMDevice.HardwareVersion;
                 kvlSerialNumber = kvlGufi.SerialNumber;
 
-            Logger.Write("CameraInfo", "-------------------------------------------------------");
-            Logger.Write("CameraInfo", "Type           =" + kvlDeviceName);
-            Logger.Write("CameraInfo", "Serial         =" + kvlSerialNumber);
-            Logger.Write("CameraInfo", "FuMoVersion    =(" + kvlInterfaceVersion.major + "," + kvlInterfaceVersion.minor + ')');
-            Logger.Write("CameraInfo", "Revision       =(" + kvlRevisionVersion.major + "," + kvlRevisionVersion.minor + ')');
-            Logger.Write("CameraInfo", "SoftwareVersion=(" + kvlSoftwareVersion.major + "," + kvlSoftwareVersion.minor + ')');
-            Logger.Write("CameraInfo", "FirmwareVersion=(" + kvlFirmwareVersion.major + "," + kvlFirmwareVersion.minor + ')');
-            Logger.Write("CameraInfo", "HardwareVersion=(" + kvlHardwareVersion.major + "," + kvlHardwareVersion.minor + ')');
-            Logger.Write("CameraInfo", "-------------------------------------------------------");
-            #endregion
+                Logger.Write("CameraInfo", "-------------------------------------------------------");
+                Logger.Write("CameraInfo", "Type           =" + kvlDeviceName);
+                Logger.Write("CameraInfo", "Serial         =" + kvlSerialNumber);
+                Logger.Write("CameraInfo", "FuMoVersion    =(" + kvlInterfaceVersion.major + "," + kvlInterfaceVersion.minor + ')');
+                Logger.Write("CameraInfo", "Revision       =(" + kvlRevisionVersion.major + "," + kvlRevisionVersion.minor + ')');
+                Logger.Write("CameraInfo", "SoftwareVersion=(" + kvlSoftwareVersion.major + "," + kvlSoftwareVersion.minor + ')');
+                Logger.Write("CameraInfo", "FirmwareVersion=(" + kvlFirmwareVersion.major + "," + kvlFirmwareVersion.minor + ')');
+                Logger.Write("CameraInfo", "HardwareVersion=(" + kvlHardwareVersion.major + "," + kvlHardwareVersion.minor + ')');
+                Logger.Write("CameraInfo", "-------------------------------------------------------");
+                #endregion
 
-            //reading out Camera-information:
-            if (kvlDeviceName.ToUpper() == "DX40S" || kvlDeviceName.ToUpper() == "DX4S")
-            {
-                if (deviceName.ToUpper() == "VCE")
+                //reading out Camera-information:
+                if (kvlDeviceName.ToUpper() == "DX40S" || kvlDeviceName.ToUpper() == "DX4S")
                 {
-                    Logger.Write("DXMFilter", "Signature Camera on PCMCIA Device not supportet", 2);
+                    if (deviceName.ToUpper() == "VCE")
+                    {
+                        Logger.Write("DXMFilter", "Signature Camera on PCMCIA Device not supportet", 2);
+                    }
+                }
+
+                // must be reset
+                if (deviceName.ToLower() != "fw")
+                {
+                    KBinningHV kvlBinning;
+
+                    kvlBinning.hBinning = 1;
+                    kvlBinning.vBinning = 1;
+
+                    kvlDXMDevice.Binning = kvlBinning;
+                }
+
+				// check for yuv422 support
+                if (IsYUV422Source(kvlDeviceName,deviceName) 
+                    && kvlDXMDevice.ColorCoding == 101)
+                {
+                    kvlDXMDevice.ColorCoding = 51;
+                }
+			
+                if (deviceName.ToLower() != "fw")
+                {
+                    // The readout area is set from the device's domain for argument 2, except on "fw".
+                    KArea area = kvlDXMDevice.get_ReadoutAreaDomain(2);
+                    kvlDXMDevice.ReadoutArea = area;
                 }
             }
-
-            // must be reset
-            if (deviceName.ToLower() != "fw")
+            catch (System.Exception)
             {
-                KBinningHV kvlBinning;
-
-                kvlBinning.hBinning = 1;
-                kvlBinning.vBinning = 1;
-
-                kvlDXMDevice.Binning = kvlBinning;
-            }
-
-			// check for yuv422 support
-            if (IsYUV422Source(kvlDeviceName,deviceName) 
-                && kvlDXMDevice.ColorCoding == 101)
-            {
-                kvlDXMDevice.ColorCoding = 51;
-            }
-			
-            if (deviceName.ToLower() != "fw")
-            {
-                // The readout area is set from the device's domain for argument 2, except on "fw".
-                KArea area = kvlDXMDevice.get_ReadoutAreaDomain(2);
-                kvlDXMDevice.ReadoutArea = area;
+                // A failed device read or write closes both devices before the error is passed on.
+                ((IConnection)camFilter.FilterImpl.DsFilter).Close();
+                ((IConnection)fgFilter.FilterImpl.DsFilter).Close();
+                throw;
             }
 
             // capture pin can connect
