@@ -58,8 +58,8 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
         }
 
         /// <summary>
-        /// Unlike the other settings, the device is written first and the local value afterwards,
-        /// so dependent properties are recomputed from what the device reports.
+        /// The device is written first and the local value afterwards, so dependent properties
+        /// are recomputed from what the device reports.
         /// </summary>
         public override KBinningHV Current
         {
@@ -75,12 +75,12 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                     {
                         if (device != null)
                         {
+                            // The dynamic link is released while the format changes and
+                            // restored only if this call released it, so an existing unlinked
+                            // state is kept; it is restored also when the write fails.
+                            bool unlinked = false;
                             try
                             {
-                                // The dynamic link is released while the format changes and
-                                // restored only if this call released it, so an existing unlinked
-                                // state is kept.
-                                bool unlinked = false;
                                 if (baseCtrl.dynLinkControl != null)
                                 {
                                     unlinked = baseCtrl.dynLinkControl.Unlink();
@@ -90,11 +90,6 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                                 // Must run after the device write, because every dependent value
                                 // is read back from the device.
                                 UpdateDependentProperties();
-
-                                if (unlinked && baseCtrl.dynLinkControl != null)
-                                {
-                                    baseCtrl.dynLinkControl.Link();
-                                }
                             }
                             catch (Exception ex)
                             {
@@ -108,10 +103,23 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                                     Logger.Write("BinningProperty", this.Name + " Value out of range: " + value.ToString(), Logger.LVL_MINOR);
                                     throw new ArgumentException(this.Name + " Value out of range: " + value.ToString(), ex);
                                 }
+                                if (!(ex is NotImplementedException))
+                                {
+                                    Logger.Write("BinningProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.LVL_WARNING);
+                                    throw;
+                                }
+                            }
+                            finally
+                            {
+                                if (unlinked && baseCtrl.dynLinkControl != null)
+                                {
+                                    baseCtrl.dynLinkControl.Link();
+                                }
                             }
                         } //if
-                        // Stored after the device attempt. Out-of-range errors are rethrown before
-                        // this line, so the rejected value is not stored.
+                        // Stored after the device attempt. Failed writes other than
+                        // NotImplementedException are rethrown before this line, so the rejected
+                        // value is not stored.
                         base.Current = value;
 
                         // Reads baseCtrl.Binning.Current, so it must come after the new value has
@@ -225,7 +233,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
         /// </summary>
         private void EnableDependentProperties()
         {
-            if (baseCtrl.IsColorCamera && baseCtrl.Binning != null && baseCtrl.ColorCoding != null)
+            if (baseCtrl != null && baseCtrl.IsColorCamera && baseCtrl.Binning != null && baseCtrl.ColorCoding != null)
             {
                 if (baseCtrl.Binning.Current.hBinning == Convert.ToByte(DXMEnums.BinningColorV21.binning1x) &&
                     baseCtrl.Binning.Current.vBinning == Convert.ToByte(DXMEnums.BinningColorV21.binning1x))

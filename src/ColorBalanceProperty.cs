@@ -79,8 +79,6 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                     // the UI re-applies the same value.
                     if (!this.Equals(value))
                     {
-                        base.Current = value;
-
                         // In UpdateMode the value is only mirrored locally and not sent to the
                         // device.
                         if (device != null && !UpdateMode)
@@ -103,8 +101,16 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                                     Logger.Write("ColorBalanceProperty", this.Name + " Value out of range: " + value.ToString(), Logger.LVL_MINOR);
                                     throw new ArgumentException(this.Name + " Value out of range: " + value.ToString(), ex);
                                 }
+                                if (!(ex is NotImplementedException))
+                                {
+                                    Logger.Write("ColorBalanceProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.LVL_WARNING);
+                                    throw;
+                                }
                             }
                         } //if
+                        // Stored after the device attempt, so a rejected or failed write leaves
+                        // it unchanged.
+                        base.Current = value;
                     } //if
                 } //if
             }

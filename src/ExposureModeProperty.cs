@@ -90,11 +90,12 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                     // For a signing camera the cached value is only updated after the device
                     // accepted the write; otherwise it is updated first and stays changed even if
                     // the write throws.
-                    if (!baseCtrl.IsSigningCamera)
+                    if (baseCtrl == null || !baseCtrl.IsSigningCamera)
                         base.Current = value;
 
 					if (device != null)
 					{
+                        bool reLink = false;
 						try
 						{
                             bool oldIsTriggered = (oldVal == 1 || oldVal == 2);
@@ -102,16 +103,19 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                             // True only when the change crosses between triggered (1, 2) and
                             // untriggered modes, for example 1 to 3; 1 to 2 is not linked.
                             bool isLinked = !(oldIsTriggered == newIsTriggered);
-                            bool reLink = false;
 
                             if (isLinked && (baseCtrl.dynLinkControl != null))
                             {
                                 // Unlink returns whether a link existed, so only an existing link
-                                // is restored afterwards.
+                                // is restored afterwards, also when the write fails.
                                 reLink = baseCtrl.dynLinkControl.Unlink();
                             }
 
 							device.ExposureMode = value;
+                            // Stored before the dependent update, which sets Trigger from the
+                            // new mode.
+                            if (baseCtrl.IsSigningCamera)
+                                base.Current = value;
                             UpdateDependentProperties();
 
                             if (isLinked)
@@ -121,11 +125,6 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                                 // fraction is truncated by the int cast.
                                 double waitTime = (((double)baseCtrl.ReadoutTime.Current) / ((double)baseCtrl.PixelClock.Current) * 1000.0);
                                 System.Threading.Thread.Sleep((int)waitTime);
-
-                                if (reLink && (baseCtrl.dynLinkControl != null))
-                                {
-                                    baseCtrl.dynLinkControl.Link();
-                                }
                             }
 						}
 						catch (Exception e)
@@ -147,8 +146,13 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                             Logger.Write("ExposureModeProperty", e.TargetSite.ToString()+": "+e.Message+ " \n" + e.StackTrace, LogLvl.ERROR);
                             throw;
 						}
-                        if (baseCtrl.IsSigningCamera)
-                            base.Current = value;
+						finally
+						{
+                            if (reLink && (baseCtrl.dynLinkControl != null))
+                            {
+                                baseCtrl.dynLinkControl.Link();
+                            }
+						}
 					}
 				}
 			}

@@ -76,28 +76,19 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 
 				if (!Equals(value))
 				{
-                    // The cached value is set before the write and stays changed if the device
-                    // rejects it.
-                    base.Current = value;
-
 					if (device != null)
 					{
+                        bool reLink = false;
 						try
 						{
-                            bool reLink = false;
                             // The link is dropped around the write and restored only if Unlink
-                            // reported one existed.
+                            // reported one existed, also when the write fails.
                             if (baseCtrl.dynLinkControl != null)
                             {
                                 reLink = baseCtrl.dynLinkControl.Unlink();
                             }
 
                             device.set_ExposureSequenceList(index, value);
-
-                            if (reLink && (baseCtrl.dynLinkControl != null))
-                            {
-                                baseCtrl.dynLinkControl.Link();
-                            }
 						}
 						catch (Exception e)
 						{
@@ -111,8 +102,23 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                                 Logger.Write("ExposureSequenceListProperty", Name + " Value out of range: " + value.ToString(), LogLvl.WARN);
                                 throw new ArgumentException(Name + " Value out of range: " + value.ToString(), e);
 							}
+							if (!(e is NotImplementedException))
+							{
+                                Logger.Write("ExposureSequenceListProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, LogLvl.ERROR);
+                                throw;
+							}
+						}
+						finally
+						{
+                            if (reLink && (baseCtrl.dynLinkControl != null))
+                            {
+                                baseCtrl.dynLinkControl.Link();
+                            }
 						}
 					}
+                    // Stored after the device attempt, so a rejected or failed write leaves the
+                    // cached value unchanged.
+                    base.Current = value;
 				}
 			}
 		}

@@ -93,10 +93,6 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 				// An equal value skips both the local store and the device write.
 				if (!this.Equals(value))
 				{
-					// The local value is stored before the device write, so on failure it still
-					// holds the new value.
-					base.Current = value;
-
 					if (device != null)
 					{
 						try
@@ -104,18 +100,12 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 							// Unlink the capture data if it exists.
 							if (baseCtrl.dynLinkControl != null)
 							{
-								// Capture is unlinked around the write; if the write throws, Link
-								// is never called.
+								// Capture is unlinked around the write and linked again below, also
+								// when the write throws.
 								baseCtrl.dynLinkControl.Unlink();
 							}
 
 							device.FrameMask = value;
-
-							// Link the capture data  if it exists.
-							if (baseCtrl.dynLinkControl != null)
-							{
-								baseCtrl.dynLinkControl.Link();
-							}
 
 							// Changing the frame mask can change the device frame timing, so the
 							// dependent value is read back afterwards.
@@ -130,9 +120,8 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 									exep.TargetSite.ToString() + ": " + exep.Message + " \n" + exep.StackTrace,
 										(short)Logger.Priority.DEBUG);
 							}
-							// Only ArgumentException is rethrown; other errors, including
-							// NotImplementedException, are logged or dropped and the setter
-							// returns.
+							// NotImplementedException is only logged; other errors are rethrown,
+							// ArgumentException with the rejected value.
 							if (exep is System.ArgumentException)
 							{
 								Logger.Write("FrameMaskProperty", this.Name + " Value out of range: " +
@@ -140,8 +129,26 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 								throw new ArgumentException(this.Name + " Value out of range: " +
 									value.ToString(), exep);
 							}
+							if (!(exep is System.NotImplementedException))
+							{
+								Logger.Write("FrameMaskProperty",
+									exep.TargetSite.ToString() + ": " + exep.Message + " \n" + exep.StackTrace,
+									(short)Logger.Priority.ERROR);
+								throw;
+							}
+						}
+						finally
+						{
+							// Link the capture data  if it exists.
+							if (baseCtrl.dynLinkControl != null)
+							{
+								baseCtrl.dynLinkControl.Link();
+							}
 						}
 					}
+					// The local value is stored after the device write, so a rejected or failed
+					// write leaves it unchanged.
+					base.Current = value;
 				}
 			}
 		}

@@ -72,9 +72,6 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 
 				if (!Equals(value))
 				{
-                    // The cached value is set before the write and not rolled back on failure.
-                    base.Current = value;
-
 					if (device != null)
 					{
 						try
@@ -94,8 +91,16 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                                 Logger.Write("IOModeProperty", Name + " Value out of range: " + value.ToString(), LogLvl.WARN);
                                 throw new ArgumentException(Name + " Value out of range: " + value.ToString(), e);
 							}
+							if (!(e is NotImplementedException))
+							{
+                                Logger.Write("IOModeProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, LogLvl.ERROR);
+                                throw;
+							}
 						}
 					}
+                    // Stored after the device attempt, so a rejected or failed write leaves the
+                    // cached value unchanged.
+                    base.Current = value;
 				}
 			}
 		}

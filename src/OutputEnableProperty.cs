@@ -86,10 +86,6 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 
 				if (!this.Equals(value))
 				{
-					// The local value is stored before the device write, so on failure it still
-					// holds the new value.
-					base.Current = value;
-
 					if (device != null)
 					{
 						try
@@ -104,12 +100,11 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 								Logger.Write("OutputEnableProperty",
 									exep.TargetSite.ToString() + ": " + exep.Message + " \n" + exep.StackTrace,
 										(short)Logger.Priority.DEBUG);
-								// After this, later sets are ignored even though the local value
-								// already changed.
+								// After this, later sets are ignored.
 								this.NotImplemented = true;
 							}
-							// Only ArgumentException is rethrown; other errors are swallowed and
-							// the setter returns.
+							// NotImplementedException is only logged; other errors are rethrown,
+							// ArgumentException with the rejected value.
 							if (exep is System.ArgumentException)
 							{
 								Logger.Write("OutputEnableProperty", this.Name + " Value out of range: " +
@@ -117,8 +112,18 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 								throw new ArgumentException(this.Name + " Value out of range: " +
 									value.ToString(), exep);
 							}
+							if (!(exep is System.NotImplementedException))
+							{
+								Logger.Write("OutputEnableProperty",
+									exep.TargetSite.ToString() + ": " + exep.Message + " \n" + exep.StackTrace,
+									(short)Logger.Priority.ERROR);
+								throw;
+							}
 						}
 					}
+					// The local value is stored after the device write, so a rejected or failed
+					// write leaves it unchanged.
+					base.Current = value;
 				}
 			}
 		}

@@ -74,11 +74,11 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 
                         if (device != null)
                         {
+                            // The dynamic link is released only for the device write and
+                            // restored only if this call released it, also when the write fails.
+                            bool unlinked = false;
                             try
                             {
-                                // The dynamic link is released only for the device write and
-                                // restored only if this call released it.
-                                bool unlinked = false;
                                 if (baseCtrl.dynLinkControl != null)
                                 {
                                     unlinked = baseCtrl.dynLinkControl.Unlink();
@@ -90,11 +90,6 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 
                                 //Update dependent properties
                                 UpdateDependentProperties();
-
-                                if (unlinked && baseCtrl.dynLinkControl != null)
-                                {
-                                    baseCtrl.dynLinkControl.Link();
-                                }
                             }
                             catch (NotImplementedException ex)
                             {
@@ -105,6 +100,13 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                             {
                                 Enabled = false;
                                 Logger.Write("ReadoutAreaProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.LVL_WARNING);
+                            }
+                            finally
+                            {
+                                if (unlinked && baseCtrl.dynLinkControl != null)
+                                {
+                                    baseCtrl.dynLinkControl.Link();
+                                }
                             }
                         } //if
                     } //if

@@ -68,10 +68,6 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 
 				if (!Equals(value))
 				{
-                    // The cached value changes before the write and is not rolled back if the
-                    // device throws.
-                    base.Current = value;
-
 					if (device != null)
 					{
 						try
@@ -91,8 +87,16 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                                 Logger.Write("TriggerProperty", Name + " Value out of range: " + value.ToString(), LogLvl.WARN);
                                 throw new ArgumentException(Name + " Value out of range: " + value.ToString(), e);
 							}
+							if (!(e is NotImplementedException))
+							{
+                                Logger.Write("TriggerProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, LogLvl.ERROR);
+                                throw;
+							}
 						}
 					}
+                    // Stored after the device attempt, so a rejected or failed write leaves the
+                    // cached value unchanged.
+                    base.Current = value;
 				}
 			}
 		}

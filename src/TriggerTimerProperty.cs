@@ -70,9 +70,6 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 
 				if (!Equals(value))
 				{
-                    // The cached value is updated even when the device write is skipped or fails.
-                    base.Current = value;
-
 					// While UpdateMode is set only the cached value changes, so refreshing from
 					// the device does not write back.
 					if (device != null && !UpdateMode)
@@ -93,8 +90,16 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                                 Logger.Write("TriggerTimerProperty", Name + " Value out of range: " + value.ToString(), LogLvl.WARN);
                                 throw new ArgumentException(Name + " Value out of range: " + value.ToString(), e);
 							}
+							if (!(e is NotImplementedException))
+							{
+                                Logger.Write("TriggerTimerProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, LogLvl.ERROR);
+                                throw;
+							}
 						}
 					}
+                    // Stored after the device attempt, so a rejected or failed write leaves the
+                    // cached value unchanged.
+                    base.Current = value;
 				}
 			}
 		}

@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using de.belderio.VideoLibrary;
 using de.belderio.VideoLibrary.Common;
+using de.belderio.VideoLibrary.Source.DXM;
 using de.belderio.VideoLibrary.Source.DXM.Controls;
 using Xunit;
 
@@ -94,6 +97,88 @@ namespace DXMControls.Tests
 			area.Current = new KArea();
 
 			Assert.Equal(def, area.Default);
+		}
+	}
+
+	/// <summary>Writes that the camera fails or that cross the camera's modes.</summary>
+	public class PropertyWriteTests
+	{
+		private static object[] Case(string setting, Action<DXMBaseControl> write)
+		{
+			return new object[] { setting, write };
+		}
+
+		/// <summary>The failed write is reported and leaves the cached value as the camera holds it.</summary>
+		private static void Fails<T>(KVL_Property<T> property, string member, T value)
+		{
+			T before = property.Current;
+			FailingDevice.Break(property, member);
+			Assert.Throws<IOException>(() => property.Current = value);
+			Assert.Equal(before, property.Current);
+		}
+
+		public static IEnumerable<object[]> FailedWrites()
+		{
+			KArea area = new KArea();
+			area.start.x = 8; area.start.y = 8; area.end.x = 647; area.end.y = 487;
+			KExposureTime exposure = new KExposureTime { exBase = 4, exCounter = 20 };
+			yield return Case("Binning", c => Fails(c.Binning, "set_Binning", new KBinningHV { hBinning = 2, vBinning = 2 }));
+			yield return Case("FrameMask", c => Fails(c.FrameMask, "set_FrameMask", area));
+			yield return Case("ExposureSequenceList", c => Fails(new ExposureSequenceListProperty(0, exposure, exposure, exposure, c), "set_ExposureSequenceList", exposure));
+			yield return Case("ColorBalanceRGB", c => Fails(c.ColorBalanceRGB, "set_ColorBalanceRGB", new KRgb { red = 100, green = 110, blue = 120 }));
+			yield return Case("IOMode", c => Fails(c.IOMode, "set_IOMode", (byte)3));
+			yield return Case("IOPort", c => Fails(c.IOPort, "set_IOPort", (byte)3));
+			yield return Case("OutputEnable", c => Fails(c.OutputEnable, "set_OutputEnable", !c.OutputEnable.Current));
+			yield return Case("Trigger", c => Fails(c.Trigger, "set_Trigger", !c.Trigger.Current));
+			yield return Case("TriggerTimer", c => Fails(c.TriggerTimer, "set_TriggerTimer", (ushort)500));
+			yield return Case("ExposureMode", c =>
+			{
+				FailingDevice.Break(c.ExposureMode, "set_ExposureMode");
+				Assert.Throws<IOException>(() => c.ExposureMode.Current = 3);
+			});
+			yield return Case("ReadoutArea", c =>
+			{
+				FailingDevice.Break(c.ReadoutArea, "set_ReadoutArea");
+				c.ReadoutArea.Current = area;
+			});
+		}
+
+		[Theory]
+		[MemberData(nameof(FailedWrites))]
+		public void FailedWriteIsReportedKeepsTheCachedValueAndRelinks(string setting, Action<DXMBaseControl> write)
+		{
+			using (Camera camera = new Camera())
+			{
+				write(camera.Control);
+
+				Assert.True(((DXMFilter)camera.Component.Filter).GraphDirector.State == GraphState.Run, setting + " left the camera unlinked");
+			}
+		}
+
+		[Fact]
+		public void ExposureModeSetsTriggerForTheNewModeOnASigningCamera()
+		{
+			using (Camera camera = new Camera("FG=MVG;CAM=DX40S-285CL"))
+			{
+				camera.Control.ExposureMode.Current = 3;
+				Assert.True(camera.Control.Trigger.Enabled);
+
+				camera.Control.ExposureMode.Current = 1;
+				Assert.False(camera.Control.Trigger.Enabled);
+			}
+		}
+
+		[Fact]
+		public void ValueOnlyModeAndBinningTakeANewValue()
+		{
+			ExposureModeProperty mode = new ExposureModeProperty(1);
+			BinningProperty binning = new BinningProperty(new KBinningHV { hBinning = 1, vBinning = 1 });
+
+			mode.Current = 3;
+			binning.Current = new KBinningHV { hBinning = 2, vBinning = 2 };
+
+			Assert.Equal(3, mode.Current);
+			Assert.Equal(2, binning.Current.hBinning);
 		}
 	}
 }
