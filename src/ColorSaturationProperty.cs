@@ -71,8 +71,6 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                     // Equal values are skipped, so no device write happens.
                     if (!this.Equals(value))
                     {
-                        base.Current = value;
-
                         if (device != null)
                         {
                             try
@@ -95,6 +93,8 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                                 }
                             }
                         } //if
+                        // Stored after the device attempt, so a rejected value is not kept.
+                        base.Current = value;
                     } //if
                 } //if
             }

@@ -101,9 +101,6 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                 // setting the same value twice causes no device access and no log entry.
                 if (base.Equals(value) == false)
                 {
-                    // The stored value changes before the device call, so a failed device write
-                    // leaves the new value here while the device may still hold the old one.
-                    base.Current = value;
                     if (signDevice != null)
                     {
                         try
@@ -113,8 +110,8 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                         }
                         catch (Exception ex)
                         {
-                            // Only NotImplementedException and ArgumentException are handled; any
-                            // other device failure is swallowed without logging.
+                            // NotImplementedException is only logged; any other device failure is
+                            // logged and rethrown.
                             if (ex is NotImplementedException)
                             {
                                 // Once set, NotImplemented makes every later set return at once,
@@ -130,8 +127,16 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                                 // device's reason.
                                 throw new ArgumentException(this.Name + ": " + value.ToString(), ex);
                             }
+                            if (!(ex is NotImplementedException))
+                            {
+                                LG.Write("SignatureDataTimeoutProperty", ex.TargetSite + ": " + ex.Message + " \n" + ex.StackTrace, 1);
+                                throw;
+                            }
                         }
                     }
+                    // Stored after the device call, so a failed device write leaves the old value
+                    // here, as the device holds it.
+                    base.Current = value;
                 }
             }
         }

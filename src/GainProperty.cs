@@ -614,6 +614,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 							{
 								Logger.Write("ExposureProperty", base.Name + " Value out of range: " + value.ToString(),
 									Logger.Categories.Error);
+								throw new ArgumentException(base.Name + " Value out of range: " + value.ToString(), ex);
 							}
 						}
 					}

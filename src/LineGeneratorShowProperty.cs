@@ -76,9 +76,6 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 
 				if (!Equals(value))
 				{
-                    // The cached value is set first and kept if the write fails.
-                    base.Current = value;
-
 					if (device != null)
 					{
 						try
@@ -98,8 +95,16 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                                 Logger.Write("LineGeneratorShowProperty", Name + " Value out of range: " + value.ToString(), LogLvl.WARN);
                                 throw new ArgumentException(Name + " Value out of range: " + value.ToString(), e);
 							}
+							if (!(e is NotImplementedException))
+							{
+                                Logger.Write("LineGeneratorShowProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, LogLvl.ERROR);
+                                throw;
+							}
 						}
 					}
+                    // Stored after the device attempt, so a rejected or failed write leaves the
+                    // cached value unchanged.
+                    base.Current = value;
 				}
 			}
 		}
