@@ -41,8 +41,10 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Acquire
             }
             set
             {
-                // Assigning the same component again adds a second AcquireEvent handler, so one
-                // snap would then save the file twice.
+                // The previous component's AcquireEvent handler is removed first, so one snap
+                // saves the file once.
+                if (IacqComponent != null)
+                    IacqComponent.AcquireEvent -= new AcquireEventHandler(this.AcquireEvent);
                 IacqComponent = value;
                 if (IacqComponent != null)
                 {
@@ -97,7 +99,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Acquire
                 Rectangle rect = new Rectangle(0, 0, rawbitmap.Width, rawbitmap.Height);
 
                 System.Drawing.Imaging.BitmapData sourceData = rawbitmap.LockBits(rect, System.Drawing.Imaging.ImageLockMode.ReadOnly, rawbitmap.PixelFormat);
-                System.Drawing.Imaging.BitmapData destData = rgbbitmap.LockBits(rect, System.Drawing.Imaging.ImageLockMode.ReadOnly, rgbbitmap.PixelFormat);
+                System.Drawing.Imaging.BitmapData destData = rgbbitmap.LockBits(rect, System.Drawing.Imaging.ImageLockMode.WriteOnly, rgbbitmap.PixelFormat);
 
 
                 ushort* sptr = (ushort*)sourceData.Scan0.ToPointer();
@@ -183,7 +185,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Acquire
             }
         }
 
-        private void SaveRawBitmap()
+        unsafe private void SaveRawBitmap()
         {
             if (rawbitmap == null)
                 return;
@@ -205,10 +207,10 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Acquire
                     int size = rawbitmap.Width * rawbitmap.Height * 2;
 
                     byte[] rawValues = new byte[size];
-                    // The array is not pinned here, so the address can become invalid if the
-                    // garbage collector moves the array during the copy.
-                    IntPtr src = Marshal.UnsafeAddrOfPinnedArrayElement(rawValues, 0);
-                    CopyMemory(src, sourceData.Scan0, size);
+                    // The array is pinned for the copy, so the garbage collector cannot move it
+                    // meanwhile.
+                    fixed (byte* dest = rawValues)
+                        CopyMemory((IntPtr)dest, sourceData.Scan0, size);
                     bw.Write(rawValues);
                 }
                 catch (Exception)

@@ -37,13 +37,14 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Acquire
 			get { return acqComponent; }
 			set
 			{
+				// A previously linked component loses its handler, so frames arrive once.
+				if ( acqComponent != null )
+					acqComponent.AcquireEvent -= new AcquireEventHandler( AcquireEvent );
 				acqComponent = value;
     
 				// Assigning null clears the link but leaves the button enabled.
 				if ( acqComponent != null )
 				{
-					// Each assignment adds another subscription; a previously linked component
-					// keeps its handler.
 					acqComponent.AcquireEvent += new AcquireEventHandler( AcquireEvent );
 					buttonSnap.Enabled = true;
 				}

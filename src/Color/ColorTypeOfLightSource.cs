@@ -60,6 +60,14 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Color
 		{
 			set
 			{
+				///
+				/// Let go of the previous component and its control first.
+				/// 
+				if (dxmComponent != null)
+				{
+					dxmComponent.ComponentState -= new de.belderio.VideoLibrary.Controls.ComponentStateEventHandler(DxmComponentStateChanged);
+					DxmComponentStateChanged(dxmComponent, new de.belderio.VideoLibrary.Controls.ComponentStateEventArgs(false));
+				}
 				dxmComponent = value;
 				if (dxmComponent != null)
 				{
@@ -218,6 +226,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Color
 		{
 			if (disposing)
 			{
+				Component = null;
 				if (components != null) 
 				{
 					components.Dispose();

@@ -506,6 +506,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Diagnostics {
 		}
 
 		private void UpdateGain() {
+			if (this.gainCtrl == null) return;
 			ListViewItem item = this.listView.FindItemWithText(resourceManager.GetString("gain"));
 			if (item != null) {
                 // Gain is shown as a linear share of 18 dB. Gain equal to Max shows 18.0 dB, and
@@ -773,13 +774,13 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Diagnostics {
 				int dySpot = Math.Abs(measureWindow.start.y - (aoi.end.y - aoi.start.y) / 4);
 				int dx2Spot = Math.Abs(measureWindow.end.x - (aoi.end.x - aoi.start.x) * 3 / 4);
 				int dy2Spot = Math.Abs(measureWindow.end.y - (aoi.end.y - aoi.start.y) * 3 / 4);
-				// Integral compares the window edges with the area edges, adjusted by 16. Because
-				// 16 is added, the start offsets pass only when the tolerance is at least 16,
-				// which needs an area width of 640 or more.
-				int dxIntegral = Math.Abs(measureWindow.start.x - aoi.start.x) + 16;
-				int dyIntegral = Math.Abs(measureWindow.start.y - aoi.start.y) + 16;
-				int dx2Integral = Math.Abs(measureWindow.end.x - aoi.end.x) - 16;
-				int dy2Integral = Math.Abs(measureWindow.end.y - aoi.end.y) - 16;
+				// Integral compares the window edges with the area edges, counted from zero like
+				// the window, adjusted by 16. Because 16 is added, the start offsets pass only
+				// when the tolerance is at least 16, which needs an area width of 640 or more.
+				int dxIntegral = Math.Abs(measureWindow.start.x) + 16;
+				int dyIntegral = Math.Abs(measureWindow.start.y) + 16;
+				int dx2Integral = Math.Abs(measureWindow.end.x - (aoi.end.x - aoi.start.x)) - 16;
+				int dy2Integral = Math.Abs(measureWindow.end.y - (aoi.end.y - aoi.start.y)) - 16;
 				// Spot is tested first, so a window that fits both rules is shown as Spot.
 				// Anything that fits neither is shown as Specific.
 				if (dxSpot <= spotExtension && dySpot <= spotExtension && dx2Spot <= spotExtension && dy2Spot <= spotExtension) {
@@ -1357,7 +1358,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Diagnostics {
 				if (DialogResult.OK == saveFileDialog1.ShowDialog()) {
 					this.dxmComponent.BaseCameraControl.SaveProfile(this.profilePropList, saveFileDialog1.FileName);
 					// Keeps the dialog's directory for the next save or load.
-					initialFileDir = saveFileDialog1.InitialDirectory;
+					initialFileDir = System.IO.Path.GetDirectoryName(saveFileDialog1.FileName);
 				}
 			}
 		}
@@ -1366,7 +1367,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Diagnostics {
 			openFileDialog1.InitialDirectory = initialFileDir;
 			if (DialogResult.OK == openFileDialog1.ShowDialog()) {
 				this.dxmComponent.BaseCameraControl.LoadProfile(openFileDialog1.FileName);
-				initialFileDir = openFileDialog1.InitialDirectory;
+				initialFileDir = System.IO.Path.GetDirectoryName(openFileDialog1.FileName);
 				// After a profile is loaded, measuring window 1 is set to match window 0, because
 				// the two windows are kept equal here.
 				this.dxmComponent.BaseCameraControl.MeasureWindow(1).Current = this.dxmComponent.BaseCameraControl.MeasureWindow(0).Current;

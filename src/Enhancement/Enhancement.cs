@@ -144,9 +144,12 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Enhancement
                 startContrast = IcontrastCtrl.Current;
                 // Setting Minimum before Maximum can briefly give Minimum greater than Maximum,
                 // for example when the camera minimum is above 255. TrackBar then raises Maximum
-                // to match.
+                // to match. The handler is off meanwhile, so a value clamped into the new range
+                // is not written to the camera.
+                trackBarWithLabel_Contrast.trackBar.ValueChanged -= new EventHandler(ContrastChanged);
                 trackBarWithLabel_Contrast.trackBar.Minimum = Convert.ToInt32(minContrast);
                 trackBarWithLabel_Contrast.trackBar.Maximum = Convert.ToInt32(maxContrast);
+                trackBarWithLabel_Contrast.trackBar.ValueChanged += new EventHandler(ContrastChanged);
 
                 UpdateContrast();
 
@@ -162,8 +165,10 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Enhancement
                 minBrightness = IbrightnessCtrl.Min;
                 maxBrightness = IbrightnessCtrl.Max;
                 startBrightness = IbrightnessCtrl.Current;
+                trackBarWithLabel_Brightness.trackBar.ValueChanged -= new EventHandler(BrightnessChanged);
                 trackBarWithLabel_Brightness.trackBar.Minimum = Convert.ToInt32(minBrightness);
                 trackBarWithLabel_Brightness.trackBar.Maximum = Convert.ToInt32(maxBrightness);
+                trackBarWithLabel_Brightness.trackBar.ValueChanged += new EventHandler(BrightnessChanged);
 
                 UpdateBrightness();
             }
@@ -182,8 +187,10 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Enhancement
                 minSharpness = IsharpnessCtrl.Min;
                 maxSharpness = IsharpnessCtrl.Max;
                 startSharpness = IsharpnessCtrl.Current;
+                trackBarWithLabel_Edges.trackBar.ValueChanged -= new EventHandler(SharpnessChanged);
                 trackBarWithLabel_Edges.trackBar.Minimum = Convert.ToInt32(minSharpness);
                 trackBarWithLabel_Edges.trackBar.Maximum = Convert.ToInt32(maxSharpness);
+                trackBarWithLabel_Edges.trackBar.ValueChanged += new EventHandler(SharpnessChanged);
 
                 UpdateSharpness();
             }

@@ -50,6 +50,12 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Gamma
             // are read when ComponentState reports initialization.
             set
             {
+                // The previous component and its control are let go of first.
+                if (dxmComponent != null)
+                {
+                    dxmComponent.ComponentState -= new ComponentStateEventHandler(DxmComponentStateChanged);
+                    DxmComponentStateChanged(dxmComponent, new ComponentStateEventArgs(false));
+                }
                 dxmComponent = value;
                 if (dxmComponent != null)
                 {
@@ -160,6 +166,8 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Gamma
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+                Component = null;
             if (disposing && (components != null))
             {
                 components.Dispose();

@@ -274,8 +274,8 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.LineGenerator
             switch (Convert.ToInt32(s.width))
             {
                 case 0:
-                    // Setting Checked here raises LineThicknessChanged, which writes the size back
-                    // to the camera. A width of 2 to 4 is therefore rewritten as 1.
+                    // Setting Checked here raises LineThicknessChanged, which writes nothing when
+                    // the button matches the camera's width, so a width of 2 to 4 stays.
                     radioButtonThin.Checked = true;
                     break;
                 default:
@@ -302,8 +302,9 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.LineGenerator
 
             // lineStyle and lineColor cache the selected reticle's values. LineStyleChanged and
             // LineColorChanged send both fields together, so the field that was not changed must
-            // come from this cache.
+            // come from this cache; both are set before any button is checked.
             lineStyle = l.style;
+            lineColor = l.color;
 
             switch (Convert.ToInt32(l.style))
             {
@@ -335,8 +336,6 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.LineGenerator
                 radioButtonG50.BackColor = System.Drawing.Color.DarkGray;
                 radioButtonG75.BackColor = System.Drawing.Color.LightGray;
             }
-
-            lineColor = l.color;
 
             // Any unknown colour value is shown as Black, and the cache still holds the raw value
             // until the user picks a colour.
@@ -432,28 +431,29 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.LineGenerator
             KPosition newValue;
             int x, y;
 
-            // The result is clamped into the new area. A position that falls outside after scaling
-            // is pinned to the nearest edge instead of being written out of range.
+            // The result is clamped into the new area, counted from zero like the positions. A
+            // position that falls outside after scaling is pinned to the nearest edge instead of
+            // being written out of range.
             x = Convert.ToInt32(oldValue.x * x_zoom - (x_offset * x_zoom));
 
-            if (x < currentAoi.start.x)
+            if (x < 0)
             {
-                x = currentAoi.start.x;
+                x = 0;
             }
-            else if (x > currentAoi.end.x)
+            else if (x > currentAoi.end.x - currentAoi.start.x)
             {
-                x = currentAoi.end.x;
+                x = currentAoi.end.x - currentAoi.start.x;
             }
 
             y = Convert.ToInt32(oldValue.y * y_zoom - (y_offset * y_zoom));
 
-            if (y < currentAoi.start.y)
+            if (y < 0)
             {
-                y = currentAoi.start.y;
+                y = 0;
             }
-            else if (y > currentAoi.end.y)
+            else if (y > currentAoi.end.y - currentAoi.start.y)
             {
-                y = currentAoi.end.y;
+                y = currentAoi.end.y - currentAoi.start.y;
             }
 
             // Copying oldValue first keeps any other fields of KPosition. Only x and y are
@@ -471,24 +471,24 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.LineGenerator
             oldValue = lgPos2Ctrl.Current;
             x = Convert.ToInt32(oldValue.x * x_zoom - (x_offset * x_zoom));
 
-            if (x < currentAoi.start.x)
+            if (x < 0)
             {
-                x = currentAoi.start.x;
+                x = 0;
             }
-            else if (x > currentAoi.end.x)
+            else if (x > currentAoi.end.x - currentAoi.start.x)
             {
-                x = currentAoi.end.x;
+                x = currentAoi.end.x - currentAoi.start.x;
             }
 
             y = Convert.ToInt32(oldValue.y * y_zoom - (y_offset * y_zoom));
 
-            if (y < currentAoi.start.y)
+            if (y < 0)
             {
-                y = currentAoi.start.y;
+                y = 0;
             }
-            else if (y > currentAoi.end.y)
+            else if (y > currentAoi.end.y - currentAoi.start.y)
             {
-                y = currentAoi.end.y;
+                y = currentAoi.end.y - currentAoi.start.y;
             }
 
             newValue = oldValue;
@@ -562,11 +562,11 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.LineGenerator
 
             if (radioButtonRet1.Checked)
             {
-                // ShowChanged has no null check. The checkbox is disabled only when both show
-                // controls are missing, so if just one is missing this write can hit a null field.
-                lgShow1Ctrl.Current = check.Checked;
+                // The write goes to the selected reticle's show control, if it has one.
+                if (lgShow1Ctrl != null)
+                    lgShow1Ctrl.Current = check.Checked;
             }
-            else
+            else if (lgShow2Ctrl != null)
             {
                 lgShow2Ctrl.Current = check.Checked;
             }
@@ -626,7 +626,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.LineGenerator
             {
                 RadioButton radioButton = sender as RadioButton;
 
-                if (radioButton.Checked)
+                if (radioButton.Checked && (lgSizeCtrl.Current.width == 0) != (radioButton == radioButtonThin))
                 {
                     // Only widths 0 and 1 are ever written. UpdateLgSize maps them back to Thin
                     // and Thick. Length is always sent as 0.

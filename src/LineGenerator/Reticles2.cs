@@ -602,8 +602,9 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.LineGenerator
                 enabled = lgStyle2Ctrl.Enabled;
             }
 
-            //Set lineStyle
+            //Set lineStyle and lineColor before the buttons, whose handlers send both
             lineStyle = configStyleRect.style;
+            lineColor = configStyleRect.color;
 
 			int iLineStyle = Convert.ToInt32(configStyleRect.style);
 
@@ -636,9 +637,6 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.LineGenerator
                 radioButtonG50.BackColor = System.Drawing.Color.DarkGray;
                 radioButtonG75.BackColor = System.Drawing.Color.LightGray;
             }
-
-            //Set lineColor
-            lineColor = configStyleRect.color;
 
 			int iColorIndex = Convert.ToInt32(configStyleRect.color);
 			// Indices 0..4 map to black, the three middle shades and white. Any other value shows
@@ -794,9 +792,9 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.LineGenerator
             int x = 0;
             int y = 0; 
 
-            // Only visible lines are moved. A hidden line keeps coordinates that belonged to the
-            // previous area.
-            if (lgShow1Ctrl.Current)
+            // Only visible lines are moved. A hidden line, or one without a show control, keeps
+            // coordinates that belonged to the previous area.
+            if (lgShow1Ctrl != null && lgShow1Ctrl.Current)
             {
                 KPosition configPos = lgPos1Ctrl.Current;
 
@@ -831,7 +829,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.LineGenerator
                 lgPos1Ctrl.Current = configPos;
             }
 
-            if (lgShow2Ctrl.Current)
+            if (lgShow2Ctrl != null && lgShow2Ctrl.Current)
             {
                 KPosition configPos = lgPos2Ctrl.Current;
 
@@ -868,19 +866,20 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.LineGenerator
         /// </summary>
         private void UpdateLgShow()
         {
-            if (radioButtonRet1.Checked)
+            // A line without a show control leaves the check box as it is and cannot be selected.
+            if (radioButtonRet1.Checked && lgShow1Ctrl != null)
             {
                 checkBoxShow.Checked = lgShow1Ctrl.Current;
                 checkBoxShow.Enabled = lgShow1Ctrl.Enabled;
             }
-            else
+            else if (!radioButtonRet1.Checked && lgShow2Ctrl != null)
             {
                 checkBoxShow.Checked = lgShow2Ctrl.Current;
                 checkBoxShow.Enabled = lgShow2Ctrl.Enabled;
             }
 
-            radioButtonRet1.Enabled = lgShow1Ctrl.Enabled;
-            radioButtonRet2.Enabled = lgShow2Ctrl.Enabled;
+            radioButtonRet1.Enabled = lgShow1Ctrl != null && lgShow1Ctrl.Enabled;
+            radioButtonRet2.Enabled = lgShow2Ctrl != null && lgShow2Ctrl.Enabled;
         }
 
         #endregion
@@ -950,8 +949,6 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.LineGenerator
                 if (lgShow1Ctrl != null)
                 {
                     lgShow1Ctrl.PropertyChanged += new KVL_PropertyEventHandler(LgShowChangedEvent);
-                    // UpdateLgShow reads both show controls whichever line is selected, so it
-                    // needs lgShow2Ctrl as well as lgShow1Ctrl.
                     UpdateLgShow();
                 }
 
@@ -1116,10 +1113,15 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.LineGenerator
         }
 
         /// <summary>
-        /// This needs aoiCtrl to be set and uses the current readout area.
+        /// This uses the current readout area and does nothing without aoiCtrl.
         /// </summary>
         private void CenterClick(object sender, EventArgs e)
         {
+            if (aoiCtrl == null)
+            {
+                return;
+            }
+
             // get window coords
             currentAoi = aoiCtrl.Current;
 
@@ -1146,11 +1148,12 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.LineGenerator
 
             if (radioButtonRet1.Checked)
             {
-                // The show state goes to the control of the selected line. Changing checkBoxShow
-                // from UpdateLgShow also comes here and writes back the same value.
-                lgShow1Ctrl.Current = cb.Checked;
+                // The show state goes to the control of the selected line, if it has one. Changing
+                // checkBoxShow from UpdateLgShow also comes here and writes back the same value.
+                if (lgShow1Ctrl != null)
+                    lgShow1Ctrl.Current = cb.Checked;
             }
-            else
+            else if (lgShow2Ctrl != null)
             {
                 lgShow2Ctrl.Current = cb.Checked;
             }
@@ -1200,14 +1203,16 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.LineGenerator
             {
                 RadioButton rb = sender as RadioButton;
 
-                if (rb.Checked)
+                // A button checked for the kind of width the device already has, as UpdateLgSize
+                // does, writes nothing, so a device width of 2 to 4 stays.
+                if (rb.Checked && (lgSizeCtrl.Current.width == 0) != (rb == radioButtonThin))
                 {
                     KSizeLG config = new KSizeLG();
 
                     if (rb == radioButtonThin)
                     {
                         // Thick always writes width 1, so a larger width read from the device is
-                        // replaced once the user picks a button again.
+                        // replaced once the user picks Thin and then Thick again.
                         config.width = Convert.ToByte(0);
                     }
                     else if (rb == radioButtonThick)

@@ -82,12 +82,22 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.MeasureWindow
 		private void UpdateMeasureWindow()
 		{
 			KArea m = m_MeasureWindowCtrl[0].Current;
-			this.numericUpDownMwX.Value = m.start.x;
-			this.numericUpDownMwY.Value = m.start.y;
 			// Writing these boxes raises their ValueChanged events. The events write back through
-			// SetNewArea only while m_SpecificEnabled is true.
-			this.numericUpDownMwW.Value = m.end.x - m.start.x + 1;
-			this.numericUpDownMwH.Value = m.end.y - m.start.y + 1;
+			// SetNewArea only while m_SpecificEnabled is true, so it is cleared meanwhile: a box
+			// written before the others would send a half-updated window.
+			bool specific = this.m_SpecificEnabled;
+			this.m_SpecificEnabled = false;
+			try
+			{
+				this.numericUpDownMwX.Value = m.start.x;
+				this.numericUpDownMwY.Value = m.start.y;
+				this.numericUpDownMwW.Value = m.end.x - m.start.x + 1;
+				this.numericUpDownMwH.Value = m.end.y - m.start.y + 1;
+			}
+			finally
+			{
+				this.m_SpecificEnabled = specific;
+			}
 			// Enabling follows the camera only in Specific mode. In the other modes
 			// EnableSpecificControls keeps the boxes disabled.
 			if (this.m_SpecificEnabled == true)
@@ -122,8 +132,10 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.MeasureWindow
 		private void UpdateCurrentAoi()
 		{
 			// Only Spot and Integral windows follow the readout area. A Specific window keeps its
-			// coordinates when the area changes.
-			if (this.m_SpecificEnabled == false)
+			// coordinates when the area changes, but the new area is still kept.
+			if (this.m_SpecificEnabled == true)
+				m_CurrentAoi = m_AoiCtrl.Current;
+			else
 			{
 				KArea aoi = m_CurrentAoi;
 				// An old area with zero or negative extent returns here before any division, so it
@@ -249,7 +261,9 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.MeasureWindow
 				if (m_MeasureWindowCtrl[1] != null)
 				{
 					m_MeasureWindowCtrl[1].PropertyChanged += new KVL_PropertyEventHandler(MeasureWindowChangedEvent);
-					UpdateMeasureWindow();
+					// The boxes show slot 0, so they are left alone without it.
+					if (m_MeasureWindowCtrl[0] != null)
+						UpdateMeasureWindow();
 				}
 
 				// Position editing needs both window slots, since every write goes to both.
@@ -269,7 +283,8 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.MeasureWindow
 					// The readout area is cached so that UpdateCurrentAoi can scale by comparing
 					// the old size with the new one.
 					m_CurrentAoi = m_AoiCtrl.Current;
-					UpdateRadioButtons();
+					if (m_MeasureWindowCtrl[0] != null)
+						UpdateRadioButtons();
 				}
 
 			}
@@ -279,7 +294,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.MeasureWindow
 		private void UpdateRadioButtons()
 		{
 			// This reads m_MeasureWindowCtrl[0] without a null check. GetControls calls it only
-			// after the readout area was found.
+			// after the readout area and window slot 0 were found.
 			KArea aoi = m_CurrentAoi;
 			// The tolerance is one fiftieth of the area width. For 0..999 this gives 999/50 = 19
 			// pixels, and it is used for both axes.
@@ -292,10 +307,11 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.MeasureWindow
 			int diffEndX_sm = System.Math.Abs(m_MeasureWindowCtrl[0].Current.end.x - (aoi.end.x - aoi.start.x)*3/4);
 			int diffEndY_sm = System.Math.Abs(m_MeasureWindowCtrl[0].Current.end.y - (aoi.end.y - aoi.start.y)*3/4);
 
-			int diffStartX_im = System.Math.Abs(m_MeasureWindowCtrl[0].Current.start.x - aoi.start.x);
-			int diffStartY_im = System.Math.Abs(m_MeasureWindowCtrl[0].Current.start.y - aoi.start.y);
-			int diffEndX_im = System.Math.Abs(m_MeasureWindowCtrl[0].Current.end.x - aoi.end.x);
-			int diffEndY_im = System.Math.Abs(m_MeasureWindowCtrl[0].Current.end.y - aoi.end.y);
+			// Integral runs from zero to the extent, as MesaureWindowModeChanged writes it.
+			int diffStartX_im = System.Math.Abs(m_MeasureWindowCtrl[0].Current.start.x);
+			int diffStartY_im = System.Math.Abs(m_MeasureWindowCtrl[0].Current.start.y);
+			int diffEndX_im = System.Math.Abs(m_MeasureWindowCtrl[0].Current.end.x - (aoi.end.x - aoi.start.x));
+			int diffEndY_im = System.Math.Abs(m_MeasureWindowCtrl[0].Current.end.y - (aoi.end.y - aoi.start.y));
 
 			// Spot is tested before Integral, so a window that matches both is shown as Spot. A
 			// window that matches neither is taken as Specific.

@@ -559,7 +559,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Measurement
                 {
                     lgPos2Ctrl.PropertyChanged += new KVL_PropertyEventHandler(LgPosChangedEvent);
                 }
-                if ((lgPos1Ctrl == null) && (lgPos2Ctrl == null))
+                if ((lgPos1Ctrl != null) && (lgPos2Ctrl != null))
                 {
                     UpdateDistances();
                 }
@@ -780,6 +780,11 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Measurement
 
         private void comboBoxCalibrations_SelectedIndexChanged(object sender, EventArgs e)
         {
+            // Removing or clearing the selected item leaves no item selected.
+            if (comboBoxCalibrations.SelectedItem == null)
+            {
+                return;
+            }
             string calibID = comboBoxCalibrations.SelectedItem.ToString();
 
             foreach (CalibrationStruct calib in calibrationList)
@@ -858,8 +863,10 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Measurement
 				myStreamWriter.Close();
 				myFileStream.Close();
 			}
-			catch (Exception)
+			catch (Exception ex)
 			{
+				Logger.Write("Measurement", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, LogLvl.ERROR);
+				throw;
 			}
 		}
 

@@ -2,12 +2,19 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
+using de.belderio.KCC;
 using de.belderio.VideoLibrary.Common;
 using de.belderio.VideoLibrary.Preview;
+using de.belderio.VideoLibrary.Source.DXM.Controls;
+using de.belderio.VideoLibrary.Source.DXM.Controls.Color;
+using de.belderio.VideoLibrary.Source.DXM.Controls.Diagnostics;
+using de.belderio.VideoLibrary.Source.DXM.Controls.LineGenerator;
 using de.belderio.VideoLibrary.Source.DXM.Controls.Measurement;
 using DXMDemo;
 using Xunit;
+using MeasureWindowPanel = de.belderio.VideoLibrary.Source.DXM.Controls.MeasureWindow.MeasureWindow;
 
 namespace DXMControls.Tests
 {
@@ -56,6 +63,119 @@ namespace DXMControls.Tests
 		}
 
 		[Fact]
+		public void ReticlePanelsKeepTheCameraLineWidthTheyShowAsThick()
+		{
+			using (Camera camera = new Camera())
+			{
+				camera.Control.LineGeneratorSize.Current = new KSizeLG { width = 3 };
+				using (Reticles2 reticles2 = new Reticles2 { Component = camera.Component })
+				using (Reticles reticles = new Reticles { Component = camera.Component })
+				{
+					Assert.True(Window.Get<RadioButton>(reticles2, "radioButtonThick").Checked);
+					Assert.Equal(3, camera.Device.LGSize.width);
+				}
+			}
+		}
+
+		[Fact]
+		public void PanelsSetUpOnACameraLackingSomeControls()
+		{
+			using (Camera camera = new Camera())
+			{
+				Window.Get<Array>(camera.Control, "m_lgShow").SetValue(null, 1);
+				Window.Get<Array>(camera.Control, "m_measureWindow").SetValue(null, 0);
+				camera.Control.LineGeneratorShow(0).Current = true;
+				KArea area = camera.Control.ReadoutArea.Current;
+				using (Reticles2 reticles2 = new Reticles2 { Component = camera.Component })
+				using (new MeasureWindowPanel { Component = camera.Component })
+				{
+					area.end.x = area.start.x + (area.end.x - area.start.x) / 2;
+					camera.Control.ReadoutArea.Current = area;
+
+					Assert.True(Window.Get<CheckBox>(reticles2, "checkBoxShow").Checked);
+					Assert.Equal(area, camera.Device.ReadoutArea);
+				}
+			}
+		}
+
+		[Fact]
+		public void ReticlePanelsIgnoreShowAndCenterWhileTheCameraIsClosed()
+		{
+			using (Window w = new Window())
+			{
+				w.Form.Camera.Profile = null;
+
+				Window.Get<CheckBox>(w.Form.Reticles2, "checkBoxShow").Checked ^= true;
+				Window.Get<CheckBox>(w.Form.Reticles, "checkBoxShow").Checked ^= true;
+				w.Click(w.Form.Reticles2, "buttonCenter");
+
+				w.Form.Camera.Profile = MainForm.DefaultProfile;
+			}
+		}
+
+		[Fact]
+		public void MeasureWindowModesFollowTheReadoutArea()
+		{
+			using (Window w = new Window())
+			{
+				var control = w.Form.Camera.BaseCameraControl;
+				Window.Get<RadioButton>(w.Form.MeasureWindow, "radioButtonSpecific").Checked = true;
+				control.LineGeneratorPosition(0).Current = new KPosition { x = 10, y = 10 };
+				control.ReadoutArea.Current = new KArea { start = { x = 100, y = 100 }, end = { x = 899, y = 699 } };
+				Window.Get<RadioButton>(w.Form.MeasureWindow, "radioButtonIntegral").Checked = true;
+				ListView list = Window.Get<ListView>(w.Form.Persistency, "listView");
+				Func<string> mode = () => list.FindItemWithText("Measure window mode").SubItems[1].Text;
+
+				Assert.Equal(new KArea { end = { x = 799, y = 599 } }, w.Device.get_MeasureWindow(0));
+				Assert.Equal(new KPosition(), w.Device.get_LGPosition(0));
+				using (var panel = new MeasureWindowPanel { Component = w.Form.Camera })
+					Assert.True(Window.Get<RadioButton>(panel, "radioButtonIntegral").Checked);
+				Assert.True(Window.Wait(() => mode() == "Integral"), mode());
+			}
+		}
+
+		[Fact]
+		public void CameraChangingASpecificMeasureWindowIsNotWrittenBackHalfway()
+		{
+			using (Window w = new Window())
+			{
+				var control = w.Form.Camera.BaseCameraControl;
+				Window.Get<RadioButton>(w.Form.MeasureWindow, "radioButtonSpecific").Checked = true;
+				KArea area = control.ReadoutArea.Current;
+				KArea corner = new KArea { start = { x = area.end.x - area.start.x - 49, y = 0 }, end = { x = area.end.x - area.start.x, y = 49 } };
+
+				control.MeasureWindow(0).Current = corner;
+
+				Assert.Equal(corner, w.Device.get_MeasureWindow(0));
+				Assert.Equal(50, (int)Window.Get<NumericUpDown>(w.Form.MeasureWindow, "numericUpDownMwW").Value);
+			}
+		}
+
+		[Fact]
+		public void PersistencyRefreshesWithoutAGainControl()
+		{
+			using (Camera camera = new Camera())
+			{
+				typeof(DXMBaseControl).GetField("m_gain", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(camera.Control, null);
+				using (Persistency panel = new Persistency { Component = camera.Component })
+					typeof(Persistency).GetMethod("timerTick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(panel, new object[] { null, EventArgs.Empty });
+			}
+		}
+
+		[Fact]
+		public void LightSourcePanelLetsGoOfTheCameraWhenDisposedOrReassigned()
+		{
+			using (Camera camera = new Camera())
+			{
+				ColorTypeOfLightSource panel = new ColorTypeOfLightSource { Component = camera.Component };
+				panel.Component = camera.Component;
+				panel.Dispose();
+
+				Assert.False(camera.Control.LightSource.HasEventHandler());
+			}
+		}
+
+		[Fact]
 		public void CalibrationIsStoredPerSerialAndReadBackAfterReopening()
 		{
 			using (Window w = new Window())
@@ -97,6 +217,35 @@ namespace DXMControls.Tests
 				Assert.Equal(before == 0 ? 3 : before + 1, File.ReadAllLines(file).Length);
 				Window.Get<List<CalibrationStruct>>(w.Form.Measurement, "calibrationList").Clear();
 			}
+		}
+
+		[Fact]
+		public void MeasurementRemovesTheSelectedCalibrationAndReportsAFailedSave()
+		{
+			string blocked = Path.GetTempFileName();
+			using (Window w = new Window())
+			{
+				List<CalibrationStruct> list = Window.Get<List<CalibrationStruct>>(w.Form.Measurement, "calibrationList");
+				ComboBox calibrations = Window.Get<ComboBox>(w.Form.Measurement, "comboBoxCalibrations");
+				Window.Get<CheckBox>(w.Form.Reticles, "checkBoxShow").Checked = true;
+				Window.Get<RadioButton>(w.Form.Reticles, "radioButtonRet2").Checked = true;
+				Window.Get<CheckBox>(w.Form.Reticles, "checkBoxShow").Checked = true;
+				foreach (string name in new[] { "one", "two" })
+				{
+					list.Add(new CalibrationStruct { identification = name, unit = "mm", pixelsPerUnit = 2 });
+					calibrations.SelectedIndex = calibrations.Items.Add(name);
+				}
+
+				w.Click(w.Form.Measurement, "buttonRemoveCalib");
+				Assert.Equal("one", Assert.Single(list).identification);
+				Assert.Equal("one", calibrations.SelectedItem);
+
+				w.Form.Measurement.AppParams = new AppParams { measurementStorageFolder = Path.Combine(blocked, "sub"), measurementStorageName = "m.txt" };
+				calibrations.SelectedIndex = calibrations.Items.Add("one");
+				Assert.ThrowsAny<IOException>(() => w.Click(w.Form.Measurement, "buttonSaveMeasurement"));
+				list.Clear();
+			}
+			File.Delete(blocked);
 		}
 
 		[Fact]
