@@ -90,9 +90,8 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                 if (!base.Equals(value))
                 {
                     // The cached value is updated before the device write. If the write fails, the
-                    // cache still holds the new value. Exceptions other than
-                    // NotImplementedException and ArgumentException are logged nowhere and
-                    // swallowed.
+                    // cache still holds the new value; errors other than NotImplementedException
+                    // are passed on to the caller.
                     base.Current = value;
 
                     if (device != null)
@@ -116,6 +115,11 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                                 // The rejected value is reported to the caller, with the driver's
                                 // exception kept as the inner exception.
                                 throw new ArgumentException(base.Name + " Value out of range: " + value.ToString(), ex);
+                            }
+                            if (!(ex is NotImplementedException))
+                            {
+                                Logger.Write("LineGeneratorPositionProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.TYPE_ERROR);
+                                throw;
                             }
                         }
                     }
@@ -214,6 +218,11 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                                 Logger.Write("GammaIndexProperty", base.Name + " Value out of range: " + value.ToString(), Logger.TYPE_ERROR);
                                 throw new ArgumentException(base.Name + " Value out of range: " + value.ToString(), ex);
                             }
+                            if (!(ex is NotImplementedException))
+                            {
+                                Logger.Write("GammaIndexProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.TYPE_ERROR);
+                                throw;
+                            }
                         }
                     }
                 }
@@ -291,16 +300,13 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                         try
                         {
                             // The packet size can only be changed with the video link taken down.
-                            // The order is unlink, write, then link again.
+                            // The order is unlink, write, then link again in the finally below, so
+                            // the link also comes back when the write fails.
                             if (baseCtrl.dynLinkControl != null)
                             {
                                 baseCtrl.dynLinkControl.Unlink();
                             }
                             device.PacketSize = value;
-                            if (baseCtrl.dynLinkControl != null)
-                            {
-                                baseCtrl.dynLinkControl.Link();
-                            }
                             // The driver may adjust the requested size, so the value it actually
                             // applied is read back and cached instead of the requested one.
                             value = device.PacketSize;
@@ -325,6 +331,18 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                             {
                                 Logger.Write("PacketSizeProperty", base.Name + " Value out of range: " + value.ToString(), Logger.TYPE_ERROR);
                                 throw new ArgumentException(base.Name + " Value out of range: " + value.ToString(), ex);
+                            }
+                            if (!(ex is NotImplementedException))
+                            {
+                                Logger.Write("PacketSizeProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.TYPE_ERROR);
+                                throw;
+                            }
+                        }
+                        finally
+                        {
+                            if (baseCtrl.dynLinkControl != null)
+                            {
+                                baseCtrl.dynLinkControl.Link();
                             }
                         }
                     }
@@ -547,9 +565,10 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                     base.Current = value;
 
                     // The cooling interface is fetched from the control again on every set, so a
-                    // handle attached after construction is still used. This setter dereferences
-                    // baseCtrl and so needs the control-based constructor.
-                    cooling = baseCtrl.dxmCoolingControl;
+                    // handle attached after construction is still used. A value-only or
+                    // deserialized instance has no control, so only its cached value changes.
+                    if (baseCtrl != null)
+                        cooling = baseCtrl.dxmCoolingControl;
                     if (cooling != null)
                     {
                         try
@@ -568,6 +587,11 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                             {
                                 Logger.Write("CoolingModeProperty", base.Name + ": " + value.ToString(), Logger.TYPE_WARNING);
                                 throw new ArgumentException(base.Name + ": " + value.ToString(), ex);
+                            }
+                            if (!(ex is NotImplementedException))
+                            {
+                                Logger.Write("CoolingModeProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.TYPE_ERROR);
+                                throw;
                             }
                         }
                     }
@@ -747,6 +771,11 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                                 Logger.Write("CoolingModeProperty", base.Name + ": " + value.ToString(), Logger.TYPE_WARNING);
                                 throw new ArgumentException(base.Name + ": " + value.ToString(), ex);
                             }
+                            if (!(ex is NotImplementedException))
+                            {
+                                Logger.Write("SlowScanProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.TYPE_ERROR);
+                                throw;
+                            }
                         }
                     }
                 }
@@ -858,6 +887,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 
                     if (signDevice != null)
                     {
+                        bool logResult = false;
                         try
                         {
                             // Modes 1 and 2 add extra data to each image, and other modes do not.
@@ -866,7 +896,6 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                             bool oldExtraResData = ((oldVal == 1) || (oldVal == 2));
                             bool newExtraResData = ((value == 1) || (value == 2));
                             bool resDataChanges = (oldExtraResData != newExtraResData);
-                            bool logResult = false;
 
                             // The video link is dropped before the mode is written because the
                             // frame size may change underneath it. logResult stays false when the
@@ -878,16 +907,6 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                             }
                             signDevice.SignatureMode = value;
                             Logger.Write("SignatureModeProperty", "SetSignatureMode " + value.ToString(), Logger.TYPE_INFO);
-
-                            if (resDataChanges)
-                            {
-                                // The link is restored only if Unlink reported success, so a link
-                                // that was never taken down is not linked twice.
-                                if (logResult && (baseCtrl.dynLinkControl != null))
-                                {
-                                    baseCtrl.dynLinkControl.Link();
-                                }
-                            }
 
                             // Image size and readout area are re-read only after a successful
                             // unlink. That means they are refreshed only when the extra-data group
@@ -915,6 +934,21 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                             {
                                 Logger.Write("SignatureModeProperty", base.Name + ": " + value.ToString(), Logger.TYPE_WARNING);
                                 throw new ArgumentException(base.Name + ": " + value.ToString(), ex);
+                            }
+                            if (!(ex is NotImplementedException))
+                            {
+                                Logger.Write("SignatureModeProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.TYPE_ERROR);
+                                throw;
+                            }
+                        }
+                        finally
+                        {
+                            // The link is restored only if Unlink reported success, so a link
+                            // that was never taken down is not linked twice; it also comes back
+                            // when the write or the refresh throws.
+                            if (logResult && (baseCtrl.dynLinkControl != null))
+                            {
+                                baseCtrl.dynLinkControl.Link();
                             }
                         }
                     }
@@ -987,6 +1021,11 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                             {
                                 Logger.Write("SignatureDataDateTimeProperty", base.Name + ": " + value.ToString(), Logger.TYPE_WARNING);
                                 throw new ArgumentException(base.Name + ": " + value.ToString(), ex);
+                            }
+                            if (!(ex is NotImplementedException))
+                            {
+                                Logger.Write("SignatureDataDateTimeProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.TYPE_ERROR);
+                                throw;
                             }
                         }
                     }

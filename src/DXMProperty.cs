@@ -85,9 +85,6 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                 // Equal values are skipped, so the device is not written when nothing has changed.
                 if (!base.Equals(value))
                 {
-                    // The cache is updated before the device write, so it keeps the new value even
-                    // when the write throws.
-                    base.Current = value;
                     if (device != null)
                     {
                         try
@@ -97,8 +94,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                        catch (Exception ex)
                         {
                             // A NotImplementedException from the write makes all later writes
-                            // return early. Exceptions that are neither this nor an
-                            // ArgumentException are dropped without logging.
+                            // return early. Any other error is logged and rethrown.
                             if (ex is NotImplementedException)
                             {
                                 Logger.Write("ExtSerialPortBaudrateProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.DebugLevels.EXCEPTION);
@@ -108,12 +104,19 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                             {
                                 Logger.Write("ExtSerialPortBaudrateProperty", this.Name + " Value out of range: " + value.ToString(), Logger.DebugLevels.HARD_ERROR);
                                 // Range errors from the device are logged as hard errors and
-                                // rethrown to the caller with the property name and value, while
-                                // the cached value is already changed.
+                                // rethrown to the caller with the property name and value.
                                 throw new ArgumentException(this.Name + " Value out of range: " + value.ToString(), ex);
+                            }
+                            if (!(ex is NotImplementedException))
+                            {
+                                Logger.Write("ExtSerialPortBaudrateProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.DebugLevels.HARD_ERROR);
+                                throw;
                             }
                         }
                     }
+                    // Stored after the device attempt, so a rejected or failed write leaves the
+                    // cached value alone.
+                    base.Current = value;
                 }
             }
         }
@@ -188,8 +191,6 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                 }
                 if (!base.Equals(value))
                 {
-                    // The cached string is updated before it is sent to the device.
-                    base.Current = value;
                     if (device != null)
                     {
                         try
@@ -208,8 +209,16 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                                 Logger.Write("ExtSerialDataProperty", this.Name + " Value out of range: " + value.ToString(), Logger.DebugLevels.HARD_ERROR);
                                 throw new ArgumentException(this.Name + " Value out of range: " + value.ToString(), ex);
                             }
+                            if (!(ex is NotImplementedException))
+                            {
+                                Logger.Write("ExtSerialDataProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.DebugLevels.HARD_ERROR);
+                                throw;
+                            }
                         }
                     }
+                    // The cached string is updated after it is sent to the device, so data that
+                    // was not sent is not kept.
+                    base.Current = value;
                 }
             }
         }
@@ -284,7 +293,6 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                 // The pattern is written to the device only when it differs from the cached value.
                 if (!base.Equals(value))
                 {
-                    base.Current = value;
                     if (device != null)
                     {
                         try
@@ -303,8 +311,16 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                                 Logger.Write("PatternGeneratorProperty", this.Name + " Value out of range: " + value.ToString(), Logger.DebugLevels.HARD_ERROR);
                                 throw new ArgumentException(this.Name + " Value out of range: " + value.ToString(), ex);
                             }
+                            if (!(ex is NotImplementedException))
+                            {
+                                Logger.Write("PatternGeneratorProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.DebugLevels.HARD_ERROR);
+                                throw;
+                            }
                         }
                     }
+                    // Stored after the device attempt, so a rejected or failed write leaves the
+                    // cached value alone.
+                    base.Current = value;
                 }
             }
         }
@@ -562,20 +578,22 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 
                 if (execute)
                 {
-                    // The cached value is stored before the device write. If the write throws, the
-                    // cache keeps the new value.
-                    base.Current = value;
+                    // Without a device the value is only cached; with one it is stored after the
+                    // device write, so a rejected or failed write leaves the cached value alone.
+                    if (device == null)
+                        base.Current = value;
                     if (device != null)
                     {
+                        bool run=false;
                         try
                         {
-                            bool run=false;
                             // The graph link is removed before the device's color coding changes.
                             // Unlink's result records whether the link must be restored
                             // afterwards.
                             if(baseCtrl.dynLinkControl!=null)
                                 run=baseCtrl.dynLinkControl.Unlink();
                             device.ColorCoding = value;
+                            base.Current = value;
                             // Dependent properties are enabled or disabled for the new format
                             // before their values are refreshed from the device.
                             EnableDependentProperties();
@@ -583,19 +601,12 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                             // format change, because the device may report different values for
                             // the new coding.
                             UpdateDependentProperties();
-                            // The link is restored only if Unlink reported it had been active, so
-                            // a graph that was unlinked before the change stays unlinked. If any
-                            // step between Unlink and here throws, this line is never reached and
-                            // the link stays removed.
-                            if (run && baseCtrl.dynLinkControl != null)
-                                baseCtrl.dynLinkControl.Link();
                         }
                        catch (Exception ex)
                         {
                             // A NotImplementedException from the write marks the property as not
-                            // implemented, so every later write returns early. Exceptions other
-                            // than NotImplementedException and ArgumentException are dropped
-                            // without logging.
+                            // implemented, so every later write returns early. Any other error is
+                            // logged and rethrown.
                             if (ex is NotImplementedException)
                             {
                                 Logger.Write("ColorCodingProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.DebugLevels.EXCEPTION);
@@ -605,10 +616,22 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                             {
                                 Logger.Write("ColorCodingProperty", this.Name + " Value out of range: " + value.ToString(), Logger.DebugLevels.HARD_ERROR);
                                 // The ArgumentException is rethrown with the property name and
-                                // value after being logged as a hard error, and the cached value
-                                // is left as set above.
+                                // value after being logged as a hard error.
                                 throw new ArgumentException(this.Name + " Value out of range: " + value.ToString(), ex);
                             }
+                            if (!(ex is NotImplementedException))
+                            {
+                                Logger.Write("ColorCodingProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.DebugLevels.HARD_ERROR);
+                                throw;
+                            }
+                        }
+                        finally
+                        {
+                            // The link is restored only if Unlink reported it had been active, so
+                            // a graph that was unlinked before the change stays unlinked; it is
+                            // also restored when the write or a dependent update throws.
+                            if (run && baseCtrl.dynLinkControl != null)
+                                baseCtrl.dynLinkControl.Link();
                         }
                     }
                 }
