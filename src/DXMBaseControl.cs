@@ -159,8 +159,8 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 
         /// <summary>
         /// Order matters: identity is read first because every later branch depends on devName and
-        /// the function-model version. A failure while reading identity is logged and rethrown, but
-        /// later failures are only logged, which leaves the remaining fields null.
+        /// the function-model version. A failure while reading identity or building the main
+        /// property block is logged and rethrown; one in the signing block is only logged.
         /// </summary>
         public void FillDeviceProperties()
         {
@@ -353,10 +353,13 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                 this.m_exposure = new ExposureProperty(minExpTime, maxExpTime, expTimeStep, this);
                 this.m_aet      = new AETProperty(true, this);
                 this.m_exposureMode = new ExposureModeProperty(typeof(DXMEnums.ExpMode), Convert.ToByte(DXMEnums.ExpMode.FreeRunningParallel), this);
-                // The sequence-mode range is 0 to 32, but m_exposureSequenceList is never created
-                // here. ExposureSequenceList(index) and profile restore of list entries would
-                // therefore meet a null array.
+                // The sequence-mode range is 0 to 32, with one list entry per step of the sequence.
                 this.m_exposureSequenceMode = new ExposureSequenceModeProperty((byte)0, (byte)32, (byte)0, this);
+                this.m_exposureSequenceList = new ExposureSequenceListProperty[32];
+                for (int i = 0; i < this.m_exposureSequenceList.Length; i++)
+                {
+                    this.m_exposureSequenceList[i] = new ExposureSequenceListProperty(i, minExpTime, maxExpTime, minExpTime, this);
+                }
 
                 this.m_trigger = new TriggerProperty(false, this);
                 this.m_triggerTimer = new TriggerTimerProperty((ushort)0, (ushort)1000, (ushort)1, (ushort)1, this);
@@ -396,7 +399,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                     defaultBinningMono.vBinning = Convert.ToByte(DXMEnums.BinningMono.binning1x);
                     this.m_binning = new BinningProperty(typeof(DXMEnums.BinningMono), defaultBinningMono, this);
                 }
-                // Colour-balance limits: minimum 0 for each channel, default 127 and maximum 64,
+                // Colour-balance limits: minimum 0 for each channel, maximum 127 and default 64,
                 // passed in that order.
                 KRgb balCol0 = new KRgb();
                 byte bal0 = Convert.ToByte(0);
@@ -558,9 +561,10 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
             }
             catch (System.Exception ex)
             {
-                // Any failure after the identity block is only logged, so every property after the
-                // one that failed stays null and later code can meet null fields.
+                // Rethrown like a failure in the identity block, so no control is built with the
+                // properties after the failing one left null.
                 Logger.Write("DXMBaseControl", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, (short)1);
+                throw;
             }
 
             if (isSigningCamera == true)
@@ -654,9 +658,8 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                         }
                     }
 
-                    // These index straight into m_measureValues and m_temperatureStatus; if
-                    // construction failed before these arrays were built, the access throws and
-                    // the catch below logs it every tick.
+                    // These index straight into m_measureValues and m_temperatureStatus, which
+                    // construction always builds or else fails.
                     if ((this.m_measureValues[(int)DXMEnums.MeasureValueIndex.W0pc] != null) && this.m_measureValues[(int)DXMEnums.MeasureValueIndex.W0pc].HasEventHandler())
                     {
                         this.m_measureValues[(int)DXMEnums.MeasureValueIndex.W0pc].Current = this.dxm2Control.get_MeasureValues((int)DXMEnums.MeasureValueIndex.W0pc);

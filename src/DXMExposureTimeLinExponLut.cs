@@ -98,9 +98,9 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
             
             if (secValue < factValue)
             {
-                // Linear part maps 1 µs to index 1, while the table holds 1 µs at index 0, so the
-                // result is one step above the table entry.
-                return Convert.ToInt32(secValue * 1e6);
+                // Linear part: the table holds 1 µs at index 0, so n µs is at index n - 1; times
+                // under 1 µs stay at index 0.
+                return Math.Max(0, Convert.ToInt32(secValue * 1e6) - 1);
             }
             else
             {

@@ -163,9 +163,10 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                 pos = propName.IndexOf('_', 0);
                 if (pos > 0)
                 {
-                    // propIndex is set but indexType is not, so the getter of String still writes
-                    // this value without its index suffix.
+                    // indexType is set with propIndex, so the getter of String writes the index
+                    // suffix back.
                     propIndex = Convert.ToInt32(propName.Substring(pos + 1));
+                    indexType = typeof(int);
                     propName = propName.Substring(0, pos);
                 }
                 string typeString = "";

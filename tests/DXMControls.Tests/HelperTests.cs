@@ -1,7 +1,11 @@
 using System;
 using System.IO;
 using System.Runtime.InteropServices;
+using de.belderio.VideoLibrary;
+using de.belderio.VideoLibrary.Common;
 using de.belderio.VideoLibrary.Helpers;
+using de.belderio.VideoLibrary.Source.DXM;
+using de.belderio.VideoLibrary.Source.DXM.Controls;
 using Xunit;
 
 namespace DXMControls.Tests
@@ -87,6 +91,91 @@ namespace DXMControls.Tests
 			Assert.Equal(12.35, ini.ReadDouble("Calibration B", "PixelsPerUnit_1", -1));
 			ini.Close();
 			Directory.Delete(Path.GetDirectoryName(path), true);
+		}
+
+		[Theory]
+		[InlineData("LGShow_1, Boolean, True")]
+		[InlineData("MeasureWindow_0, KArea, 0, 0, 1359, 1023")]
+		public void IndexedPropertyTextKeepsItsIndex(string text)
+		{
+			PropertyValue value = new PropertyValue();
+			value.String = text;
+
+			Assert.Equal(text, value.String);
+		}
+
+		[Fact]
+		public void LinearExposureTimesMapBackToTheirIndex()
+		{
+			DXMExposureTimeLinExponLUT lut = new DXMExposureTimeLinExponLUT(DXM_SENSORTYPES.DXM_ST_SONY_ICX285);
+
+			for (int i = 0; i < 40; i++)
+				Assert.Equal(i, lut.ToIndexValue(lut[i]));
+			Assert.Equal(4, lut.ToIndexValue(1, 5));
+		}
+
+		[Fact]
+		public void FailedWritesKeepTheCacheAndPassTheErrorOn()
+		{
+			using (Camera camera = new Camera())
+			{
+				DXMBaseControl control = camera.Control;
+				FailingDevice.Break(control.ExtSerialBaudrate, "set_ExtSerialPortBaudrate");
+				FailingDevice.Break(control.ExtSerialData, "set_ExtSerialData");
+				FailingDevice.Break(control.PatternGenerator, "set_PatternGenerator");
+				FailingDevice.Break(control.ColorCoding, "set_ColorCoding");
+				byte baud = control.ExtSerialBaudrate.Current, pattern = control.PatternGenerator.Current, coding = control.ColorCoding.Current;
+				string data = control.ExtSerialData.Current;
+
+				Assert.Throws<IOException>(() => control.ExtSerialBaudrate.Current = 4);
+				Assert.Throws<IOException>(() => control.ExtSerialData.Current = "unsent");
+				Assert.Throws<IOException>(() => control.PatternGenerator.Current = 1);
+				Assert.Throws<IOException>(() => control.ColorCoding.Current = 51);
+
+				Assert.Equal(baud, control.ExtSerialBaudrate.Current);
+				Assert.Equal(data, control.ExtSerialData.Current);
+				Assert.Equal(pattern, control.PatternGenerator.Current);
+				Assert.Equal(coding, control.ColorCoding.Current);
+				Assert.Equal(GraphState.Run, ((DXMFilter)camera.Component.Filter).GraphDirector.State);
+			}
+		}
+
+		[Fact]
+		public void FailedFormatWritesRelinkTheVideo()
+		{
+			using (Camera camera = new Camera("FG=MVG;CAM=DX40S-285CL"))
+			{
+				DXMFilter filter = (DXMFilter)camera.Component.Filter;
+				FailingDevice.Break(camera.Control.PacketSize, "set_PacketSize");
+				FailingDevice.Break(camera.Control.SignatureMode, "set_SignatureMode", "signDevice");
+
+				Assert.Throws<IOException>(() => camera.Control.PacketSize.Current = 2048);
+				Assert.Equal(GraphState.Run, filter.GraphDirector.State);
+				byte mode = camera.Control.SignatureMode.Current;
+				Assert.Throws<IOException>(() => camera.Control.SignatureMode.Current = (byte)(mode == 0 ? 1 : 0));
+				Assert.Equal(GraphState.Run, filter.GraphDirector.State);
+			}
+		}
+
+		[Fact]
+		public void ExposureSequenceEntriesReachTheCamera()
+		{
+			using (Camera camera = new Camera())
+			{
+				KExposureTime time = new KExposureTime { exBase = 4, exCounter = 20 };
+				camera.Control.ExposureSequenceList(3).Current = time;
+
+				Assert.Equal(time, camera.Device.get_ExposureSequenceList(3));
+			}
+		}
+
+		[Fact]
+		public void ValueOnlyCoolingModeKeepsTheValue()
+		{
+			CoolingModeProperty mode = new CoolingModeProperty((byte)0);
+			mode.Current = 1;
+
+			Assert.Equal(1, mode.Current);
 		}
 	}
 }
