@@ -62,10 +62,15 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
 				return dxmComponent;
 			}
 			// Subscribes to state changes before checking Initialized, so a component that
-			// initializes later still fills the panel; assigning the same component twice adds a
-			// second handler.
+			// initializes later still fills the panel; the previous component and its camera
+			// controls are let go first.
 			set
 			{
+				if (dxmComponent != null)
+				{
+					dxmComponent.ComponentState -= new de.belderio.VideoLibrary.Controls.ComponentStateEventHandler(DxmComponentStateChanged);
+					DxmComponentStateChanged(dxmComponent, new de.belderio.VideoLibrary.Controls.ComponentStateEventArgs(false));
+				}
 				dxmComponent = value;
 				if (dxmComponent != null)
 				{
@@ -246,6 +251,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
 		{
 			if( disposing )
 			{
+				Component = null;
 				if(components != null)
 				{
 					components.Dispose();

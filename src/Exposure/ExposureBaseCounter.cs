@@ -26,6 +26,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
         private int startValue = 0;
         
         private byte oldExposureBase;
+        private bool updateState = false;
         private uint pixelClock;
 
         /// <summary>
@@ -59,9 +60,14 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
         {
             // Assigning a component subscribes to its state changes. If it is already initialized,
             // the camera properties are read at once; otherwise DxmComponentStateChanged reads
-            // them later.
+            // them later. The previous component and its camera properties are let go first.
             set
             {
+                if (dxmComponent != null)
+                {
+                    this.dxmComponent.ComponentState -= new ComponentStateEventHandler(DxmComponentStateChanged);
+                    DxmComponentStateChanged(dxmComponent, new ComponentStateEventArgs(false));
+                }
                 dxmComponent = value;
 
                 if (dxmComponent != null)
@@ -113,10 +119,10 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
                     // filled on the first pass.
                     this.oldExposureBase = exposureCtrl.Max.exBase;
 
-                    // Combo item positions are used directly as base numbers in CounterChanged,
-                    // BaseChanged and UpdateExposure, so item N must stand for base N.
+                    // Combo item N stands for base Min + N in CounterChanged, BaseChanged and
+                    // UpdateExposure; the list runs up to and including the max base.
                     comboBox_Base.Items.Clear();
-                    for (int pos = exposureCtrl.Min.exBase; pos < exposureCtrl.Max.exBase; pos++)
+                    for (int pos = exposureCtrl.Min.exBase; pos <= exposureCtrl.Max.exBase; pos++)
                     {
                         switch (pos)
                         {
@@ -214,7 +220,11 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
                     // Base 0 counts clock periods. For example, a 40 MHz pixel clock and a counter
                     // of 400 give 400 / 40,000,000 = 0.00001 s.
                     case 0:
-                        pixelClock = pixelClockCtrl.Current;
+                        // If the pixel clock property is missing, the last known clock is used.
+                        if (pixelClockCtrl != null)
+                        {
+                            pixelClock = pixelClockCtrl.Current;
+                        }
                         // A pixel clock of 0 gives an infinite value here, because this is double
                         // division and no exception is thrown.
                         value = 1.0 / pixelClock;
@@ -250,13 +260,14 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
 
 
 
-            // Setting the track bar value here raises ValueChanged, so CounterChanged runs and
-            // writes the counter with the old base; the base set next from the same camera value
-            // writes both again.
+            // Counter and base are set with updateState raised, so CounterChanged and BaseChanged
+            // do not write a mix of the new counter and the old base back to the camera.
             KExposureTime current = exposureCtrl.Current;
+            updateState = true;
             trackBarWithLabel_Counter.trackBar.Value = Convert.ToInt32(current.exCounter);
 
-            comboBox_Base.SelectedIndex = (int)current.exBase;
+            comboBox_Base.SelectedIndex = (int)current.exBase - exposureCtrl.Min.exBase;
+            updateState = false;
             // The base is recorded only after the text and selection have been updated, so the
             // next call can tell whether the base changed.
             oldExposureBase = exposureCtrl.Current.exBase;
@@ -453,16 +464,17 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
 
         /// <summary>
         /// Sends the chosen counter together with the selected base. Nothing is sent while no base
-        /// is selected, for example while the combo is still being filled.
+        /// is selected, for example while the combo is still being filled, or while the panel
+        /// follows the camera.
         /// </summary>
         private void CounterChanged(object sender, EventArgs e)
         {
             TrackBar tb = sender as TrackBar;
             if (exposureCtrl != null)
             {
-                if (comboBox_Base.SelectedIndex == -1) return;
+                if (comboBox_Base.SelectedIndex == -1 || updateState) return;
                 KExposureTime setValue = new KExposureTime();
-                setValue.exBase = Convert.ToByte(comboBox_Base.SelectedIndex);
+                setValue.exBase = Convert.ToByte(comboBox_Base.SelectedIndex + exposureCtrl.Min.exBase);
                 setValue.exCounter = Convert.ToUInt32(tb.Value);
                 exposureCtrl.Current = setValue;
             }
@@ -477,9 +489,9 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
             ComboBox cb = sender as ComboBox;
             if (exposureCtrl != null)
             {
-                if (cb.SelectedIndex == -1) return;
+                if (cb.SelectedIndex == -1 || updateState) return;
                 KExposureTime setValue = new KExposureTime();
-                setValue.exBase = Convert.ToByte(cb.SelectedIndex);
+                setValue.exBase = Convert.ToByte(cb.SelectedIndex + exposureCtrl.Min.exBase);
                 setValue.exCounter = Convert.ToUInt32(this.trackBarWithLabel_Counter.trackBar.Value);
                 exposureCtrl.Current = setValue;
 
@@ -537,6 +549,10 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
         /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                Component = null;
+            }
             if (disposing && (this.components != null))
             {
                 this.components.Dispose();

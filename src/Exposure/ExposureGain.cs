@@ -96,11 +96,15 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
             }
             set 
             {
+                // The previous component and its gain control are let go first.
+                if (this.dxmComponent != null)
+                {
+                    this.dxmComponent.ComponentState -= DxmComponentStateChanged;
+                    DxmComponentStateChanged(this.dxmComponent, new de.belderio.VideoLibrary.Controls.ComponentStateEventArgs(false));
+                }
                 this.dxmComponent = value;
                 if (dxmComponent != null)
                 {
-                    // Each assignment adds another state handler; it is not removed from a
-                    // previously assigned component.
                     this.dxmComponent.ComponentState += DxmComponentStateChanged;
                     // A component that is already initialised will not raise the state event
                     // again, so the controls are fetched here directly.
@@ -227,6 +231,10 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
         /// </summary>
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                Component = null;
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();

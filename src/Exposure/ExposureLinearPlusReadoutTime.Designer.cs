@@ -13,6 +13,10 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
         /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                Component = null;
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();

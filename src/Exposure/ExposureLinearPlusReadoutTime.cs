@@ -33,6 +33,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
 
         private int startValue = 0;
         private byte oldExposureBase = 0;
+        private bool updateState = false;
         #endregion
 
         #region event sink methods
@@ -125,12 +126,17 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
 
             set
             {
+                // The previous component and its camera controls are let go first, so setting
+                // the same component twice does not deliver each state change twice.
+                if(dxmComponent != null)
+                {
+                    dxmComponent.ComponentState -= new de.belderio.VideoLibrary.Controls.ComponentStateEventHandler(DxmComponentStateChanged);
+                    DxmComponentStateChanged(dxmComponent, new de.belderio.VideoLibrary.Controls.ComponentStateEventArgs(false));
+                }
                 dxmComponent = value;
 
                 if(dxmComponent != null)
                 {
-                    // Subscribed on every assignment, so setting the same component twice delivers
-                    // each state change twice.
                     dxmComponent.ComponentState += new de.belderio.VideoLibrary.Controls.ComponentStateEventHandler(DxmComponentStateChanged);
 
                     // If the component is not yet initialized, DxmComponentStateChanged fetches
@@ -239,7 +245,9 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
                 this.labelMinExpTime.Text = linExpTimeCtrl.Min.ToString("0.00000 s");
                 this.labelMaxExpTime.Text = linExpTimeCtrl.Max.ToString("0.00000 s");
 
-                // Set Trackbar current values.
+                // Set Trackbar current values. updateState stops ExposureTimeChanged from writing
+                // the capped or rounded trackbar value back to the camera.
+                updateState = true;
                 try
                 {
                     int curVal = 0;
@@ -251,12 +259,11 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
                     else
                         curVal = Convert.ToInt32(linExpTimeCtrl.Current * 100000);
 
-                    // Setting Value raises ValueChanged, which writes the same time back to the
-                    // camera through ExposureTimeChanged.
                     this.trackBarWithLabelCounter.trackBar.Value = curVal;
                     this.trackBarWithLabelCounter.textBox.Text = (Convert.ToDouble(curVal) / 100000).ToString("0.00000 s");
                 }
                 catch (Exception) { }
+                updateState = false;
             }
             else if (paramType == "MinValue")
             {
@@ -289,6 +296,13 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
 
         private void UpdateExposureMode()
         {
+            // Camera events can arrive on a worker thread; the update is rerun on the UI thread.
+            if (this.radioButtonFreeRunP.InvokeRequired)
+            {
+                Invoke(new UpdateDelegate(UpdateExposureMode));
+                return;
+            }
+
             radioButtonFreeRunP.Enabled = expModeCtrl.Enabled;
             radioButtonFreeRunS.Enabled = expModeCtrl.Enabled;
             radioButtonResetRestart.Enabled = expModeCtrl.Enabled;
@@ -321,6 +335,13 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
 
         private void UpdateReadoutTime()
         {
+            // Camera events can arrive on a worker thread; the update is rerun on the UI thread.
+            if (this.textBoxReadoutTime.InvokeRequired)
+            {
+                Invoke(new UpdateDelegate(UpdateReadoutTime));
+                return;
+            }
+
             if ((readoutTimeCtrl != null) && (pixelClockCtrl != null))
             {
                 UInt32 pixelClock = pixelClockCtrl.Current;
@@ -336,6 +357,13 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
 
         private void UpdatePixelClock()
         {
+            // Camera events can arrive on a worker thread; the update is rerun on the UI thread.
+            if (this.textBoxPixelClock.InvokeRequired)
+            {
+                Invoke(new UpdateDelegate(UpdatePixelClock));
+                return;
+            }
+
             if (pixelClockCtrl != null)
             {
                 UInt32 pixelClock = pixelClockCtrl.Current;
@@ -425,7 +453,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
         {
             TrackBar sel = sender as TrackBar;
        
-            if(linExpTimeCtrl != null)
+            if(linExpTimeCtrl != null && !updateState)
             {
                 // Ticks to seconds, e.g. 2500 -> 0.025 s.
                 double tmp = Convert.ToDouble(sel.Value) / 100000;
@@ -443,6 +471,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
 
         #region delegates
         private delegate void UpdateExposureDelegate1(string paramType);
+        private delegate void UpdateDelegate();
         #endregion
 
            

@@ -118,15 +118,13 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure {
         // depends on it.
         dxmExpTimeControl.ExpTimeLUT.ReadoutTime = readoutTime;
         int val = dxmExpTimeControl.ExpTimeLUT.ToIndexValue(kExpTime.exBase, kExpTime.exCounter);
-        // An index above the slider range is clamped without setting updateState, so this
-        // assignment still runs SetExpTime and writes the clamped value back to the camera.
+        // updateState marks a value pushed from the camera, so ExpTimeChanged skips SetExpTime
+        // and does not write it, or the slider maximum an index above the range is clamped to,
+        // back to the camera.
+        updateState = true;
         if(val > trackBarWithLabel_Time.trackBar.Maximum) trackBarWithLabel_Time.trackBar.Value = trackBarWithLabel_Time.trackBar.Maximum;
         else {
-          // updateState marks a value pushed from the camera, so ExpTimeChanged skips SetExpTime
-          // and does not write the same value back to the camera.
-          updateState = true;
           trackBarWithLabel_Time.trackBar.Value = val;
-          updateState = false;
         }
         if(expModeCtrl != null) {
           // Both trigger pulse modes map to one of the trigger radio buttons; the stored logical
@@ -143,11 +141,12 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure {
           }
           else {
             dxmExpTimeControl.ExpTimeLUT.TriggerMode = false;
-            // Checking a radio button raises ExpModeChanged, which writes the mode and exposure
-            // back to the camera.
+            // Checked with updateState raised, so ExpModeChanged returns early and does not write
+            // the mode and exposure back to the camera.
             radioButtonFreeRunning.Checked = true;
           }
         }
+        updateState = false;
       }
       trackBarWithLabel_Time.Enabled = exposureCtrl.Enabled;
     }
@@ -185,9 +184,14 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure {
       get {
         return dxmComponent;
       }
-      // Handlers are added on every assignment and never removed here, so assigning the same
-      // component again subscribes twice.
+      // The previous component and its camera controls are let go before the new one is
+      // subscribed, so assigning a component again does not subscribe twice.
       set {
+        if(dxmComponent != null) {
+          dxmComponent.ComponentState -= new ComponentStateEventHandler(DxmComponentStateChanged);
+          dxmComponent.ImageReceive -= new DXMComponent.ImageReceiveHandler(ExposureStartedEvent);
+          DxmComponentStateChanged(dxmComponent, new ComponentStateEventArgs(false));
+        }
         dxmComponent = value;
         if(dxmComponent != null) {
           dxmComponent.ComponentState += new ComponentStateEventHandler(DxmComponentStateChanged);
@@ -292,6 +296,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure {
     }
 
     private void ExpModeChanged(object sender, EventArgs e) {
+      if(updateState) return;
       RadioButton rbCurrent = (sender as RadioButton);
       // CheckedChanged fires for the button being cleared as well; only the newly checked button
       // acts.
@@ -386,6 +391,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure {
     }
 
     protected override void Dispose(bool disposing) {
+      if(disposing) Component = null;
       if(disposing && (components != null)) {
         components.Dispose();
       }

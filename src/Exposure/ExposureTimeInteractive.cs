@@ -38,6 +38,10 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
         private ushort max = 511;
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                Component = null;
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();
@@ -290,18 +294,19 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
             {
                 dxmExpTimeControl.ExpTimeLUT.ReadoutTime = readoutTime;
                 int lutIndex = dxmExpTimeControl.ExpTimeLUT.ToIndexValue((byte)kExpTime.exBase, kExpTime.exCounter);
+                // updateState stops trackBarTime_ValueChanged from writing this value, or the
+                // slider maximum it is capped to, back to the camera, so a camera change does not
+                // echo back as a new camera write.
+                updateState = true;
                 if (lutIndex > trackBarTime.Maximum)
                 {
                     trackBarTime.Value = trackBarTime.Maximum;
                 }
                 else
                 {
-                    // updateState stops trackBarTime_ValueChanged from writing this value back to
-                    // the camera, so a camera change does not echo back as a new camera write.
-                    updateState = true;
                     trackBarTime.Value = lutIndex;
-                    updateState = false;
                 }
+                updateState = false;
                 
                 if (expModeCtrl != null)
                 {
@@ -363,6 +368,13 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
             get { return dxmComponent; }
             set
             {
+                // The previous component and its camera controls are let go first.
+                if (dxmComponent != null)
+                {
+                    dxmComponent.ComponentState -= new de.belderio.VideoLibrary.Controls.ComponentStateEventHandler(DxmComponentStateChanged);
+                    dxmComponent.ImageReceive -= new DXMComponent.ImageReceiveHandler(ExposureStartedEvent);
+                    DxmComponentStateChanged(dxmComponent, new de.belderio.VideoLibrary.Controls.ComponentStateEventArgs(false));
+                }
                 dxmComponent = value;
                 if (dxmComponent != null)
                 {
@@ -690,7 +702,13 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
             {
                 return;
             }
-            double timeVal = Convert.ToDouble(unit2);
+            // Text that is no number, such as a lone separator or several of them, changes
+            // nothing either.
+            double timeVal;
+            if (!double.TryParse(unit2, out timeVal))
+            {
+                return;
+            }
             if (unit.ToLower() == "µs")
             {
                 timeVal /= 1e+6;
@@ -708,7 +726,9 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
             KExposureTime exTime = new KExposureTime();
             bool freeRunning;
             // A counter of 0 is rejected, e.g. "0.4 µs" rounds to counter 0 at the 1 µs base.
-            if (TimeToCameraValues(timeVal, out exTime.exBase, out exTime.exCounter, out freeRunning) && exTime.exCounter > 0)
+            // Without an open camera there are no controls to write to.
+            if (dxmExpTimeControl != null && exposureCtrl != null && expModeCtrl != null &&
+                TimeToCameraValues(timeVal, out exTime.exBase, out exTime.exCounter, out freeRunning) && exTime.exCounter > 0)
             {
                 if (!dxmExpTimeControl.ExpTimeLUT.TriggerMode)
                 {

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using de.belderio.VideoLibrary.Common;
 using de.belderio.VideoLibrary.Controls.General;
 using de.belderio.VideoLibrary.Source.DXM;
+using de.belderio.VideoLibrary.Source.DXM.Controls.Exposure;
 using DXMDemo;
 using Xunit;
 
@@ -126,11 +127,61 @@ namespace DXMControls.Tests
 				Window.Get<Button>(timePanel, "buttonSetTime").PerformClick();
 				KExposureTime set = w.Device.Exposure;
 
-				text.Text = "abc";
-				Window.Get<Button>(timePanel, "buttonSetTime").PerformClick();
+				foreach (string typed in new[] { "abc", ". ms", "1.2.3 ms" })
+				{
+					text.Text = typed;
+					Window.Get<Button>(timePanel, "buttonSetTime").PerformClick();
+				}
 
 				Assert.Equal(0.0375, w.Form.Camera.BaseCameraControl.DxmLinearExposureTime.Current, 4);
 				Assert.Equal(set, w.Device.Exposure);
+
+				// With the camera closed a typed time changes nothing.
+				w.Form.Camera.Profile = null;
+				text.Text = "5 ms";
+				Window.Get<Button>(timePanel, "buttonSetTime").PerformClick();
+			}
+		}
+
+		[Theory]
+		[InlineData("2 s", 2.0)]
+		[InlineData("300 s", 300.0)]
+		public void PanelsWriteNoCameraExposureBackToIt(string typed, double seconds)
+		{
+			using (Window w = new Window())
+			{
+				// Opening leaves the camera's 10 ms; a long typed time is not capped by another panel.
+				Assert.Equal(0.010, w.Form.Camera.BaseCameraControl.DxmLinearExposureTime.Current, 6);
+				object timePanel = Window.Get<object>(w.Form.Exposure, "exposureTimeInteractiveControl");
+				Window.Get<TextBox>(timePanel, "textBoxTime").Text = typed;
+				Window.Get<Button>(timePanel, "buttonSetTime").PerformClick();
+
+				Assert.Equal(seconds, w.Form.Camera.BaseCameraControl.DxmLinearExposureTime.Current, 4);
+			}
+		}
+
+		[Fact]
+		public void BaseCounterPanelOffersEveryBaseAndWritesOnlyWhatTheUserPicks()
+		{
+			using (Window w = new Window())
+			{
+				ExposureBaseCounter panel = w.Form.ExposureBaseCounter;
+				ComboBox bases = Window.Get<ComboBox>(panel, "comboBox_Base");
+				Window.Get<RadioButton>(panel, "radioButtonFrs").Checked = true;
+				bases.SelectedIndex = 7;
+				Assert.Equal(7, w.Device.Exposure.exBase);
+
+				// Another panel sets base and counter at once; this panel writes nothing in between.
+				var exposure = w.Form.Camera.BaseCameraControl.Exposure;
+				var seen = new System.Collections.Generic.List<KExposureTime>();
+				exposure.PropertyChanged += delegate { seen.Add(exposure.Current); };
+				w.Form.Camera.BaseCameraControl.DxmLinearExposureTime.Current = 0.0375;
+				Assert.All(seen, e => Assert.Equal(exposure.Current, e));
+
+				// Without a pixel clock property, base 0 keeps the last known clock.
+				typeof(ExposureBaseCounter).GetField("pixelClockCtrl", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(panel, null);
+				bases.SelectedIndex = 0;
+				Assert.Equal(0, w.Device.Exposure.exBase);
 			}
 		}
 
@@ -149,6 +200,66 @@ namespace DXMControls.Tests
 
 				Window.Get<TrackBarWithLabel>(w.Form.ExposureLinear, "trackBarWithLabelCounter").trackBar.Value = 1500;
 				Assert.Equal(0.015, linear.Current, 5);
+			}
+		}
+
+		/// <summary>Runs the change on another thread, as the camera's refresh does, while the window keeps pumping.</summary>
+		private static Exception OnCameraThread(Action change)
+		{
+			Exception error = null;
+			Thread camera = new Thread(() =>
+			{
+				try { change(); }
+				catch (Exception e) { error = e; }
+			});
+			camera.Start();
+			Assert.True(Window.Wait(() => !camera.IsAlive));
+			return error;
+		}
+
+		[Fact]
+		public void LinearPanelFollowsCameraEventsFromAnotherThread()
+		{
+			using (Window w = new Window())
+			{
+				w.Form.Tabs.SelectedTab = (TabPage)w.Form.ExposureLinear.Parent;
+				Window.Pump(50);
+				var bc = w.Form.Camera.BaseCameraControl;
+				var touchedFrom = new System.Collections.Generic.List<int>();
+				EventHandler touched = delegate { touchedFrom.Add(Thread.CurrentThread.ManagedThreadId); };
+				Window.Get<RadioButton>(w.Form.ExposureLinear, "radioButtonFreeRunS").CheckedChanged += touched;
+				Window.Get<TextBox>(w.Form.ExposureLinear, "textBoxPixelClock").TextChanged += touched;
+				Window.Get<TextBox>(w.Form.ExposureLinear, "textBoxReadoutTime").TextChanged += touched;
+				Assert.Null(OnCameraThread(() =>
+				{
+					bc.ExposureMode.Current = (byte)de.belderio.VideoLibrary.Source.DXM.Controls.DXMEnums.ExpMode.FreeRunningSequential;
+					bc.PixelClock.Current = bc.PixelClock.Current / 2;
+					bc.ReadoutTime.Current = bc.ReadoutTime.Current * 3;
+				}));
+				Assert.True(Window.Get<RadioButton>(w.Form.ExposureLinear, "radioButtonFreeRunS").Checked);
+				Assert.Equal(3, touchedFrom.Count);
+				Assert.All(touchedFrom, id => Assert.Equal(Thread.CurrentThread.ManagedThreadId, id));
+			}
+		}
+
+		[Fact]
+		public void PanelsLetGoOfTheCameraWhenDetachedOrDisposed()
+		{
+			using (Window w = new Window())
+			{
+				object gainPanel = Window.Get<object>(w.Form.Exposure, "exposureGainControl");
+				object autoPanel = Window.Get<object>(w.Form.Exposure, "exposureAutomaticControl");
+				w.Form.Exposure.Component = null;
+				w.Form.Tabs.SelectedTab = (TabPage)w.Form.ExposureTime.Parent;
+				Window.Pump(50);
+				w.Form.ExposureTime.Dispose();
+				ushort gain = w.Device.Gain;
+
+				Window.Get<TrackBarWithLabel>(gainPanel, "trackBarWithLabel_Gain").trackBar.Value = gain + 7;
+				Window.Get<CheckBox>(autoPanel, "checkBox_AGC").Checked = true;
+				Assert.Equal(gain, w.Device.Gain);
+				Assert.Equal(0, w.Device.AGC);
+				Assert.Null(OnCameraThread(() => w.Form.Camera.BaseCameraControl.DxmLinearExposureTime.Current = 0.0375));
 			}
 		}
 
