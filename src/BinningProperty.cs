@@ -97,6 +97,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                                 {
                                     NotImplemented = true;
                                     Logger.Write("BinningProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.LVL_WARNING);
+                                    return;
                                 }
                                 if (ex is ArgumentException)
                                 {
@@ -117,9 +118,8 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                                 }
                             }
                         } //if
-                        // Stored after the device attempt. Failed writes other than
-                        // NotImplementedException are rethrown before this line, so the rejected
-                        // value is not stored.
+                        // Stored after the device write. A failed write returns or is rethrown
+                        // before this line, so the rejected value is not stored.
                         base.Current = value;
 
                         // Reads baseCtrl.Binning.Current, so it must come after the new value has

@@ -83,6 +83,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                                 {
                                     NotImplemented = true;
                                     Logger.Write("ColorSaturationProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.LVL_WARNING);
+                                    return;
                                 }
                                 // Out-of-range values are rethrown with the setting name after
                                 // logging at minor level.
@@ -91,9 +92,12 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                                     Logger.Write("ColorSaturationProperty", this.Name + " Value out of range: " + value.ToString(), Logger.LVL_MINOR);
                                     throw new ArgumentException(this.Name + " Value out of range: " + value.ToString(), ex);
                                 }
+                                Logger.Write("ColorSaturationProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.LVL_WARNING);
+                                throw;
                             }
                         } //if
-                        // Stored after the device attempt, so a rejected value is not kept.
+                        // Stored after the device write; a failed write returns or is rethrown
+                        // before this line, so a rejected value is not kept.
                         base.Current = value;
                     } //if
                 } //if

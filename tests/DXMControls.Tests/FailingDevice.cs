@@ -9,17 +9,20 @@ namespace DXMControls.Tests
 {
 	/// <summary>
 	/// The camera of a test behind a connection that fails on one member (e.g. "set_Gain") with an
-	/// IOException, as a broken camera link does; every other call reaches the camera.
+	/// IOException, as a broken camera link does, or with the given error; every other call reaches
+	/// the camera.
 	/// </summary>
 	public class FailingDevice : RealProxy, IRemotingTypeInfo
 	{
 		private readonly object device;
 		private readonly string failing;
+		private readonly Exception error;
 
-		private FailingDevice(Type type, object device, string failing) : base(type)
+		private FailingDevice(Type type, object device, string failing, Exception error = null) : base(type)
 		{
 			this.device = device;
 			this.failing = failing;
+			this.error = error ?? new IOException("camera link lost");
 		}
 
 		public static T Wrap<T>(T device, string failing)
@@ -28,10 +31,10 @@ namespace DXMControls.Tests
 		}
 
 		/// <summary>Puts the failing connection behind a property's own device field, of its own interface.</summary>
-		public static void Break(object property, string failing, string field = "device")
+		public static void Break(object property, string failing, string field = "device", Exception error = null)
 		{
 			FieldInfo info = property.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic);
-			info.SetValue(property, new FailingDevice(info.FieldType, info.GetValue(property), failing).GetTransparentProxy());
+			info.SetValue(property, new FailingDevice(info.FieldType, info.GetValue(property), failing, error).GetTransparentProxy());
 		}
 
 		/// <summary>The proxy casts to every interface of the device, as the camera object does.</summary>
@@ -46,7 +49,7 @@ namespace DXMControls.Tests
 		{
 			IMethodCallMessage call = (IMethodCallMessage)message;
 			if (call.MethodName == failing)
-				return new ReturnMessage(new IOException("camera link lost"), call);
+				return new ReturnMessage(error, call);
 			object[] args = call.Args;
 			try
 			{

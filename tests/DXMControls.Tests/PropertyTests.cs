@@ -108,13 +108,20 @@ namespace DXMControls.Tests
 			return new object[] { setting, write };
 		}
 
-		/// <summary>The failed write is reported and leaves the cached value as the camera holds it.</summary>
-		private static void Fails<T>(KVL_Property<T> property, string member, T value)
+		/// <summary>
+		/// The failed write is reported, or an unsupported one marks the setting so, and either
+		/// leaves the cached value as the camera holds it.
+		/// </summary>
+		private static void Fails<T>(KVL_Property<T> property, string member, T value, bool unsupported = false)
 		{
 			T before = property.Current;
-			FailingDevice.Break(property, member);
-			Assert.Throws<IOException>(() => property.Current = value);
+			FailingDevice.Break(property, member, error: unsupported ? new NotImplementedException() : null);
+			if (unsupported)
+				property.Current = value;
+			else
+				Assert.Throws<IOException>(() => property.Current = value);
 			Assert.Equal(before, property.Current);
+			Assert.Equal(unsupported, property.NotImplemented);
 		}
 
 		public static IEnumerable<object[]> FailedWrites()
@@ -125,6 +132,10 @@ namespace DXMControls.Tests
 			yield return Case("Binning", c => Fails(c.Binning, "set_Binning", new KBinningHV { hBinning = 2, vBinning = 2 }));
 			yield return Case("FrameMask", c => Fails(c.FrameMask, "set_FrameMask", area));
 			yield return Case("ExposureSequenceList", c => Fails(new ExposureSequenceListProperty(0, exposure, exposure, exposure, c), "set_ExposureSequenceList", exposure));
+			yield return Case("ColorSaturation", c => Fails(c.ColorSaturation, "set_ColorSaturation", (byte)(c.ColorSaturation.Current + 1)));
+			yield return Case("Binning unsupported", c => Fails(c.Binning, "set_Binning", new KBinningHV { hBinning = 2, vBinning = 2 }, true));
+			yield return Case("ExposureSequenceList unsupported", c => Fails(new ExposureSequenceListProperty(0, exposure, exposure, exposure, c), "set_ExposureSequenceList", exposure, true));
+			yield return Case("ColorSaturation unsupported", c => Fails(c.ColorSaturation, "set_ColorSaturation", (byte)(c.ColorSaturation.Current + 1), true));
 			yield return Case("ColorBalanceRGB", c => Fails(c.ColorBalanceRGB, "set_ColorBalanceRGB", new KRgb { red = 100, green = 110, blue = 120 }));
 			yield return Case("IOMode", c => Fails(c.IOMode, "set_IOMode", (byte)3));
 			yield return Case("IOPort", c => Fails(c.IOPort, "set_IOPort", (byte)3));
