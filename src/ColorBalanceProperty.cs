@@ -93,6 +93,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                                 {
                                     NotImplemented = true;
                                     Logger.Write("ColorBalanceProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.LVL_WARNING);
+                                    return;
                                 }
                                 // Out-of-range errors are logged and rethrown with the setting
                                 // name, so the caller can show which value was rejected.

@@ -99,6 +99,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                             {
                                 Logger.Write("ExtSerialPortBaudrateProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.DebugLevels.EXCEPTION);
                                 base.NotImplemented = true;
+                                return;
                             }
                             if (ex is ArgumentException)
                             {
@@ -203,6 +204,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                             {
                                 Logger.Write("ExtSerialDataProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.DebugLevels.EXCEPTION);
                                 base.NotImplemented = true;
+                                return;
                             }
                             if (ex is ArgumentException)
                             {
@@ -305,6 +307,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                             {
                                 Logger.Write("PatternGeneratorProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.DebugLevels.EXCEPTION);
                                 base.NotImplemented = true;
+                                return;
                             }
                             if (ex is ArgumentException)
                             {

@@ -110,14 +110,15 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                         }
                         catch (Exception ex)
                         {
-                            // NotImplementedException is only logged; any other device failure is
-                            // logged and rethrown.
+                            // NotImplementedException is logged and the value is not stored; any
+                            // other device failure is logged and rethrown.
                             if (ex is NotImplementedException)
                             {
                                 // Once set, NotImplemented makes every later set return at once,
                                 // so the device is never asked again.
                                 NotImplemented = true;
                                 LG.Write("SignatureDataTimeoutProperty", ex.TargetSite + ": " + ex.Message + " \n" + ex.StackTrace, 1);
+                                return;
                             }
                             if (ex is ArgumentException)
                             {

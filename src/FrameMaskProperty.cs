@@ -119,9 +119,10 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 								Logger.Write("FrameMaskProperty",
 									exep.TargetSite.ToString() + ": " + exep.Message + " \n" + exep.StackTrace,
 										(short)Logger.Priority.DEBUG);
+								return;
 							}
-							// NotImplementedException is only logged; other errors are rethrown,
-							// ArgumentException with the rejected value.
+							// NotImplementedException is logged and the value is not stored; other
+							// errors are rethrown, ArgumentException with the rejected value.
 							if (exep is System.ArgumentException)
 							{
 								Logger.Write("FrameMaskProperty", this.Name + " Value out of range: " +

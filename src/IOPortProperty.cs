@@ -85,6 +85,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 							{
                                 Logger.Write("IOPortProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, LogLvl.ERROR);
 								NotImplemented = true;
+								return;
 							} 
 							if (e is ArgumentException)
 							{

@@ -102,9 +102,10 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 										(short)Logger.Priority.DEBUG);
 								// After this, later sets are ignored.
 								this.NotImplemented = true;
+								return;
 							}
-							// NotImplementedException is only logged; other errors are rethrown,
-							// ArgumentException with the rejected value.
+							// NotImplementedException is logged and the value is not stored; other
+							// errors are rethrown, ArgumentException with the rejected value.
 							if (exep is System.ArgumentException)
 							{
 								Logger.Write("OutputEnableProperty", this.Name + " Value out of range: " +

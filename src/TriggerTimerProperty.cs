@@ -84,6 +84,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 							{
                                 Logger.Write("TriggerTimerProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, LogLvl.ERROR);
 								NotImplemented = true;
+								return;
 							} 
 							if (e is ArgumentException)
 							{

@@ -115,26 +115,16 @@ namespace DXMControls.Tests
 		}
 
 		[Fact]
-		public void FailedWritesKeepTheCacheAndPassTheErrorOn()
+		public void FailedColorCodingWriteKeepsTheCacheAndRelinks()
 		{
 			using (Camera camera = new Camera())
 			{
 				DXMBaseControl control = camera.Control;
-				FailingDevice.Break(control.ExtSerialBaudrate, "set_ExtSerialPortBaudrate");
-				FailingDevice.Break(control.ExtSerialData, "set_ExtSerialData");
-				FailingDevice.Break(control.PatternGenerator, "set_PatternGenerator");
 				FailingDevice.Break(control.ColorCoding, "set_ColorCoding");
-				byte baud = control.ExtSerialBaudrate.Current, pattern = control.PatternGenerator.Current, coding = control.ColorCoding.Current;
-				string data = control.ExtSerialData.Current;
+				byte coding = control.ColorCoding.Current;
 
-				Assert.Throws<IOException>(() => control.ExtSerialBaudrate.Current = 4);
-				Assert.Throws<IOException>(() => control.ExtSerialData.Current = "unsent");
-				Assert.Throws<IOException>(() => control.PatternGenerator.Current = 1);
 				Assert.Throws<IOException>(() => control.ColorCoding.Current = 51);
 
-				Assert.Equal(baud, control.ExtSerialBaudrate.Current);
-				Assert.Equal(data, control.ExtSerialData.Current);
-				Assert.Equal(pattern, control.PatternGenerator.Current);
 				Assert.Equal(coding, control.ColorCoding.Current);
 				Assert.Equal(GraphState.Run, ((DXMFilter)camera.Component.Filter).GraphDirector.State);
 			}

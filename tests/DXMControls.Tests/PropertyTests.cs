@@ -129,19 +129,24 @@ namespace DXMControls.Tests
 			KArea area = new KArea();
 			area.start.x = 8; area.start.y = 8; area.end.x = 647; area.end.y = 487;
 			KExposureTime exposure = new KExposureTime { exBase = 4, exCounter = 20 };
-			yield return Case("Binning", c => Fails(c.Binning, "set_Binning", new KBinningHV { hBinning = 2, vBinning = 2 }));
-			yield return Case("FrameMask", c => Fails(c.FrameMask, "set_FrameMask", area));
-			yield return Case("ExposureSequenceList", c => Fails(new ExposureSequenceListProperty(0, exposure, exposure, exposure, c), "set_ExposureSequenceList", exposure));
-			yield return Case("ColorSaturation", c => Fails(c.ColorSaturation, "set_ColorSaturation", (byte)(c.ColorSaturation.Current + 1)));
-			yield return Case("Binning unsupported", c => Fails(c.Binning, "set_Binning", new KBinningHV { hBinning = 2, vBinning = 2 }, true));
-			yield return Case("ExposureSequenceList unsupported", c => Fails(new ExposureSequenceListProperty(0, exposure, exposure, exposure, c), "set_ExposureSequenceList", exposure, true));
-			yield return Case("ColorSaturation unsupported", c => Fails(c.ColorSaturation, "set_ColorSaturation", (byte)(c.ColorSaturation.Current + 1), true));
-			yield return Case("ColorBalanceRGB", c => Fails(c.ColorBalanceRGB, "set_ColorBalanceRGB", new KRgb { red = 100, green = 110, blue = 120 }));
-			yield return Case("IOMode", c => Fails(c.IOMode, "set_IOMode", (byte)3));
-			yield return Case("IOPort", c => Fails(c.IOPort, "set_IOPort", (byte)3));
-			yield return Case("OutputEnable", c => Fails(c.OutputEnable, "set_OutputEnable", !c.OutputEnable.Current));
-			yield return Case("Trigger", c => Fails(c.Trigger, "set_Trigger", !c.Trigger.Current));
-			yield return Case("TriggerTimer", c => Fails(c.TriggerTimer, "set_TriggerTimer", (ushort)500));
+			// Each of these is written once to a failing camera and once to one that lacks the setting.
+			foreach (bool unsupported in new[] { false, true })
+			{
+				string lacking = unsupported ? " unsupported" : "";
+				yield return Case("Binning" + lacking, c => Fails(c.Binning, "set_Binning", new KBinningHV { hBinning = 2, vBinning = 2 }, unsupported));
+				yield return Case("FrameMask" + lacking, c => Fails(c.FrameMask, "set_FrameMask", area, unsupported));
+				yield return Case("ExposureSequenceList" + lacking, c => Fails(new ExposureSequenceListProperty(0, exposure, exposure, exposure, c), "set_ExposureSequenceList", exposure, unsupported));
+				yield return Case("ColorSaturation" + lacking, c => Fails(c.ColorSaturation, "set_ColorSaturation", (byte)(c.ColorSaturation.Current + 1), unsupported));
+				yield return Case("ColorBalanceRGB" + lacking, c => Fails(c.ColorBalanceRGB, "set_ColorBalanceRGB", new KRgb { red = 100, green = 110, blue = 120 }, unsupported));
+				yield return Case("IOMode" + lacking, c => Fails(c.IOMode, "set_IOMode", (byte)3, unsupported));
+				yield return Case("IOPort" + lacking, c => Fails(c.IOPort, "set_IOPort", (byte)3, unsupported));
+				yield return Case("OutputEnable" + lacking, c => Fails(c.OutputEnable, "set_OutputEnable", !c.OutputEnable.Current, unsupported));
+				yield return Case("Trigger" + lacking, c => Fails(c.Trigger, "set_Trigger", !c.Trigger.Current, unsupported));
+				yield return Case("TriggerTimer" + lacking, c => Fails(c.TriggerTimer, "set_TriggerTimer", (ushort)500, unsupported));
+				yield return Case("ExtSerialBaudrate" + lacking, c => Fails(c.ExtSerialBaudrate, "set_ExtSerialPortBaudrate", (byte)4, unsupported));
+				yield return Case("ExtSerialData" + lacking, c => Fails(c.ExtSerialData, "set_ExtSerialData", "unsent", unsupported));
+				yield return Case("PatternGenerator" + lacking, c => Fails(c.PatternGenerator, "set_PatternGenerator", (byte)1, unsupported));
+			}
 			yield return Case("ExposureMode", c =>
 			{
 				FailingDevice.Break(c.ExposureMode, "set_ExposureMode");
@@ -156,7 +161,7 @@ namespace DXMControls.Tests
 
 		[Theory]
 		[MemberData(nameof(FailedWrites))]
-		public void FailedWriteIsReportedKeepsTheCachedValueAndRelinks(string setting, Action<DXMBaseControl> write)
+		public void FailedOrUnsupportedWriteKeepsTheCachedValueAndRelinks(string setting, Action<DXMBaseControl> write)
 		{
 			using (Camera camera = new Camera())
 			{
