@@ -51,12 +51,12 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                     catch (NotImplementedException ex)
                     {
                         NotImplemented = true;
-                        Logger.Write("AutoWhitesetProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.LVL_WARNING);
+                        Logger.Write("AutoWhitesetProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.TYPE_WARNING);
                     }
                     catch (Exception ex)
                     {
                         Enabled = false;
-                        Logger.Write("AutoWhitesetProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.LVL_WARNING);
+                        Logger.Write("AutoWhitesetProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.TYPE_WARNING);
                     }
                 }
                 //Add to List
@@ -96,11 +96,11 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                                 if (ex is NotImplementedException)
                                 {
                                     NotImplemented = true;
-                                    Logger.Write("AutoWhitesetProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.LVL_WARNING);
+                                    Logger.Write("AutoWhitesetProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.TYPE_WARNING);
                                 }
                                 if (ex is ArgumentException)
                                 {
-                                    Logger.Write("AutoWhitesetProperty", this.Name + " Value out of range: " + value.ToString(), Logger.LVL_MINOR);
+                                    Logger.Write("AutoWhitesetProperty", this.Name + " Value out of range: " + value.ToString(), Logger.TYPE_WARNING);
                                     throw new ArgumentException(this.Name + " Value out of range: " + value.ToString(), ex);
                                 }
                             }

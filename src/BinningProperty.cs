@@ -44,12 +44,12 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                     catch (NotImplementedException ex)
                     {
                         NotImplemented = true;
-                        Logger.Write("BinningProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.LVL_WARNING);
+                        Logger.Write("BinningProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.TYPE_WARNING);
                     }
                     catch (Exception ex)
                     {
                         Enabled = false;
-                        Logger.Write("BinningProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.LVL_WARNING);
+                        Logger.Write("BinningProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.TYPE_WARNING);
                     }
                 }
                 //Add to List
@@ -96,17 +96,17 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                                 if (ex is NotImplementedException)
                                 {
                                     NotImplemented = true;
-                                    Logger.Write("BinningProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.LVL_WARNING);
+                                    Logger.Write("BinningProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.TYPE_WARNING);
                                     return;
                                 }
                                 if (ex is ArgumentException)
                                 {
-                                    Logger.Write("BinningProperty", this.Name + " Value out of range: " + value.ToString(), Logger.LVL_MINOR);
+                                    Logger.Write("BinningProperty", this.Name + " Value out of range: " + value.ToString(), Logger.TYPE_WARNING);
                                     throw new ArgumentException(this.Name + " Value out of range: " + value.ToString(), ex);
                                 }
                                 if (!(ex is NotImplementedException))
                                 {
-                                    Logger.Write("BinningProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.LVL_WARNING);
+                                    Logger.Write("BinningProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.TYPE_WARNING);
                                     throw;
                                 }
                             }

@@ -50,12 +50,12 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                     catch (NotImplementedException ex)
                     {
                         NotImplemented = true;
-                        Logger.Write("ColorBalanceProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.LVL_WARNING);
+                        Logger.Write("ColorBalanceProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.TYPE_WARNING);
                     }
                     catch (Exception ex)
                     {
                         Enabled = false;
-                        Logger.Write("ColorBalanceProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.LVL_WARNING);
+                        Logger.Write("ColorBalanceProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.TYPE_WARNING);
                     }
                 }
                 //Add to List
@@ -92,19 +92,19 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                                 if (ex is NotImplementedException)
                                 {
                                     NotImplemented = true;
-                                    Logger.Write("ColorBalanceProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.LVL_WARNING);
+                                    Logger.Write("ColorBalanceProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.TYPE_WARNING);
                                     return;
                                 }
                                 // Out-of-range errors are logged and rethrown with the setting
                                 // name, so the caller can show which value was rejected.
                                 if (ex is ArgumentException)
                                 {
-                                    Logger.Write("ColorBalanceProperty", this.Name + " Value out of range: " + value.ToString(), Logger.LVL_MINOR);
+                                    Logger.Write("ColorBalanceProperty", this.Name + " Value out of range: " + value.ToString(), Logger.TYPE_WARNING);
                                     throw new ArgumentException(this.Name + " Value out of range: " + value.ToString(), ex);
                                 }
                                 if (!(ex is NotImplementedException))
                                 {
-                                    Logger.Write("ColorBalanceProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.LVL_WARNING);
+                                    Logger.Write("ColorBalanceProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.TYPE_WARNING);
                                     throw;
                                 }
                             }

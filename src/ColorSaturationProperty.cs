@@ -44,12 +44,12 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                     catch (NotImplementedException ex)
                     {
                         NotImplemented = true;
-                        Logger.Write("ColorSaturationProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.LVL_WARNING);
+                        Logger.Write("ColorSaturationProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.TYPE_WARNING);
                     }
                     catch (Exception ex)
                     {
                         Enabled = false;
-                        Logger.Write("ColorSaturationProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.LVL_WARNING);
+                        Logger.Write("ColorSaturationProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.TYPE_WARNING);
                     }
                 }
                 //Add to List
@@ -82,17 +82,17 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                                 if (ex is NotImplementedException)
                                 {
                                     NotImplemented = true;
-                                    Logger.Write("ColorSaturationProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.LVL_WARNING);
+                                    Logger.Write("ColorSaturationProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.TYPE_WARNING);
                                     return;
                                 }
                                 // Out-of-range values are rethrown with the setting name after
                                 // logging at minor level.
                                 if (ex is ArgumentException)
                                 {
-                                    Logger.Write("ColorSaturationProperty", this.Name + " Value out of range: " + value.ToString(), Logger.LVL_MINOR);
+                                    Logger.Write("ColorSaturationProperty", this.Name + " Value out of range: " + value.ToString(), Logger.TYPE_WARNING);
                                     throw new ArgumentException(this.Name + " Value out of range: " + value.ToString(), ex);
                                 }
-                                Logger.Write("ColorSaturationProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.LVL_WARNING);
+                                Logger.Write("ColorSaturationProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.TYPE_WARNING);
                                 throw;
                             }
                         } //if

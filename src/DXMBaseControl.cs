@@ -179,7 +179,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
             }
             catch (System.Exception ex)
             {
-                Logger.Write("DXMBaseControl", "Error in Gufi-Device Function: " + ex.Message, (short)2);
+                Logger.Write("DXMBaseControl", "Error in Gufi-Device Function: " + ex.Message, Logger.TYPE_ERROR);
                 throw;
             }
 
@@ -563,7 +563,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
             {
                 // Rethrown like a failure in the identity block, so no control is built with the
                 // properties after the failing one left null.
-                Logger.Write("DXMBaseControl", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, (short)1);
+                Logger.Write("DXMBaseControl", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.TYPE_WARNING);
                 throw;
             }
 
@@ -581,7 +581,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                 }
                 catch (System.Exception ex)
                 {
-                    Logger.Write("DXMBaseControl", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, (short)1);
+                    Logger.Write("DXMBaseControl", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.TYPE_WARNING);
                 }
             }
             else
@@ -700,7 +700,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                 }
                 catch (System.Exception ex)
                 {
-                    Logger.Write("DXMBaseControl", "Error in DXMBaseControl.Request: " + ex.Message, (short)1);
+                    Logger.Write("DXMBaseControl", "Error in DXMBaseControl.Request: " + ex.Message, Logger.TYPE_WARNING);
                 }
             }
 

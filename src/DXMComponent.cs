@@ -42,7 +42,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 		{
 			if ((profile != null) && (Filter != null))
 			{
-				Logger.Write("DXMComponent", "OpenDXMFilter", (short)Logger.ZONE.Information);
+				Logger.Write("DXMComponent", "OpenDXMFilter", Logger.TYPE_INFO);
 
 				bool opened = false;
 				try
@@ -57,7 +57,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 				}
 				catch (Exception e)
 				{ 
-					Logger.Write("DXMFilter", "Open:" + e.Message, (short)Logger.ZONE.Error); 				
+					Logger.Write("DXMFilter", "Open:" + e.Message, Logger.TYPE_ERROR); 				
 					if (opened)
 						(Filter as DXMFilter).Close();
 					throw;
@@ -90,7 +90,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 				{
 					// Closes the filter that was already opened, so a failed setup does not leave
 					// it open.
-					Logger.Write("DXMFilter", "After Open:" + e.Message, (short)Logger.ZONE.Error); 
+					Logger.Write("DXMFilter", "After Open:" + e.Message, Logger.TYPE_ERROR); 
 					(Filter as DXMFilter).Close();	
 					throw;
 				}
@@ -105,7 +105,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 		{
 			if ((Filter != null) && Initialized)
 			{
-				Logger.Write("DXMComponent", "CloseDXMFilter", (short)Logger.ZONE.Information);
+				Logger.Write("DXMComponent", "CloseDXMFilter", Logger.TYPE_INFO);
 
 				if (bc != null)
 					bc.Shutdown();
@@ -161,7 +161,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 					}
 					catch (Exception)
 					{
-						Logger.Write("DXMComponent", "Unable to close Filter " + Filter.ToString() + " (" + profile + ")", (short)Logger.ZONE.Error);
+						Logger.Write("DXMComponent", "Unable to close Filter " + Filter.ToString() + " (" + profile + ")", Logger.TYPE_ERROR);
 						throw;
 					} 
 
@@ -176,7 +176,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 						}
 						catch (Exception)
 						{
-							Logger.Write("DXMComponent", "Unable to open Filter " + Filter.ToString() + " (" + profile + ")", (short)Logger.ZONE.Error);
+							Logger.Write("DXMComponent", "Unable to open Filter " + Filter.ToString() + " (" + profile + ")", Logger.TYPE_ERROR);
 							throw;
 						}					
 				}

@@ -53,12 +53,12 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                     catch (NotImplementedException e)
                     {
                         base.NotImplemented = true;
-                        Logger.Write("ExtSerialPortBaudrateProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.DebugLevels.EXCEPTION);
+                        Logger.Write("ExtSerialPortBaudrateProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.TYPE_WARNING);
                     }
                     catch (Exception e)
                     {
                         base.Enabled = false;
-                        Logger.Write("ExtSerialPortBaudrateProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.DebugLevels.EXCEPTION);
+                        Logger.Write("ExtSerialPortBaudrateProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.TYPE_WARNING);
                     }
                 }
                 // The property is registered with the control even if no device is present or the
@@ -97,20 +97,20 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                             // return early. Any other error is logged and rethrown.
                             if (ex is NotImplementedException)
                             {
-                                Logger.Write("ExtSerialPortBaudrateProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.DebugLevels.EXCEPTION);
+                                Logger.Write("ExtSerialPortBaudrateProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.TYPE_WARNING);
                                 base.NotImplemented = true;
                                 return;
                             }
                             if (ex is ArgumentException)
                             {
-                                Logger.Write("ExtSerialPortBaudrateProperty", this.Name + " Value out of range: " + value.ToString(), Logger.DebugLevels.HARD_ERROR);
+                                Logger.Write("ExtSerialPortBaudrateProperty", this.Name + " Value out of range: " + value.ToString(), Logger.TYPE_ERROR);
                                 // Range errors from the device are logged as hard errors and
                                 // rethrown to the caller with the property name and value.
                                 throw new ArgumentException(this.Name + " Value out of range: " + value.ToString(), ex);
                             }
                             if (!(ex is NotImplementedException))
                             {
-                                Logger.Write("ExtSerialPortBaudrateProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.DebugLevels.HARD_ERROR);
+                                Logger.Write("ExtSerialPortBaudrateProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.TYPE_ERROR);
                                 throw;
                             }
                         }
@@ -164,12 +164,12 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                     catch (NotImplementedException e)
                     {
                         base.NotImplemented = true;
-                        Logger.Write("ExtSerialDataProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.DebugLevels.EXCEPTION);
+                        Logger.Write("ExtSerialDataProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.TYPE_WARNING);
                     }
                     catch (Exception e)
                     {
                         base.Enabled = false;
-                        Logger.Write("ExtSerialDataProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.DebugLevels.EXCEPTION);
+                        Logger.Write("ExtSerialDataProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.TYPE_WARNING);
                     }
                 }
                 baseCtrl.propList.Add(this);
@@ -202,18 +202,18 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                         {
                             if (ex is NotImplementedException)
                             {
-                                Logger.Write("ExtSerialDataProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.DebugLevels.EXCEPTION);
+                                Logger.Write("ExtSerialDataProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.TYPE_WARNING);
                                 base.NotImplemented = true;
                                 return;
                             }
                             if (ex is ArgumentException)
                             {
-                                Logger.Write("ExtSerialDataProperty", this.Name + " Value out of range: " + value.ToString(), Logger.DebugLevels.HARD_ERROR);
+                                Logger.Write("ExtSerialDataProperty", this.Name + " Value out of range: " + value.ToString(), Logger.TYPE_ERROR);
                                 throw new ArgumentException(this.Name + " Value out of range: " + value.ToString(), ex);
                             }
                             if (!(ex is NotImplementedException))
                             {
-                                Logger.Write("ExtSerialDataProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.DebugLevels.HARD_ERROR);
+                                Logger.Write("ExtSerialDataProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.TYPE_ERROR);
                                 throw;
                             }
                         }
@@ -267,12 +267,12 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                     catch (NotImplementedException e)
                     {
                         base.NotImplemented = true;
-                        Logger.Write("PatternGeneratorProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.DebugLevels.EXCEPTION);
+                        Logger.Write("PatternGeneratorProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.TYPE_WARNING);
                     }
                     catch (Exception e)
                     {
                         base.Enabled = false;
-                        Logger.Write("PatternGeneratorProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.DebugLevels.EXCEPTION);
+                        Logger.Write("PatternGeneratorProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.TYPE_WARNING);
                     }
                 }
                 baseCtrl.propList.Add(this);
@@ -305,18 +305,18 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                         {
                             if (ex is NotImplementedException)
                             {
-                                Logger.Write("PatternGeneratorProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.DebugLevels.EXCEPTION);
+                                Logger.Write("PatternGeneratorProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.TYPE_WARNING);
                                 base.NotImplemented = true;
                                 return;
                             }
                             if (ex is ArgumentException)
                             {
-                                Logger.Write("PatternGeneratorProperty", this.Name + " Value out of range: " + value.ToString(), Logger.DebugLevels.HARD_ERROR);
+                                Logger.Write("PatternGeneratorProperty", this.Name + " Value out of range: " + value.ToString(), Logger.TYPE_ERROR);
                                 throw new ArgumentException(this.Name + " Value out of range: " + value.ToString(), ex);
                             }
                             if (!(ex is NotImplementedException))
                             {
-                                Logger.Write("PatternGeneratorProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.DebugLevels.HARD_ERROR);
+                                Logger.Write("PatternGeneratorProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.TYPE_ERROR);
                                 throw;
                             }
                         }
@@ -368,12 +368,12 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                     catch (NotImplementedException e)
                     {
                         base.NotImplemented = true;
-                        Logger.Write("BITStatusProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.DebugLevels.EXCEPTION);
+                        Logger.Write("BITStatusProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.TYPE_WARNING);
                     }
                     catch (Exception e)
                     {
                         base.Enabled = false;
-                        Logger.Write("BITStatusProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.DebugLevels.EXCEPTION);
+                        Logger.Write("BITStatusProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.TYPE_WARNING);
                     }
                 }
                 baseCtrl.propList.Add(this);
@@ -451,12 +451,12 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                     catch (NotImplementedException e)
                     {
                         base.NotImplemented = true;
-                        Logger.Write("TemperatureStatusProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.DebugLevels.EXCEPTION);
+                        Logger.Write("TemperatureStatusProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.TYPE_WARNING);
                     }
                     catch (Exception e)
                     {
                         base.Enabled = false;
-                        Logger.Write("TemperatureStatusProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.DebugLevels.EXCEPTION);
+                        Logger.Write("TemperatureStatusProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.TYPE_WARNING);
                     }
                 }
                 baseCtrl.propList.Add(this);
@@ -539,12 +539,12 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                     catch (NotImplementedException e)
                     {
                         base.NotImplemented = true;
-                        Logger.Write("ColorCodingProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.DebugLevels.EXCEPTION);
+                        Logger.Write("ColorCodingProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.TYPE_WARNING);
                     }
                     catch (Exception e)
                     {
                         base.Enabled = false;
-                        Logger.Write("ColorCodingProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.DebugLevels.EXCEPTION);
+                        Logger.Write("ColorCodingProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.TYPE_WARNING);
                     }
                 }
                 // The property is added to the control's list even when no device is present or
@@ -612,19 +612,19 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                             // logged and rethrown.
                             if (ex is NotImplementedException)
                             {
-                                Logger.Write("ColorCodingProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.DebugLevels.EXCEPTION);
+                                Logger.Write("ColorCodingProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.TYPE_WARNING);
                                 base.NotImplemented = true;
                             }
                             if (ex is ArgumentException)
                             {
-                                Logger.Write("ColorCodingProperty", this.Name + " Value out of range: " + value.ToString(), Logger.DebugLevels.HARD_ERROR);
+                                Logger.Write("ColorCodingProperty", this.Name + " Value out of range: " + value.ToString(), Logger.TYPE_ERROR);
                                 // The ArgumentException is rethrown with the property name and
                                 // value after being logged as a hard error.
                                 throw new ArgumentException(this.Name + " Value out of range: " + value.ToString(), ex);
                             }
                             if (!(ex is NotImplementedException))
                             {
-                                Logger.Write("ColorCodingProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.DebugLevels.HARD_ERROR);
+                                Logger.Write("ColorCodingProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.TYPE_ERROR);
                                 throw;
                             }
                         }
@@ -940,12 +940,12 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                     catch (NotImplementedException e)
                     {
                         base.NotImplemented = true;
-                        Logger.Write("ImageSizeProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.DebugLevels.EXCEPTION);
+                        Logger.Write("ImageSizeProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.TYPE_WARNING);
                     }
                     catch (Exception e)
                     {
                         base.Enabled = false;
-                        Logger.Write("ImageSizeProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.DebugLevels.EXCEPTION);
+                        Logger.Write("ImageSizeProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.TYPE_WARNING);
                     }
                 }
                 baseCtrl.propList.Add(this);
@@ -1016,12 +1016,12 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                     catch (NotImplementedException e)
                     {
                         base.NotImplemented = true;
-                        Logger.Write("TimeBetweenFramesProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.DebugLevels.EXCEPTION);
+                        Logger.Write("TimeBetweenFramesProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.TYPE_WARNING);
                     }
                     catch (Exception e)
                     {
                         base.Enabled = false;
-                        Logger.Write("TimeBetweenFramesProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.DebugLevels.EXCEPTION);
+                        Logger.Write("TimeBetweenFramesProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.TYPE_WARNING);
                     }
                 }
                 baseCtrl.propList.Add(this);

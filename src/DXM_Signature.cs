@@ -54,19 +54,19 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                         // if reading fails, the default stays as Current.
                         uint temp = signDevice.SignatureDataTimeout;
                         base.Current = temp;
-                        LG.Write("SignatureDataTimeoutProperty", "GetSignatureDataTimeout " + temp.ToString(), 0);
+                        LG.Write("SignatureDataTimeoutProperty", "GetSignatureDataTimeout " + temp.ToString(), LG.TYPE_INFO);
                     }
                     catch (NotImplementedException ex)
                     {
                         // NotImplemented leaves the property enabled but turns later writes into
                         // no-ops, while any other failure disables it through Enabled.
                         NotImplemented = true;
-                        LG.Write("SignatureDataTimeoutProperty", ex.TargetSite + ": " + ex.Message + " \n" + ex.StackTrace, 1);
+                        LG.Write("SignatureDataTimeoutProperty", ex.TargetSite + ": " + ex.Message + " \n" + ex.StackTrace, LG.TYPE_WARNING);
                     }
                     catch (Exception ex)
                     {
                         Enabled = false;
-                        LG.Write("SignatureDataTimeoutProperty", ex.TargetSite + ": " + ex.Message + " \n" + ex.StackTrace, 1);
+                        LG.Write("SignatureDataTimeoutProperty", ex.TargetSite + ": " + ex.Message + " \n" + ex.StackTrace, LG.TYPE_WARNING);
                     }
                 }
                 // The property is registered with the base control even when no signature device
@@ -89,7 +89,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                 // Every read is logged, so frequent polling of Current produces one log entry per
                 // read.
                 uint temp = base.Current;
-                LG.Write("SignatureDataTimeoutProperty", "GetSignatureDataTimeout " + temp.ToString(), 0);
+                LG.Write("SignatureDataTimeoutProperty", "GetSignatureDataTimeout " + temp.ToString(), LG.TYPE_INFO);
                 return temp;
             }
             set
@@ -106,7 +106,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                         try
                         {
                             signDevice.SignatureDataTimeout = value;
-                            LG.Write("SignatureDataTimeoutProperty", "SetSignatureDataTimeout " + value.ToString(), 0);
+                            LG.Write("SignatureDataTimeoutProperty", "SetSignatureDataTimeout " + value.ToString(), LG.TYPE_INFO);
                         }
                         catch (Exception ex)
                         {
@@ -117,12 +117,12 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                                 // Once set, NotImplemented makes every later set return at once,
                                 // so the device is never asked again.
                                 NotImplemented = true;
-                                LG.Write("SignatureDataTimeoutProperty", ex.TargetSite + ": " + ex.Message + " \n" + ex.StackTrace, 1);
+                                LG.Write("SignatureDataTimeoutProperty", ex.TargetSite + ": " + ex.Message + " \n" + ex.StackTrace, LG.TYPE_WARNING);
                                 return;
                             }
                             if (ex is ArgumentException)
                             {
-                                LG.Write("SignatureDataTimeoutProperty", this.Name + ": " + value.ToString(), 1);
+                                LG.Write("SignatureDataTimeoutProperty", this.Name + ": " + value.ToString(), LG.TYPE_WARNING);
                                 // The original exception is kept as the inner exception so callers
                                 // see both the property name with the rejected value and the
                                 // device's reason.
@@ -130,7 +130,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                             }
                             if (!(ex is NotImplementedException))
                             {
-                                LG.Write("SignatureDataTimeoutProperty", ex.TargetSite + ": " + ex.Message + " \n" + ex.StackTrace, 1);
+                                LG.Write("SignatureDataTimeoutProperty", ex.TargetSite + ": " + ex.Message + " \n" + ex.StackTrace, LG.TYPE_WARNING);
                                 throw;
                             }
                         }
@@ -211,18 +211,18 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                             // value.ToString() throws on a null value, which ends up caught by the
                             // general handler, so a null text reaches the device but is neither
                             // logged nor reported.
-                            LG.Write("SignatureDataTextProperty", "SetSignatureDataText " + value.ToString(), 0);
+                            LG.Write("SignatureDataTextProperty", "SetSignatureDataText " + value.ToString(), LG.TYPE_INFO);
                         }
                         catch (Exception ex)
                         {
                             if (ex is NotImplementedException)
                             {
                                 NotImplemented = true;
-                                LG.Write("SignatureDataTextProperty", ex.TargetSite + ": " + ex.Message + " \n" + ex.StackTrace, 1);
+                                LG.Write("SignatureDataTextProperty", ex.TargetSite + ": " + ex.Message + " \n" + ex.StackTrace, LG.TYPE_WARNING);
                             }
                             if (ex is ArgumentException)
                             {
-                                LG.Write("SignatureDataTextProperty", this.Name + ": " + value.ToString(), 1);
+                                LG.Write("SignatureDataTextProperty", this.Name + ": " + value.ToString(), LG.TYPE_WARNING);
                                 // The rejected text is placed in the exception message and in the
                                 // log as it stands.
                                 throw new ArgumentException(this.Name + ": " + value.ToString(), ex);
@@ -279,19 +279,19 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                         base.Current = temp;
                         // temp.ToString() throws if the device returns null; that lands in the
                         // general handler below and disables the property.
-                        LG.Write("SignaturePublicKey", "GetSignaturePublicKey " + temp.ToString(), 0);
+                        LG.Write("SignaturePublicKey", "GetSignaturePublicKey " + temp.ToString(), LG.TYPE_INFO);
                     }
                     catch (NotImplementedException ex)
                     {
                         NotImplemented = true;
-                        LG.Write("SignaturePublicKeyProperty", ex.TargetSite + ": " + ex.Message + " \n" + ex.StackTrace, 1);
+                        LG.Write("SignaturePublicKeyProperty", ex.TargetSite + ": " + ex.Message + " \n" + ex.StackTrace, LG.TYPE_WARNING);
                     }
                     catch (Exception ex)
                     {
                         // Any failure other than NotImplementedException disables the property
                         // instead of marking it as not implemented.
                         Enabled = false;
-                        LG.Write("SignaturePublicKeyProperty", ex.TargetSite + ": " + ex.Message + " \n" + ex.StackTrace, 1);
+                        LG.Write("SignaturePublicKeyProperty", ex.TargetSite + ": " + ex.Message + " \n" + ex.StackTrace, LG.TYPE_WARNING);
                     }
                 }
                 baseCtrl.propList.Add(this);
@@ -312,7 +312,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
             get
             {
                 KPublicKey temp = base.Current;
-                LG.Write("SignaturePublicKeyProperty", "GetSignaturePublicKey " + temp.ToString(), 0);
+                LG.Write("SignaturePublicKeyProperty", "GetSignaturePublicKey " + temp.ToString(), LG.TYPE_INFO);
                 return temp;
             }
         }

@@ -56,12 +56,12 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 						// NotImplemented makes every later set a no-op; any other failure only
 						// disables the property.
 						NotImplemented = true;
-						Logger.Write("ExposureModeProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, LogLvl.ERROR);
+						Logger.Write("ExposureModeProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.TYPE_ERROR);
 					}
 					catch (Exception e)
 					{
 						Enabled = false;
-						Logger.Write("ExposureModeProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, LogLvl.ERROR);
+						Logger.Write("ExposureModeProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.TYPE_ERROR);
 					}
 				}
 
@@ -133,17 +133,17 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 							// still rethrown below.
 							if (e is NotImplementedException)
 							{
-                                Logger.Write("ExposureModeProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, LogLvl.ERROR);
+                                Logger.Write("ExposureModeProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.TYPE_ERROR);
 								NotImplemented = true;
 							}
 							if (e is ArgumentException)
 							{
-                                Logger.Write("ExposureModeProperty", Name + " Value out of range: " + value.ToString(), LogLvl.WARN);
+                                Logger.Write("ExposureModeProperty", Name + " Value out of range: " + value.ToString(), Logger.TYPE_WARNING);
                                 // Out-of-range values are rethrown with the property name and
                                 // value, keeping the device error as inner exception.
                                 throw new ArgumentException(Name + " Value out of range: " + value.ToString(), e);
 							}
-                            Logger.Write("ExposureModeProperty", e.TargetSite.ToString()+": "+e.Message+ " \n" + e.StackTrace, LogLvl.ERROR);
+                            Logger.Write("ExposureModeProperty", e.TargetSite.ToString()+": "+e.Message+ " \n" + e.StackTrace, Logger.TYPE_ERROR);
                             throw;
 						}
 						finally

@@ -51,12 +51,12 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 					catch (NotImplementedException e)
 					{
 						NotImplemented = true;
-						Logger.Write("ExposureSequenceListProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, LogLvl.ERROR);
+						Logger.Write("ExposureSequenceListProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.TYPE_ERROR);
 					}
 					catch (Exception e)
 					{
 						Enabled = false;
-						Logger.Write("ExposureSequenceListProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, LogLvl.ERROR);
+						Logger.Write("ExposureSequenceListProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.TYPE_ERROR);
 					}
 				}
 
@@ -94,18 +94,18 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 						{
 							if (e is NotImplementedException)
 							{
-                                Logger.Write("ExposureSequenceListProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, LogLvl.ERROR);
+                                Logger.Write("ExposureSequenceListProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.TYPE_ERROR);
 								NotImplemented = true;
 								return;
 							} 
 							if (e is ArgumentException)
 							{
-                                Logger.Write("ExposureSequenceListProperty", Name + " Value out of range: " + value.ToString(), LogLvl.WARN);
+                                Logger.Write("ExposureSequenceListProperty", Name + " Value out of range: " + value.ToString(), Logger.TYPE_WARNING);
                                 throw new ArgumentException(Name + " Value out of range: " + value.ToString(), e);
 							}
 							if (!(e is NotImplementedException))
 							{
-                                Logger.Write("ExposureSequenceListProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, LogLvl.ERROR);
+                                Logger.Write("ExposureSequenceListProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.TYPE_ERROR);
                                 throw;
 							}
 						}

@@ -61,7 +61,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 						this.NotImplemented = true;
 						Logger.Write("FrameMaskProperty",
 							exep.TargetSite.ToString() + ": " + exep.Message + " \n" + exep.StackTrace,
-								(short)Logger.Priority.DEBUG);
+								Logger.TYPE_INFO);
 					}
 					catch (Exception exep)
 					{
@@ -70,7 +70,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 						this.Enabled = false;
 						Logger.Write("FrameMaskProperty",
 							exep.TargetSite.ToString() + ": " + exep.Message + " \n" + exep.StackTrace,
-							(short)Logger.Priority.DEBUG);
+							Logger.TYPE_INFO);
 					}
 				}
 				// Add this property to the base controls list.
@@ -118,7 +118,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 								this.NotImplemented = true;
 								Logger.Write("FrameMaskProperty",
 									exep.TargetSite.ToString() + ": " + exep.Message + " \n" + exep.StackTrace,
-										(short)Logger.Priority.DEBUG);
+										Logger.TYPE_INFO);
 								return;
 							}
 							// NotImplementedException is logged and the value is not stored; other
@@ -126,7 +126,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 							if (exep is System.ArgumentException)
 							{
 								Logger.Write("FrameMaskProperty", this.Name + " Value out of range: " +
-									value.ToString(), (short)Logger.Priority.ERROR);
+									value.ToString(), Logger.TYPE_ERROR);
 								throw new ArgumentException(this.Name + " Value out of range: " +
 									value.ToString(), exep);
 							}
@@ -134,7 +134,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 							{
 								Logger.Write("FrameMaskProperty",
 									exep.TargetSite.ToString() + ": " + exep.Message + " \n" + exep.StackTrace,
-									(short)Logger.Priority.ERROR);
+									Logger.TYPE_ERROR);
 								throw;
 							}
 						}

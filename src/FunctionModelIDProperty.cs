@@ -50,7 +50,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 						this.NotImplemented = true;
 						Logger.Write("FunctionModelIDProperty",
 							exep.TargetSite.ToString() + ": " + exep.Message + " \n" + exep.StackTrace,
-								(short)Logger.Priority.DEBUG);
+								Logger.TYPE_INFO);
 					}
 					catch (Exception exep)
 					{
@@ -58,7 +58,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 						this.Enabled = false;
 						Logger.Write("FunctionModelIDProperty",
 							exep.TargetSite.ToString() + ": " + exep.Message + " \n" + exep.StackTrace,
-							(short)Logger.Priority.DEBUG);
+							Logger.TYPE_INFO);
 					}
 				}
 				// Add this property to the base controls list.

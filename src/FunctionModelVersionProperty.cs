@@ -51,7 +51,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 						this.NotImplemented = true;
 						Logger.Write("FunctionModelVersionProperty",
 							exep.TargetSite.ToString() + ": " + exep.Message + " \n" + exep.StackTrace,
-								(short)Logger.Priority.DEBUG);
+								Logger.TYPE_INFO);
 					}
 					catch (Exception exep)
 					{
@@ -59,7 +59,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 						this.Enabled = false;
 						Logger.Write("FunctionModelVersionProperty",
 							exep.TargetSite.ToString() + ": " + exep.Message + " \n" + exep.StackTrace,
-							(short)Logger.Priority.DEBUG);
+							Logger.TYPE_INFO);
 					}
 				}
 				// Add this property to the base controls list.

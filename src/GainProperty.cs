@@ -45,21 +45,21 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 						// get gain value
 						ushort gain = device.Gain;
 						base.Current = gain;
-						Logger.Write("GainProperty", "GetGain " + gain.ToString(), Logger.Categories.Info);
+						Logger.Write("GainProperty", "GetGain " + gain.ToString(), Logger.TYPE_INFO);
 					}
 					catch (NotImplementedException nie)
 					{
 						base.NotImplemented = true;
 						Logger.Write("GainProperty",
 							nie.TargetSite.ToString() + ": " + nie.Message +
-							" \n" + nie.StackTrace, Logger.Categories.Debug);
+							" \n" + nie.StackTrace, Logger.TYPE_INFO);
 					}
 					catch (Exception ex)
 					{
 						base.Enabled = false;
 						Logger.Write("GainProperty",
 							ex.TargetSite.ToString() + ": " + ex.Message +
-							" \n" + ex.StackTrace, Logger.Categories.Debug);
+							" \n" + ex.StackTrace, Logger.TYPE_INFO);
 					}
 
 				}
@@ -79,7 +79,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 			get
 			{
 				ushort gain = base.Current;
-				Logger.Write("GainProperty", "GetGain " + gain.ToString(), Logger.Categories.Info);
+				Logger.Write("GainProperty", "GetGain " + gain.ToString(), Logger.TYPE_INFO);
 				return gain;
 			}
 			set
@@ -102,7 +102,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 						try
 						{
 							device.Gain = value;
-							Logger.Write("GainProperty", "SetGain " + value.ToString(), Logger.Categories.Info);
+							Logger.Write("GainProperty", "SetGain " + value.ToString(), Logger.TYPE_INFO);
 						}
 						catch (Exception ex)
 						{
@@ -113,11 +113,11 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 								base.NotImplemented = true;
 								Logger.Write("GainProperty",
 									ex.TargetSite.ToString() + ": " + ex.Message +
-									" \n" + ex.StackTrace, Logger.Categories.Debug);
+									" \n" + ex.StackTrace, Logger.TYPE_INFO);
 							}
 							if (ex is ArgumentException)
 							{
-								Logger.Write("GainProperty", base.Name + ": " + value.ToString(), Logger.Categories.Debug);
+								Logger.Write("GainProperty", base.Name + ": " + value.ToString(), Logger.TYPE_INFO);
 
 								// The original exception is kept as the inner exception so the
 								// device's reason is not lost.
@@ -171,14 +171,14 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 						base.NotImplemented = true;
 						Logger.Write("AGCProperty",
 							nie.TargetSite.ToString() + ": " + nie.Message +
-							" \n" + nie.StackTrace, Logger.Categories.Debug);
+							" \n" + nie.StackTrace, Logger.TYPE_INFO);
 					}
 					catch (Exception ex)
 					{
 						base.Enabled = false;
 						Logger.Write("AGCProperty",
 							ex.TargetSite.ToString() + ": " + ex.Message +
-							" \n" + ex.StackTrace, Logger.Categories.Debug);
+							" \n" + ex.StackTrace, Logger.TYPE_INFO);
 					}
 				}
 
@@ -218,12 +218,12 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 								base.NotImplemented = true;
 								Logger.Write("AGCProperty",
 									ex.TargetSite.ToString() + ": " + ex.Message +
-									" \n" + ex.StackTrace, Logger.Categories.Debug);
+									" \n" + ex.StackTrace, Logger.TYPE_INFO);
 							}
 							if (ex is ArgumentException)
 							{
 								Logger.Write("AGCProperty", base.Name + " Value out of range: " + value.ToString(),
-									Logger.Categories.Error);
+									Logger.TYPE_ERROR);
 
 								throw new ArgumentException(base.Name + " Value out of range: " + value.ToString(), ex);
 							}
@@ -302,14 +302,14 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 						base.NotImplemented = true;
 						Logger.Write("AETProperty",
 							nie.TargetSite.ToString() + ": " + nie.Message +
-							" \n" + nie.StackTrace, Logger.Categories.Debug);
+							" \n" + nie.StackTrace, Logger.TYPE_INFO);
 					}
 					catch (Exception ex)
 					{
 						base.Enabled = false;
 						Logger.Write("AETProperty",
 							ex.TargetSite.ToString() + ": " + ex.Message +
-							" \n" + ex.StackTrace, Logger.Categories.Debug);
+							" \n" + ex.StackTrace, Logger.TYPE_INFO);
 					}
 				}
 
@@ -347,12 +347,12 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 								base.NotImplemented = true;
 								Logger.Write("AETProperty",
 									ex.TargetSite.ToString() + ": " + ex.Message +
-									" \n" + ex.StackTrace, Logger.Categories.Debug);
+									" \n" + ex.StackTrace, Logger.TYPE_INFO);
 							}
 							if (ex is ArgumentException)
 							{
 								Logger.Write("AETProperty", base.Name + " Value out of range: " + value.ToString(),
-									Logger.Categories.Error);
+									Logger.TYPE_ERROR);
 
 								throw new ArgumentException(base.Name + " Value out of range: " + value.ToString(), ex);
 							}
@@ -428,14 +428,14 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 						base.NotImplemented = true;
 						Logger.Write("AutomaticLevelProperty",
 							nie.TargetSite.ToString() + ": " + nie.Message +
-							" \n" + nie.StackTrace, Logger.Categories.Debug);
+							" \n" + nie.StackTrace, Logger.TYPE_INFO);
 					}
 					catch (Exception ex)
 					{
 						base.Enabled = false;
 						Logger.Write("AutomaticLevelProperty",
 							ex.TargetSite.ToString() + ": " + ex.Message +
-							" \n" + ex.StackTrace, Logger.Categories.Debug);
+							" \n" + ex.StackTrace, Logger.TYPE_INFO);
 					}
 				}
 
@@ -470,12 +470,12 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 								base.NotImplemented = true;
 								Logger.Write("AutomaticLevelProperty",
 									ex.TargetSite.ToString() + ": " + ex.Message +
-									" \n" + ex.StackTrace, Logger.Categories.Debug);
+									" \n" + ex.StackTrace, Logger.TYPE_INFO);
 							}
 							if (ex is ArgumentException)
 							{
 								Logger.Write("AutomaticLevelProperty", base.Name + " Value out of range: " + value.ToString(),
-									Logger.Categories.Error);
+									Logger.TYPE_ERROR);
 
 								throw new ArgumentException(base.Name + " Value out of range: " + value.ToString(), ex);
 							}
@@ -523,14 +523,14 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 						base.NotImplemented = true;
 						Logger.Write("ExposureProperty",
 							nie.TargetSite.ToString() + ": " + nie.Message +
-							" \n" + nie.StackTrace, Logger.Categories.Debug);
+							" \n" + nie.StackTrace, Logger.TYPE_INFO);
 					}
 					catch (Exception ex)
 					{
 						base.Enabled = false;
 						Logger.Write("ExposureProperty",
 							ex.TargetSite.ToString() + ": " + ex.Message +
-							" \n" + ex.StackTrace, Logger.Categories.Debug);
+							" \n" + ex.StackTrace, Logger.TYPE_INFO);
 					}
 				}
 
@@ -584,7 +584,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 						// If exTime > dReadoutTime: EXP mode fails
 						if (exTime > dReadoutTime)
 						{
-							Logger.Write("ExposureProperty", "Das darf nicht sein: " + exTime.ToString(), Logger.Categories.Debug);
+							Logger.Write("ExposureProperty", "Das darf nicht sein: " + exTime.ToString(), Logger.TYPE_INFO);
 							base.SendPropChangedEvent(this, new KVL_PropertyEventArgs("Exposure"));
 							return;
 						}
@@ -608,12 +608,12 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 								base.NotImplemented = true;
 								Logger.Write("ExposureProperty",
 									ex.TargetSite.ToString() + ": " + ex.Message +
-									" \n" + ex.StackTrace, Logger.Categories.Debug);
+									" \n" + ex.StackTrace, Logger.TYPE_INFO);
 							}
 							if (ex is ArgumentException)
 							{
 								Logger.Write("ExposureProperty", base.Name + " Value out of range: " + value.ToString(),
-									Logger.Categories.Error);
+									Logger.TYPE_ERROR);
 								throw new ArgumentException(base.Name + " Value out of range: " + value.ToString(), ex);
 							}
 						}
@@ -664,14 +664,14 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 						base.NotImplemented = true;
 						Logger.Write("BrightnessProperty",
 							nie.TargetSite.ToString() + ": " + nie.Message +
-							" \n" + nie.StackTrace, Logger.Categories.Debug);
+							" \n" + nie.StackTrace, Logger.TYPE_INFO);
 					}
 					catch (Exception ex)
 					{
 						base.Enabled = false;
 						Logger.Write("BrightnessProperty",
 							ex.TargetSite.ToString() + ": " + ex.Message +
-							" \n" + ex.StackTrace, Logger.Categories.Debug);
+							" \n" + ex.StackTrace, Logger.TYPE_INFO);
 					}
 				}
 
@@ -706,12 +706,12 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 								base.NotImplemented = true;
 								Logger.Write("BrightnessProperty",
 									ex.TargetSite.ToString() + ": " + ex.Message +
-									" \n" + ex.StackTrace, Logger.Categories.Debug);
+									" \n" + ex.StackTrace, Logger.TYPE_INFO);
 							}
 							if (ex is ArgumentException)
 							{
 								Logger.Write("BrightnessProperty", base.Name + " Value out of range: " + value.ToString(),
-									Logger.Categories.Error);
+									Logger.TYPE_ERROR);
 
 								throw new ArgumentException(base.Name + " Value out of range: " + value.ToString(), ex);
 							}
@@ -759,14 +759,14 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 						base.NotImplemented = true;
 						Logger.Write("ContrastProperty",
 							nie.TargetSite.ToString() + ": " + nie.Message +
-							" \n" + nie.StackTrace, Logger.Categories.Debug);
+							" \n" + nie.StackTrace, Logger.TYPE_INFO);
 					}
 					catch (Exception ex)
 					{
 						base.Enabled = false;
 						Logger.Write("ContrastProperty",
 							ex.TargetSite.ToString() + ": " + ex.Message +
-							" \n" + ex.StackTrace, Logger.Categories.Debug);
+							" \n" + ex.StackTrace, Logger.TYPE_INFO);
 					}
 				}
 
@@ -801,12 +801,12 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 								base.NotImplemented = true;
 								Logger.Write("ContrastProperty",
 									ex.TargetSite.ToString() + ": " + ex.Message +
-									" \n" + ex.StackTrace, Logger.Categories.Debug);
+									" \n" + ex.StackTrace, Logger.TYPE_INFO);
 							}
 							if (ex is ArgumentException)
 							{
 								Logger.Write("ContrastProperty", base.Name + " Value out of range: " + value.ToString(),
-									Logger.Categories.Error);
+									Logger.TYPE_ERROR);
 
 								throw new ArgumentException(base.Name + " Value out of range: " + value.ToString(), ex);
 							}
@@ -854,14 +854,14 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 						base.NotImplemented = true;
 						Logger.Write("SharpnessProperty",
 							nie.TargetSite.ToString() + ": " + nie.Message +
-							" \n" + nie.StackTrace, Logger.Categories.Debug);
+							" \n" + nie.StackTrace, Logger.TYPE_INFO);
 					}
 					catch (Exception ex)
 					{
 						base.Enabled = false;
 						Logger.Write("SharpnessProperty",
 							ex.TargetSite.ToString() + ": " + ex.Message +
-							" \n" + ex.StackTrace, Logger.Categories.Debug);
+							" \n" + ex.StackTrace, Logger.TYPE_INFO);
 					}
 				}
 
@@ -896,12 +896,12 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 								base.NotImplemented = true;
 								Logger.Write("SharpnessProperty",
 									ex.TargetSite.ToString() + ": " + ex.Message +
-									" \n" + ex.StackTrace, Logger.Categories.Debug);
+									" \n" + ex.StackTrace, Logger.TYPE_INFO);
 							}
 							if (ex is ArgumentException)
 							{
 								Logger.Write("SharpnessProperty", base.Name + " Value out of range: " + value.ToString(),
-									Logger.Categories.Error);
+									Logger.TYPE_ERROR);
 
 								throw new ArgumentException(base.Name + " Value out of range: " + value.ToString(), ex);
 							}
@@ -952,14 +952,14 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 						base.NotImplemented = true;
 						Logger.Write("LightSourceProperty",
 							nie.TargetSite.ToString() + ": " + nie.Message +
-							" \n" + nie.StackTrace, Logger.Categories.Debug);
+							" \n" + nie.StackTrace, Logger.TYPE_INFO);
 					}
 					catch (Exception ex)
 					{
 						base.Enabled = false;
 						Logger.Write("LightSourceProperty",
 							ex.TargetSite.ToString() + ": " + ex.Message +
-							" \n" + ex.StackTrace, Logger.Categories.Debug);
+							" \n" + ex.StackTrace, Logger.TYPE_INFO);
 					}
 				}
 
@@ -1006,12 +1006,12 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 								base.NotImplemented = true;
 								Logger.Write("LightSourceProperty",
 									ex.TargetSite.ToString() + ": " + ex.Message +
-									" \n" + ex.StackTrace, Logger.Categories.Debug);
+									" \n" + ex.StackTrace, Logger.TYPE_INFO);
 							}
 							if (ex is ArgumentException)
 							{
 								Logger.Write("LightSourceProperty", base.Name + " Value out of range: " + value.ToString(),
-									Logger.Categories.Error);
+									Logger.TYPE_ERROR);
 
 								throw new ArgumentException(base.Name + " Value out of range: " + value.ToString(), ex);
 							}

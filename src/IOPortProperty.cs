@@ -47,12 +47,12 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 					catch (NotImplementedException e)
 					{
 						NotImplemented = true;
-						Logger.Write("IOPortProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, LogLvl.ERROR);
+						Logger.Write("IOPortProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.TYPE_ERROR);
 					}
 					catch (Exception e)
 					{
 						Enabled = false;
-						Logger.Write("IOPortProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, LogLvl.ERROR);
+						Logger.Write("IOPortProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.TYPE_ERROR);
 					}
 				}
 
@@ -83,18 +83,18 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 						{
 							if (e is NotImplementedException)
 							{
-                                Logger.Write("IOPortProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, LogLvl.ERROR);
+                                Logger.Write("IOPortProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.TYPE_ERROR);
 								NotImplemented = true;
 								return;
 							} 
 							if (e is ArgumentException)
 							{
-                                Logger.Write("IOPortProperty", Name + " Value out of range: " + value.ToString(), LogLvl.WARN);
+                                Logger.Write("IOPortProperty", Name + " Value out of range: " + value.ToString(), Logger.TYPE_WARNING);
                                 throw new ArgumentException(Name + " Value out of range: " + value.ToString(), e);
 							}
 							if (!(e is NotImplementedException))
 							{
-                                Logger.Write("IOPortProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, LogLvl.ERROR);
+                                Logger.Write("IOPortProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.TYPE_ERROR);
                                 throw;
 							}
 						}

@@ -90,19 +90,19 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 						// NotImplemented flag turns every later set into a no-op.
 						if( e is NotImplementedException )
 						{
-							Logger.Write( "LoadSettingsProperty" , e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, (short) Logger.Messages.INFORMATION );
+							Logger.Write( "LoadSettingsProperty" , e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.TYPE_INFO );
 							NotImplemented = true;
 						} // if
 						// An ArgumentException is rethrown with the name and value; any other
 						// exception is logged and passed on unchanged.
 						if( e is ArgumentException )
 						{
-							Logger.Write( "LoadSettingsProperty" , Name + " Value out of range: " + value.ToString(), (short) Logger.Messages.NOTICE );
+							Logger.Write( "LoadSettingsProperty" , Name + " Value out of range: " + value.ToString(), Logger.TYPE_WARNING );
 							throw new ArgumentException( Name + " Value out of range: " + value.ToString(), e );
 						} // if
 						if( !( e is NotImplementedException ) )
 						{
-							Logger.Write( "LoadSettingsProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, (short) Logger.Messages.ERROR );
+							Logger.Write( "LoadSettingsProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.TYPE_ERROR );
 							throw;
 						} // if
 					} // catch
@@ -435,17 +435,17 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 					{
 						if( e is NotImplementedException )
 						{
-							Logger.Write( "SaveSettingsProperty" , e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, (short) Logger.Messages.INFORMATION );
+							Logger.Write( "SaveSettingsProperty" , e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.TYPE_INFO );
 							NotImplemented = true;
 						} // if
 						if( e is ArgumentException )
 						{
-							Logger.Write( "SaveSettingsProperty" , Name + " Value out of range: " + value.ToString(), (short) Logger.Messages.NOTICE );
+							Logger.Write( "SaveSettingsProperty" , Name + " Value out of range: " + value.ToString(), Logger.TYPE_WARNING );
 							throw new ArgumentException( Name + " Value out of range: " + value.ToString(), e );
 						} // if
 						if( !( e is NotImplementedException ) )
 						{
-							Logger.Write( "SaveSettingsProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, (short) Logger.Messages.ERROR );
+							Logger.Write( "SaveSettingsProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.TYPE_ERROR );
 							throw;
 						} // if
 					} // catch
@@ -499,12 +499,12 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 					catch( NotImplementedException ex )
 					{
 						NotImplemented = true;
-						Logger.Write( "StartupSettingsProperty" , ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, (short) Logger.Messages.INFORMATION );
+						Logger.Write( "StartupSettingsProperty" , ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.TYPE_INFO );
 					}
 					catch( Exception e )
 					{
 						Enabled = false;
-						Logger.Write( "StartupSettingsProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, (short) Logger.Messages.INFORMATION );
+						Logger.Write( "StartupSettingsProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.TYPE_INFO );
 					}
 				} // if
 
@@ -541,17 +541,17 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 						{
 							if( e is NotImplementedException )
 							{
-								Logger.Write( "StartupSettingsProperty" , e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, (short) Logger.Messages.INFORMATION );
+								Logger.Write( "StartupSettingsProperty" , e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.TYPE_INFO );
 								NotImplemented = true;
 							} // if
 							if( e is ArgumentException )
 							{
-								Logger.Write( "StartupSettingsProperty" , Name + " Value out of range: " + value.ToString(), (short) Logger.Messages.NOTICE );
+								Logger.Write( "StartupSettingsProperty" , Name + " Value out of range: " + value.ToString(), Logger.TYPE_WARNING );
 								throw new ArgumentException( Name + " Value out of range: " + value.ToString(), e );
 							} // if
 							if( !( e is NotImplementedException ) )
 							{
-								Logger.Write( "StartupSettingsProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, (short) Logger.Messages.ERROR );
+								Logger.Write( "StartupSettingsProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.TYPE_ERROR );
 								throw;
 							} // if
 						} // catch
@@ -603,12 +603,12 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 					catch( NotImplementedException ex )
 					{
 						NotImplemented = true;
-						Logger.Write( "ShowMeasureFrameProperty" , ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, (short) Logger.Messages.INFORMATION );
+						Logger.Write( "ShowMeasureFrameProperty" , ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.TYPE_INFO );
 					}
 					catch( Exception e )
 					{
 						Enabled = false;
-						Logger.Write( "ShowMeasureFrameProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, (short) Logger.Messages.INFORMATION );
+						Logger.Write( "ShowMeasureFrameProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.TYPE_INFO );
 					}
 				} // if
 
@@ -639,17 +639,17 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 						{
 							if( e is NotImplementedException )
 							{
-								Logger.Write( "ShowMeasureFrameProperty" , e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, (short) Logger.Messages.INFORMATION );
+								Logger.Write( "ShowMeasureFrameProperty" , e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.TYPE_INFO );
 								NotImplemented = true;
 							} // if
 							if( e is ArgumentException )
 							{
-								Logger.Write( "ShowMeasureFrameProperty" , Name + " Value out of range: " + value.ToString(), (short) Logger.Messages.NOTICE );
+								Logger.Write( "ShowMeasureFrameProperty" , Name + " Value out of range: " + value.ToString(), Logger.TYPE_WARNING );
 								throw new ArgumentException( Name + " Value out of range: " + value.ToString(), e );
 							} // if
 							if( !( e is NotImplementedException ) )
 							{
-								Logger.Write( "ShowMeasureFrameProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, (short) Logger.Messages.ERROR );
+								Logger.Write( "ShowMeasureFrameProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.TYPE_ERROR );
 								throw;
 							} // if
 						} // catch
@@ -693,12 +693,12 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 					catch( NotImplementedException ex )
 					{
 						NotImplemented = true;
-						Logger.Write( "MeasureFrameColorProperty" , ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, (short) Logger.Messages.INFORMATION );
+						Logger.Write( "MeasureFrameColorProperty" , ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.TYPE_INFO );
 					}
 					catch( Exception e )
 					{
 						Enabled = false;
-						Logger.Write( "MeasureFrameColorProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, (short) Logger.Messages.INFORMATION );
+						Logger.Write( "MeasureFrameColorProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.TYPE_INFO );
 					}
 				} // if
 
@@ -727,17 +727,17 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 						{
 							if( e is NotImplementedException )
 							{
-								Logger.Write( "MeasureFrameColorProperty" , e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, (short) Logger.Messages.INFORMATION );
+								Logger.Write( "MeasureFrameColorProperty" , e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.TYPE_INFO );
 								NotImplemented = true;
 							} // if
 							if( e is ArgumentException )
 							{
-								Logger.Write( "MeasureFrameColorProperty" , Name + " Value out of range: " + value.ToString(), (short) Logger.Messages.NOTICE );
+								Logger.Write( "MeasureFrameColorProperty" , Name + " Value out of range: " + value.ToString(), Logger.TYPE_WARNING );
 								throw new ArgumentException( Name + " Value out of range: " + value.ToString(), e );
 							} // if
 							if( !( e is NotImplementedException ) )
 							{
-								Logger.Write( "MeasureFrameColorProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, (short) Logger.Messages.ERROR );
+								Logger.Write( "MeasureFrameColorProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.TYPE_ERROR );
 								throw;
 							} // if
 						} // catch
@@ -789,12 +789,12 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 					catch( NotImplementedException ex )
 					{
 						NotImplemented = true;
-						Logger.Write( "MeasureWindowProperty" , ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, (short) Logger.Messages.INFORMATION );
+						Logger.Write( "MeasureWindowProperty" , ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.TYPE_INFO );
 					}
 					catch( Exception e )
 					{
 						Enabled = false;
-						Logger.Write( "MeasureWindowProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, (short) Logger.Messages.INFORMATION );
+						Logger.Write( "MeasureWindowProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.TYPE_INFO );
 					}
 				} // if
 
@@ -823,17 +823,17 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 						{
 							if( e is NotImplementedException )
 							{
-								Logger.Write( "MeasureWindowProperty" , e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, (short) Logger.Messages.INFORMATION );
+								Logger.Write( "MeasureWindowProperty" , e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.TYPE_INFO );
 								NotImplemented = true;
 							} // if
 							if( e is ArgumentException )
 							{
-								Logger.Write( "MeasureWindowProperty" , Name + " Value out of range: " + value.ToString(), (short) Logger.Messages.NOTICE );
+								Logger.Write( "MeasureWindowProperty" , Name + " Value out of range: " + value.ToString(), Logger.TYPE_WARNING );
 								throw new ArgumentException( Name + " Value out of range: " + value.ToString(), e );
 							} // if
 							if( !( e is NotImplementedException ) )
 							{
-								Logger.Write( "MeasureWindowProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, (short) Logger.Messages.ERROR );
+								Logger.Write( "MeasureWindowProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.TYPE_ERROR );
 								throw;
 							} // if
 						} // catch
@@ -889,12 +889,12 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 					catch( NotImplementedException ex )
 					{
 						NotImplemented = true;
-						Logger.Write( "MeasureValueProperty" , ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, (short) Logger.Messages.INFORMATION );
+						Logger.Write( "MeasureValueProperty" , ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.TYPE_INFO );
 					}
 					catch( Exception e )
 					{
 						Enabled = false;
-						Logger.Write( "MeasureValuesProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, (short) Logger.Messages.INFORMATION );
+						Logger.Write( "MeasureValuesProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.TYPE_INFO );
 					}
 
 					// Unlike the other properties, this one is registered in propList only when a
@@ -962,12 +962,12 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 					catch( NotImplementedException ex )
 					{
 						NotImplemented = true;
-						Logger.Write( "ExposureSequenceModeProperty" , ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, (short) Logger.Messages.INFORMATION );
+						Logger.Write( "ExposureSequenceModeProperty" , ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.TYPE_INFO );
 					}
 					catch( Exception e )
 					{
 						Enabled = false;
-						Logger.Write( "ExposureSequenceModeProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, (short) Logger.Messages.INFORMATION );
+						Logger.Write( "ExposureSequenceModeProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.TYPE_INFO );
 					}
 				} // if
 
@@ -996,17 +996,17 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 						{
 							if( e is NotImplementedException )
 							{
-								Logger.Write( "ExposureSequenceModeProperty" , e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, (short) Logger.Messages.INFORMATION );
+								Logger.Write( "ExposureSequenceModeProperty" , e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.TYPE_INFO );
 								NotImplemented = true;
 							} // if
 							if( e is ArgumentException )
 							{
-								Logger.Write( "ExposureSequenceModeProperty" , Name + " Value out of range: " + value.ToString(), (short) Logger.Messages.NOTICE );
+								Logger.Write( "ExposureSequenceModeProperty" , Name + " Value out of range: " + value.ToString(), Logger.TYPE_WARNING );
 								throw new ArgumentException( Name + " Value out of range: " + value.ToString(), e );
 							} // if
 							if( !( e is NotImplementedException ) )
 							{
-								Logger.Write( "ExposureSequenceModeProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, (short) Logger.Messages.ERROR );
+								Logger.Write( "ExposureSequenceModeProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.TYPE_ERROR );
 								throw;
 							} // if
 						} // catch

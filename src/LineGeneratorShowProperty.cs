@@ -51,12 +51,12 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 					catch (NotImplementedException e)
 					{
 						NotImplemented = true;
-                        Logger.Write("LineGeneratorProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, LogLvl.ERROR);
+                        Logger.Write("LineGeneratorProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.TYPE_ERROR);
 					}
 					catch (Exception e)
 					{
 						Enabled = false;
-                        Logger.Write("LineGeneratorShowProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, LogLvl.ERROR);
+                        Logger.Write("LineGeneratorShowProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.TYPE_ERROR);
 					}
 				}
 
@@ -87,18 +87,18 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 						{
 							if (e is NotImplementedException)
 							{
-                                Logger.Write("LineGeneratorShowProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, LogLvl.ERROR);
+                                Logger.Write("LineGeneratorShowProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.TYPE_ERROR);
 								NotImplemented = true;
 								return;
 							} 
 							if (e is ArgumentException)
 							{
-                                Logger.Write("LineGeneratorShowProperty", Name + " Value out of range: " + value.ToString(), LogLvl.WARN);
+                                Logger.Write("LineGeneratorShowProperty", Name + " Value out of range: " + value.ToString(), Logger.TYPE_WARNING);
                                 throw new ArgumentException(Name + " Value out of range: " + value.ToString(), e);
 							}
 							if (!(e is NotImplementedException))
 							{
-                                Logger.Write("LineGeneratorShowProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, LogLvl.ERROR);
+                                Logger.Write("LineGeneratorShowProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.TYPE_ERROR);
                                 throw;
 							}
 						}

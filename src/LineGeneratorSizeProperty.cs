@@ -41,12 +41,12 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 					catch (NotImplementedException e)
 					{
 						NotImplemented = true;
-                        Logger.Write("LineGeneratorSizeProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, LogLvl.ERROR);
+                        Logger.Write("LineGeneratorSizeProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.TYPE_ERROR);
 					}
 					catch (Exception e)
 					{
 						Enabled = false;
-                        Logger.Write("LineGeneratorSizeProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, LogLvl.ERROR);
+                        Logger.Write("LineGeneratorSizeProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.TYPE_ERROR);
 					}
 				}
 
@@ -82,12 +82,12 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 						{
 							if (e is NotImplementedException)
 							{
-                                Logger.Write("LineGeneratorSizeProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, LogLvl.ERROR);
+                                Logger.Write("LineGeneratorSizeProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.TYPE_ERROR);
 								NotImplemented = true;
 							} 
 							if (e is ArgumentException)
 							{
-                                Logger.Write("LineGeneratorSizeProperty", Name + " Value out of range: " + value.ToString(), LogLvl.WARN);
+                                Logger.Write("LineGeneratorSizeProperty", Name + " Value out of range: " + value.ToString(), Logger.TYPE_WARNING);
                                 throw new ArgumentException(Name + " Value out of range: " + value.ToString(), e);
 							}
 						}

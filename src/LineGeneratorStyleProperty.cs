@@ -46,12 +46,12 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 					catch (NotImplementedException e)
 					{
 						NotImplemented = true;
-                        Logger.Write("LineGeneratorStyleProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, LogLvl.ERROR);
+                        Logger.Write("LineGeneratorStyleProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.TYPE_ERROR);
 					}
 					catch (Exception e)
 					{
 						Enabled = false;
-                        Logger.Write("LineGeneratorStyleProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, LogLvl.ERROR);
+                        Logger.Write("LineGeneratorStyleProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.TYPE_ERROR);
 					}
 				}
 
@@ -86,12 +86,12 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 						{
 							if (e is NotImplementedException)
 							{
-                                Logger.Write("LineGeneratorStyleProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, LogLvl.ERROR);
+                                Logger.Write("LineGeneratorStyleProperty", e.TargetSite.ToString() + ": " + e.Message + " \n" + e.StackTrace, Logger.TYPE_ERROR);
 								NotImplemented = true;
 							} 
 							if (e is ArgumentException)
 							{
-                                Logger.Write("LineGeneratorStyleProperty", Name + " Value out of range: " + value.ToString(), LogLvl.WARN);
+                                Logger.Write("LineGeneratorStyleProperty", Name + " Value out of range: " + value.ToString(), Logger.TYPE_WARNING);
                                 throw new ArgumentException(Name + " Value out of range: " + value.ToString(), e);
 							}
 						}

@@ -55,7 +55,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 						this.NotImplemented = true;
 						Logger.Write("OutputEnableProperty",
 							exep.TargetSite.ToString() + ": " + exep.Message + " \n" + exep.StackTrace,
-								(short)Logger.Priority.DEBUG);
+								Logger.TYPE_INFO);
 					}
 					catch (Exception exep)
 					{
@@ -64,7 +64,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 						this.Enabled = false;
 						Logger.Write("OutputEnableProperty",
 							exep.TargetSite.ToString() + ": " + exep.Message + " \n" + exep.StackTrace,
-							(short)Logger.Priority.DEBUG);
+							Logger.TYPE_INFO);
 					}
 				}
 				// Add this property to the base controls list.
@@ -99,7 +99,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 							{
 								Logger.Write("OutputEnableProperty",
 									exep.TargetSite.ToString() + ": " + exep.Message + " \n" + exep.StackTrace,
-										(short)Logger.Priority.DEBUG);
+										Logger.TYPE_INFO);
 								// After this, later sets are ignored.
 								this.NotImplemented = true;
 								return;
@@ -109,7 +109,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 							if (exep is System.ArgumentException)
 							{
 								Logger.Write("OutputEnableProperty", this.Name + " Value out of range: " +
-									value.ToString(), (short)Logger.Priority.ERROR);
+									value.ToString(), Logger.TYPE_ERROR);
 								throw new ArgumentException(this.Name + " Value out of range: " +
 									value.ToString(), exep);
 							}
@@ -117,7 +117,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 							{
 								Logger.Write("OutputEnableProperty",
 									exep.TargetSite.ToString() + ": " + exep.Message + " \n" + exep.StackTrace,
-									(short)Logger.Priority.ERROR);
+									Logger.TYPE_ERROR);
 								throw;
 							}
 						}

@@ -54,7 +54,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 						this.NotImplemented = true;
 						Logger.Write("PingProperty",
 							exep.TargetSite.ToString() + ": " + exep.Message + " \n" + exep.StackTrace,
-								(short)Logger.Priority.DEBUG);
+								Logger.TYPE_INFO);
 					}
 					catch (Exception exep)
 					{
@@ -62,7 +62,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 						this.Enabled = false;
 						Logger.Write("PingProperty",
 							exep.TargetSite.ToString() + ": " + exep.Message + " \n" + exep.StackTrace,
-							(short)Logger.Priority.DEBUG);
+							Logger.TYPE_INFO);
 					}
 				}
 				// Add this property to the base controls list.

@@ -470,7 +470,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
             }
             catch (Exception exc)
             {
-                Logger.Write("ProfileFormatter", "Error in Save: " + exc.Message, 1);
+                Logger.Write("ProfileFormatter", "Error in Save: " + exc.Message, Logger.TYPE_WARNING);
                 throw;
             }
         }
@@ -777,7 +777,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
             {
                 // Load reports failures only through the log. The caller receives whatever
                 // properties were built before the error.
-                Logger.Write("ProfileFormatter", "Error in Load: " + exc.Message, 1);
+                Logger.Write("ProfileFormatter", "Error in Load: " + exc.Message, Logger.TYPE_WARNING);
             }
 
             return retList;

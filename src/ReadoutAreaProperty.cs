@@ -43,12 +43,12 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                     catch (NotImplementedException ex)
                     {
                         NotImplemented = true;
-                        Logger.Write("ReadoutAreaProperty", ex.TargetSite.ToString() + ": " + ex.Message +" \n"+ ex.StackTrace, Logger.LVL_WARNING);
+                        Logger.Write("ReadoutAreaProperty", ex.TargetSite.ToString() + ": " + ex.Message +" \n"+ ex.StackTrace, Logger.TYPE_WARNING);
                     }
                     catch (Exception ex)
                     {
                         Enabled = false;
-                        Logger.Write("ReadoutAreaProperty", ex.TargetSite.ToString() + ": " + ex.Message +" \n"+ ex.StackTrace, Logger.LVL_WARNING);
+                        Logger.Write("ReadoutAreaProperty", ex.TargetSite.ToString() + ": " + ex.Message +" \n"+ ex.StackTrace, Logger.TYPE_WARNING);
                     }
                 }
                 //Add to List
@@ -94,12 +94,12 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                             catch (NotImplementedException ex)
                             {
                                 NotImplemented = true;
-                                Logger.Write("ReadoutAreaProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.LVL_WARNING);
+                                Logger.Write("ReadoutAreaProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.TYPE_WARNING);
                             }
                             catch (Exception ex)
                             {
                                 Enabled = false;
-                                Logger.Write("ReadoutAreaProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.LVL_WARNING);
+                                Logger.Write("ReadoutAreaProperty", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.TYPE_WARNING);
                             }
                             finally
                             {

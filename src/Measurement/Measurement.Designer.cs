@@ -865,7 +865,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Measurement
 			}
 			catch (Exception ex)
 			{
-				Logger.Write("Measurement", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, LogLvl.ERROR);
+				Logger.Write("Measurement", ex.TargetSite.ToString() + ": " + ex.Message + " \n" + ex.StackTrace, Logger.TYPE_ERROR);
 				throw;
 			}
 		}

@@ -150,19 +150,19 @@ namespace de.belderio.VideoLibrary.Source.DXM
             // must be available
             if (!(fgFilter.FilterImpl.DsFilter is IConnection))
             {
-                Logger.Write("DXMFilter", "No FramegrabberFilter IConnection found", 2);
+                Logger.Write("DXMFilter", "No FramegrabberFilter IConnection found", Logger.TYPE_ERROR);
                 throw new System.InvalidCastException("FramegrabberFilter IConnection");
             }
 
             if (!(fgFilter.FilterImpl.DsFilter is IRawDataSource))
             {
-                Logger.Write("DXMFilter", "No FramegrabberFilter IAcqCtrl found", 2);
+                Logger.Write("DXMFilter", "No FramegrabberFilter IAcqCtrl found", Logger.TYPE_ERROR);
                 throw new System.InvalidCastException("FramegrabberFilter IAcqCtrl");
             }
 
             if (!(camFilter.FilterImpl.DsFilter is IConnection))
             {
-                Logger.Write("DXMFilter", "No CameraFilter IConnection found", 2);
+                Logger.Write("DXMFilter", "No CameraFilter IConnection found", Logger.TYPE_ERROR);
                 throw new System.InvalidCastException("CameraFilter IConnection");
             }
 
@@ -182,7 +182,7 @@ namespace de.belderio.VideoLibrary.Source.DXM
             catch (System.Exception)
             {
                 string text = "Cannot open FGFilter: " + fgFilter.FilterImpl.DsFilter.ToString() + " (" + profile + ")";
-                Logger.Write("DXMFilter", text, 2);
+                Logger.Write("DXMFilter", text, Logger.TYPE_ERROR);
                 throw;
             }
 
@@ -195,7 +195,7 @@ namespace de.belderio.VideoLibrary.Source.DXM
             catch (System.Exception)
             {
                 string text = "Cannot open CAMFilter: " + camFilter.FilterImpl.DsFilter.ToString() + " (" + profile + ")";
-                Logger.Write("DXMFilter", text, 2);
+                Logger.Write("DXMFilter", text, Logger.TYPE_ERROR);
                 // abort framegrabber
                 ((IConnection) fgFilter.FilterImpl.DsFilter).Close();
                 throw;
@@ -304,7 +304,7 @@ namespace de.belderio.VideoLibrary.Source.DXM
                 {
                     if (deviceName.ToUpper() == "VCE")
                     {
-                        Logger.Write("DXMFilter", "Signature Camera on PCMCIA Device not supportet", 2);
+                        Logger.Write("DXMFilter", "Signature Camera on PCMCIA Device not supportet", Logger.TYPE_ERROR);
                     }
                 }
 
@@ -368,14 +368,14 @@ namespace de.belderio.VideoLibrary.Source.DXM
             if (!(fgFilter.FilterImpl.DsFilter is IConnection))
             {
                 string text = "No FramegrabberFilter IConnection found";
-                Logger.Write("DXMFilter", text, 2);
+                Logger.Write("DXMFilter", text, Logger.TYPE_ERROR);
                 throw new System.InvalidCastException("FramegrabberFilter IConnection");
             }
 
             if (!(camFilter.FilterImpl.DsFilter is IConnection))
             {
                 string text = "No CameraFilter IConnection found";
-                Logger.Write("DXMFilter", text, 2);
+                Logger.Write("DXMFilter", text, Logger.TYPE_ERROR);
                 throw new System.InvalidCastException("CameraFilter IConnection");
             }
 
