@@ -1219,7 +1219,7 @@ namespace de.belderio.VideoLibrary.Source.DXM
 			throw new NotImplementedException("Adj_AD9949");
 		}
 
-		public void set_Adj_AD9949(int indexm, byte val)
+		public void set_Adj_AD9949(int index, byte val)
 		{
 			throw new NotImplementedException("Adj_AD9949");
 		}

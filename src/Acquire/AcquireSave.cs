@@ -56,7 +56,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Acquire
 
         }
 
-        Bitmap acqirebitmap;
+        Bitmap acquirebitmap;
         Bitmap rgbbitmap;
         Bitmap rawbitmap;
 
@@ -68,16 +68,16 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Acquire
         /// </summary>
         private void AcquireEvent(object sender, AcquireEventArgs args)
         {
-            acqirebitmap = args.bitmap;
+            acquirebitmap = args.bitmap;
 
-            if (acqirebitmap.PixelFormat == System.Drawing.Imaging.PixelFormat.Format16bppGrayScale)
+            if (acquirebitmap.PixelFormat == System.Drawing.Imaging.PixelFormat.Format16bppGrayScale)
             {
-                rawbitmap = acqirebitmap;
+                rawbitmap = acquirebitmap;
                 Convert16BitGrayToRGB();
             }
-            else if (acqirebitmap.PixelFormat == System.Drawing.Imaging.PixelFormat.Format32bppRgb)
+            else if (acquirebitmap.PixelFormat == System.Drawing.Imaging.PixelFormat.Format32bppRgb)
             {
-                rgbbitmap = new Bitmap(acqirebitmap as Image);
+                rgbbitmap = new Bitmap(acquirebitmap as Image);
                 rawbitmap = null;
             }
 

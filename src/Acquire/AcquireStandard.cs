@@ -14,7 +14,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Acquire
 	public class AcquireStandard : System.Windows.Forms.UserControl
 	{
 		private AcquireComponent	acqComponent;
-		private Bitmap				acqireBitmap;
+		private Bitmap				acquireBitmap;
 
 		private System.ComponentModel.IContainer components;
 
@@ -54,20 +54,20 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Acquire
 		private void AcquireEvent( object sender, AcquireEventArgs args )
 		{
 			// Only the latest frame is kept; the previous reference is overwritten, not disposed.
-			acqireBitmap = args.bitmap;
+			acquireBitmap = args.bitmap;
 		}
 
 		private void SnapClick(object sender, EventArgs e)
 		{
-			// Push only requests a frame; SnapppedBitmap changes when AcquireEvent arrives.
+			// Push only requests a frame; SnappedBitmap changes when AcquireEvent arrives.
 			if ( acqComponent != null )
 				acqComponent.Push = true;
 		}
 
         
-		public Bitmap SnapppedBitmap
+		public Bitmap SnappedBitmap
 		{
-			get { return acqireBitmap; }
+			get { return acquireBitmap; }
 		}
         
 		#endregion

@@ -160,7 +160,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Color
 
 		private void DxmComponentStateChanged(System.Object sender, de.belderio.VideoLibrary.Controls.ComponentStateEventArgs e)
 		{
-			if (e.initilized)
+			if (e.initialized)
 			{
 				// The lightSourceCtrl check keeps a repeated initialized event from registering
 				// PropertyChanged twice and filling the list again.

@@ -630,7 +630,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Diagnostics
 		{
 			// A false flag means the component is closing. In that case the timer stops before the
 			// references are cleared, so no tick reads a control after it is released.
-			if (e.initilized)
+			if (e.initialized)
 			{
 				// (re)init
 				if (deviceNameCtrl == null && serialNumberCtrl == null && serialNumberCtrl == null && revisionCtrl == null &&

@@ -1118,7 +1118,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Diagnostics {
 		/// dropped.
 		/// </summary>
 		private void DxmComponentStateChanged(object sender, ComponentStateEventArgs e){
-			if (e.initilized) {
+			if (e.initialized) {
 				if (this.deviceNameCtrl == null && this.fumoVersionCtrl == null && 
 					this.exposureCtrl == null && this.gainCtrl == null && this.autoLevelCtrl == null && 
 					this.gammaIndexCtrl == null && this.contrastCtrl == null && this.brightnessCtrl == null && this.edgeCtrl == null && 

@@ -10,7 +10,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Enhancement
 {
     public partial class Enhancement : UserControl
     {
-        private delegate void UpdateEnhancmentDelegate();
+        private delegate void UpdateEnhancementDelegate();
 
         /// <summary>
         /// Fallback limits kept until GetControls reads the real ranges from the camera.
@@ -49,26 +49,26 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Enhancement
 
         }
 
-        private DXMComponent Idxm_coponent;
+        private DXMComponent Idxm_component;
 
         [ToolboxItem(true)]
         public DXMComponent Component
         {
             get
             {
-                return Idxm_coponent;
+                return Idxm_component;
             }
             set
             {
                 // Subscribes to state changes first. GetControls runs now only if the camera is
                 // already initialised; otherwise DxmComponentStateChanged runs it later. Assigning
                 // the same component again adds duplicate handlers.
-                Idxm_coponent = value;
-                if (Idxm_coponent != null)
+                Idxm_component = value;
+                if (Idxm_component != null)
                 {
-                    Idxm_coponent.ComponentState += new ComponentStateEventHandler(DxmComponentStateChanged);
+                    Idxm_component.ComponentState += new ComponentStateEventHandler(DxmComponentStateChanged);
                     // set the short-cut to the enhancement control if dxm component is inited
-                    if (Idxm_coponent.Initialized)
+                    if (Idxm_component.Initialized)
                     {
                         GetControls();
                     }
@@ -124,7 +124,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Enhancement
         /// </summary>
         private void GetControls()
         {
-            DXMBaseControl baseControl = Idxm_coponent.BaseCameraControl;
+            DXMBaseControl baseControl = Idxm_component.BaseCameraControl;
 
             // get short-cut to Contrast
             if (baseControl != null) IcontrastCtrl = baseControl.Contrast;
@@ -204,13 +204,13 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Enhancement
 
         private void DxmComponentStateChanged(object sender, ComponentStateEventArgs e)
         {
-            if (e.initilized) //if component is being initilized (not deinitilized)
+            if (e.initialized) //if component is being initialized (not deinitialized)
             {
                 // Only binds when no shortcuts are held, so repeated initialise notifications do
                 // not subscribe twice.
                 if ((IcontrastCtrl == null) && (IbrightnessCtrl == null) && (IsharpnessCtrl == null))
                 {
-                    if (Idxm_coponent != null) //if component not empty
+                    if (Idxm_component != null) //if component not empty
                     {
                         GetControls(); //start up
                     }
@@ -297,7 +297,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Enhancement
         private void UpdateContrast()
         {
             if (trackBarWithLabel_Contrast.InvokeRequired)
-                Invoke(new UpdateEnhancmentDelegate(UpdateContrast));
+                Invoke(new UpdateEnhancementDelegate(UpdateContrast));
             else
             {
                 if (IcontrastCtrl.Enabled)
@@ -315,7 +315,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Enhancement
             // Checks the contrast control's thread, which is fine because all three sliders share
             // the UI thread.
             if (trackBarWithLabel_Contrast.InvokeRequired)
-                Invoke(new UpdateEnhancmentDelegate(UpdateBrightness));
+                Invoke(new UpdateEnhancementDelegate(UpdateBrightness));
             else
             {
                 if (IbrightnessCtrl.Enabled)
@@ -329,7 +329,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Enhancement
         private void UpdateSharpness()
         {
             if (trackBarWithLabel_Contrast.InvokeRequired)
-                Invoke(new UpdateEnhancmentDelegate(UpdateSharpness));
+                Invoke(new UpdateEnhancementDelegate(UpdateSharpness));
             else
             {
                 if (IsharpnessCtrl.Enabled)

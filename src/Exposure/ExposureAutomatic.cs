@@ -136,7 +136,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
 		/// </summary>
 		void DxmComponentStateChanged(Object sender, de.belderio.VideoLibrary.Controls.ComponentStateEventArgs e)
 		{
-			if (e.initilized)
+			if (e.initialized)
 			{
 				if ((autoLevelCtrl == null) 
 					&& (agcCtrl == null) 

@@ -438,7 +438,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
         /// </summary>
         private void DxmComponentStateChanged(object sender, ComponentStateEventArgs e)
         {
-            if (e.initilized)
+            if (e.initialized)
             {
                 if (exposureCtrl == null && expModeCtrl == null && dxmComponent != null)
                 {

@@ -34,7 +34,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
 
         private void DxmComponentStateChanged(object sender, de.belderio.VideoLibrary.Controls.ComponentStateEventArgs e)
         {
-            if (e.initilized)
+            if (e.initialized)
             {
                 // Only fetched once per initialisation; the null check keeps the handler from
                 // being attached twice.

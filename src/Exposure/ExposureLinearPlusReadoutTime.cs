@@ -380,7 +380,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
 
         private void DxmComponentStateChanged(object sender, de.belderio.VideoLibrary.Controls.ComponentStateEventArgs e)
         {
-            if(e.initilized)
+            if(e.initialized)
             {
                 // Fetches only while no control is held, so a repeated initialized event does not
                 // subscribe the handlers twice.

@@ -250,7 +250,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure {
     }
 
     private void DxmComponentStateChanged(object sender, ComponentStateEventArgs e) {
-      if(e.initilized) {
+      if(e.initialized) {
         // Controls are fetched only once per initialization; all references null means the last
         // de-initialization cleared them.
         if(exposureCtrl == null && expModeCtrl == null && readoutTimeCtrl == null && pixelClockCtrl == null && dxmComponent != null) {

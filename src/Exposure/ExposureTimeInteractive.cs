@@ -439,7 +439,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
         }
         private void DxmComponentStateChanged(object sender, de.belderio.VideoLibrary.Controls.ComponentStateEventArgs e)
         {
-            if (e.initilized)
+            if (e.initialized)
             {
                 // Opening device
                 if (exposureCtrl == null && expModeCtrl == null && readoutTimeCtrl == null && pixelClockCtrl == null)

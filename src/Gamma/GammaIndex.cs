@@ -93,7 +93,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Gamma
 
         void DxmComponentStateChanged(object sender, ComponentStateEventArgs e)
         {
-            if (e.initilized){
+            if (e.initialized){
                 if (gammaIndexCtrl == null && dxmComponent!=null)
                     GetControls();
             }

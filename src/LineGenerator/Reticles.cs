@@ -152,7 +152,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.LineGenerator
 
         private void DxmComponentStateChanged(object sender, ComponentStateEventArgs e)
         {
-            if (e.initilized)
+            if (e.initialized)
             {
                 // Controls are fetched only when every field is still null, so a repeated
                 // initialize does not subscribe the handlers a second time.

@@ -1029,7 +1029,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.LineGenerator
         /// <param name="e"></param>
         private void DxmComponentStateChanged(object sender, ComponentStateEventArgs e)
         {
-            if (e.initilized)
+            if (e.initialized)
             {
                 // Controls are fetched only when none are held, so a repeated "initialized" event
                 // does not subscribe the handlers twice.

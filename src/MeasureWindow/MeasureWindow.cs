@@ -307,7 +307,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.MeasureWindow
 			int diffEndX_sm = System.Math.Abs(m_MeasureWindowCtrl[0].Current.end.x - (aoi.end.x - aoi.start.x)*3/4);
 			int diffEndY_sm = System.Math.Abs(m_MeasureWindowCtrl[0].Current.end.y - (aoi.end.y - aoi.start.y)*3/4);
 
-			// Integral runs from zero to the extent, as MesaureWindowModeChanged writes it.
+			// Integral runs from zero to the extent, as MeasureWindowModeChanged writes it.
 			int diffStartX_im = System.Math.Abs(m_MeasureWindowCtrl[0].Current.start.x);
 			int diffStartY_im = System.Math.Abs(m_MeasureWindowCtrl[0].Current.start.y);
 			int diffEndX_im = System.Math.Abs(m_MeasureWindowCtrl[0].Current.end.x - (aoi.end.x - aoi.start.x));
@@ -339,7 +339,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.MeasureWindow
 
 		private void DxmComponentStateChanged(object sender, de.belderio.VideoLibrary.Controls.ComponentStateEventArgs e)
 		{
-			if (e.initilized)
+			if (e.initialized)
 			{
 				// Controls are fetched again only when every reference is null. This keeps
 				// repeated initialized events from subscribing the handlers twice.
@@ -392,7 +392,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.MeasureWindow
 				m_ShowMeasureFrameCtrl.Current = cb.Checked;
 		}
 
-		private void MesaureWindowModeChanged(object sender, System.EventArgs e)
+		private void MeasureWindowModeChanged(object sender, System.EventArgs e)
 		{
 			RadioButton rb = sender as RadioButton;
 
@@ -885,7 +885,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.MeasureWindow
 			this.radioButtonSpecific.TabStop = true;
 			this.radioButtonSpecific.Text = "Specific";
 			this.radioButtonSpecific.UseVisualStyleBackColor = true;
-			this.radioButtonSpecific.CheckedChanged += new System.EventHandler(this.MesaureWindowModeChanged);
+			this.radioButtonSpecific.CheckedChanged += new System.EventHandler(this.MeasureWindowModeChanged);
 			// 
 			// radioButtonIntegral
 			// 
@@ -897,7 +897,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.MeasureWindow
 			this.radioButtonIntegral.TabStop = true;
 			this.radioButtonIntegral.Text = "Integral";
 			this.radioButtonIntegral.UseVisualStyleBackColor = true;
-			this.radioButtonIntegral.CheckedChanged += new System.EventHandler(this.MesaureWindowModeChanged);
+			this.radioButtonIntegral.CheckedChanged += new System.EventHandler(this.MeasureWindowModeChanged);
 			// 
 			// radioButtonSpot
 			// 
@@ -909,7 +909,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.MeasureWindow
 			this.radioButtonSpot.TabStop = true;
 			this.radioButtonSpot.Text = "Spot";
 			this.radioButtonSpot.UseVisualStyleBackColor = true;
-			this.radioButtonSpot.CheckedChanged += new System.EventHandler(this.MesaureWindowModeChanged);
+			this.radioButtonSpot.CheckedChanged += new System.EventHandler(this.MeasureWindowModeChanged);
 			// 
 			// MeasureWindow
 			// 

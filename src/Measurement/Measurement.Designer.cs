@@ -690,7 +690,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Measurement
         
         private void DxmComponentStateChanged(object sender, ComponentStateEventArgs e)
         {
-            if (e.initilized)
+            if (e.initialized)
             {
                 if ((lgPos1Ctrl == null) &&
                     (lgPos2Ctrl == null) &&

@@ -21,7 +21,7 @@ namespace DXMControls.Tests
 
 		public Camera(string profile = Colour)
 		{
-			Component.ComponentState += (s, e) => States.Add(e.initilized);
+			Component.ComponentState += (s, e) => States.Add(e.initialized);
 			Component.Profile = profile;
 		}
 

@@ -315,9 +315,9 @@ namespace DXMControls.Tests
 			{
 				w.Click(w.Form.AcquireStandard, "buttonSnap");
 
-				Assert.True(Window.Wait(() => w.Form.AcquireStandard.SnapppedBitmap != null));
+				Assert.True(Window.Wait(() => w.Form.AcquireStandard.SnappedBitmap != null));
 				KSize size = w.Device.ImageSize;
-				Assert.Equal(new Size((int)size.w, (int)size.h), w.Form.AcquireStandard.SnapppedBitmap.Size);
+				Assert.Equal(new Size((int)size.w, (int)size.h), w.Form.AcquireStandard.SnappedBitmap.Size);
 			}
 		}
 

@@ -8,11 +8,11 @@ namespace de.belderio.VideoLibrary.Controls
 	/// </summary>
 	public class ComponentStateEventArgs : EventArgs
 	{
-		public readonly bool initilized;
+		public readonly bool initialized;
 
 		public ComponentStateEventArgs(bool initialized)
 		{
-			initilized = initialized;
+			this.initialized = initialized;
 		}
 	}
 

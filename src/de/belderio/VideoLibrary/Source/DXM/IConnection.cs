@@ -270,7 +270,7 @@ namespace de.belderio.VideoLibrary.Source.DXM
 		[DispId(61)]
 		byte get_Adj_AD9949(int index);
 		[DispId(61)]
-		void set_Adj_AD9949(int indexm, byte val);
+		void set_Adj_AD9949(int index, byte val);
 		[DispId(62)]
 		KAD9949Timing Adj_AfeTiming { get; set; }
 		[DispId(63)]
