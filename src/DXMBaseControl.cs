@@ -401,16 +401,13 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                 }
                 // Colour-balance limits: minimum 0 for each channel, maximum 127 and default 64,
                 // passed in that order.
-                KRgb balCol0 = new KRgb();
-                byte bal0 = Convert.ToByte(0);
-                balCol0.green = balCol0.red = balCol0.blue = bal0;
+                KRgb balColMin = new KRgb();
+                balColMin.green = balColMin.red = balColMin.blue = 0;
+                KRgb balColMax = new KRgb();
+                balColMax.green = balColMax.red = balColMax.blue = 127;
                 KRgb balColDef = new KRgb();
-                byte balDef = Convert.ToByte(127);
-                balColDef.green = balColDef.red = balColDef.blue = balDef;
-                KRgb balCol255 = new KRgb();
-                byte bal255 = Convert.ToByte(64);
-                balCol255.green = balCol255.red = balCol255.blue = bal255;
-                this.m_colorBalance = new ColorBalanceProperty(balCol0, balColDef, balCol255, this);
+                balColDef.green = balColDef.red = balColDef.blue = 64;
+                this.m_colorBalance = new ColorBalanceProperty(balColMin, balColMax, balColDef, this);
                 this.m_autoWhiteset = new AutoWhitesetProperty(typeof(DXMEnums.WhitesetMode), Convert.ToByte(DXMEnums.WhitesetMode.Off), this);
                 this.m_colorSaturation = new ColorSaturationProperty(0, 255, 0, 1, this);
                 this.m_lightSource = new LightSourceProperty(typeof(DXMEnums.LightSourceTypes), Convert.ToByte(DXMEnums.LightSourceTypes.Linear), this);
@@ -452,14 +449,14 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                     // This start is overwritten two lines below by the active start; only the end
                     // values are merged.
                     startFull = this.m_readoutAreaDomain[(int)DXMEnums.ReadoutAreaIndexV15.max].Current.start;
-                    KPosition xEndMax = this.m_readoutAreaDomain[(int)DXMEnums.ReadoutAreaIndexV15.max].Current.end;
+                    KPosition endMax = this.m_readoutAreaDomain[(int)DXMEnums.ReadoutAreaIndexV15.max].Current.end;
                     startFull = this.m_readoutAreaDomain[(int)DXMEnums.ReadoutAreaIndexV15.active].Current.start;
-                    KPosition xEndAct = this.m_readoutAreaDomain[(int)DXMEnums.ReadoutAreaIndexV15.active].Current.end;
+                    KPosition endActive = this.m_readoutAreaDomain[(int)DXMEnums.ReadoutAreaIndexV15.active].Current.end;
                     // Below 2.0 the full end is the larger of the max and active ends on each
                     // axis. Example: a max end of (1280,1024) and an active end of (1296,1030)
                     // give (1296,1030).
-                    endFull.x = System.Math.Max(xEndMax.x, xEndAct.x);
-                    endFull.y = System.Math.Max(xEndMax.y, xEndAct.y);
+                    endFull.x = System.Math.Max(endMax.x, endActive.x);
+                    endFull.y = System.Math.Max(endMax.y, endActive.y);
                 }
                 else
                 {
@@ -722,10 +719,10 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
             }
 
             // create directory, if not exist
-            string direct = Path.GetDirectoryName(pathName);
-            if(!Directory.Exists(direct))
+            string directory = Path.GetDirectoryName(pathName);
+            if(!Directory.Exists(directory))
             {
-                Directory.CreateDirectory(direct);
+                Directory.CreateDirectory(directory);
             }
 
             profileFormatter.FileName = pathName;

@@ -116,13 +116,13 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
         /// <returns></returns>
         public int ToIndexValue(Byte baseValue, UInt32 counterValue)
         {
-            double tmp = counterValue;
+            double secValue = counterValue;
             // Divides by 10 once for each step below 7, e.g. base 4 with counter 500 -> 0.5; a
             // base above 7 skips the loop.
             for (int i = 0; i < (7 - baseValue); i++)
-                tmp = tmp / 10;
+                secValue = secValue / 10;
 
-            return ToIndexValue(tmp);
+            return ToIndexValue(secValue);
         }
 
         public string ToString(int index)
@@ -188,20 +188,20 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
         /// <summary>
         /// Getting the Camera Control Values from an LUT Index
         /// </summary>
-        public bool ToCameraValues(int index, out Byte baseValue, out UInt32 counterValue, out bool freeRunning2)
+        public bool ToCameraValues(int index, out Byte baseValue, out UInt32 counterValue, out bool freeRunning)
         {
             baseValue = 0;
             counterValue = 0;
-            freeRunning2 = false;
+            freeRunning = false;
 
             if (index < 0 || index > 511)
                 return false;
 
-            // Times under 1 ms or steps past the sensor's standard index set freeRunning2.
+            // Times under 1 ms or steps past the sensor's standard index set freeRunning.
             if (this.values[index] < 1e-3 || 
                 index > standardTimeValue)
             {
-                freeRunning2 = true;
+                freeRunning = true;
             }
 
             // Picks the smallest base that keeps the counter below 1000, e.g. 0.0123 s -> base 100

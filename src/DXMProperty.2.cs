@@ -887,7 +887,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 
                     if (signDevice != null)
                     {
-                        bool logResult = false;
+                        bool linkState = false;
                         try
                         {
                             // Modes 1 and 2 add extra data to each image, and other modes do not.
@@ -898,12 +898,12 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                             bool resDataChanges = (oldExtraResData != newExtraResData);
 
                             // The video link is dropped before the mode is written because the
-                            // frame size may change underneath it. logResult stays false when the
+                            // frame size may change underneath it. linkState stays false when the
                             // group does not change or when there is no link control.
                             if (resDataChanges && (baseCtrl.dynLinkControl != null))
                             {
                                 //extra data -> diffrent imagesize
-                                logResult = baseCtrl.dynLinkControl.Unlink();
+                                linkState = baseCtrl.dynLinkControl.Unlink();
                             }
                             signDevice.SignatureMode = value;
                             Logger.Write("SignatureModeProperty", "SetSignatureMode " + value.ToString(), Logger.TYPE_INFO);
@@ -911,7 +911,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                             // Image size and readout area are re-read only after a successful
                             // unlink. That means they are refreshed only when the extra-data group
                             // actually changed.
-                            if (logResult)
+                            if (linkState)
                             {
                                 if (baseCtrl.ImageSize != null)
                                 {
@@ -946,7 +946,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                             // The link is restored only if Unlink reported success, so a link
                             // that was never taken down is not linked twice; it also comes back
                             // when the write or the refresh throws.
-                            if (logResult && (baseCtrl.dynLinkControl != null))
+                            if (linkState && (baseCtrl.dynLinkControl != null))
                             {
                                 baseCtrl.dynLinkControl.Link();
                             }

@@ -587,14 +587,14 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                         base.Current = value;
                     if (device != null)
                     {
-                        bool run=false;
+                        bool linkState=false;
                         try
                         {
                             // The graph link is removed before the device's color coding changes.
                             // Unlink's result records whether the link must be restored
                             // afterwards.
                             if(baseCtrl.dynLinkControl!=null)
-                                run=baseCtrl.dynLinkControl.Unlink();
+                                linkState=baseCtrl.dynLinkControl.Unlink();
                             device.ColorCoding = value;
                             base.Current = value;
                             // Dependent properties are enabled or disabled for the new format
@@ -633,7 +633,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                             // The link is restored only if Unlink reported it had been active, so
                             // a graph that was unlinked before the change stays unlinked; it is
                             // also restored when the write or a dependent update throws.
-                            if (run && baseCtrl.dynLinkControl != null)
+                            if (linkState && baseCtrl.dynLinkControl != null)
                                 baseCtrl.dynLinkControl.Link();
                         }
                     }

@@ -52,9 +52,9 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                     {
                         // The device value overrides the default passed to the base constructor;
                         // if reading fails, the default stays as Current.
-                        uint temp = signDevice.SignatureDataTimeout;
-                        base.Current = temp;
-                        LG.Write("SignatureDataTimeoutProperty", "GetSignatureDataTimeout " + temp.ToString(), LG.TYPE_INFO);
+                        uint timeout = signDevice.SignatureDataTimeout;
+                        base.Current = timeout;
+                        LG.Write("SignatureDataTimeoutProperty", "GetSignatureDataTimeout " + timeout.ToString(), LG.TYPE_INFO);
                     }
                     catch (NotImplementedException ex)
                     {
@@ -88,9 +88,9 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
             {
                 // Every read is logged, so frequent polling of Current produces one log entry per
                 // read.
-                uint temp = base.Current;
-                LG.Write("SignatureDataTimeoutProperty", "GetSignatureDataTimeout " + temp.ToString(), LG.TYPE_INFO);
-                return temp;
+                uint timeout = base.Current;
+                LG.Write("SignatureDataTimeoutProperty", "GetSignatureDataTimeout " + timeout.ToString(), LG.TYPE_INFO);
+                return timeout;
             }
             set
             {
@@ -275,11 +275,11 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                     {
                         // The key is read once at construction; later reads return this stored
                         // copy and do not query the device again.
-                        KPublicKey temp = signDevice.SignaturePublicKey;
-                        base.Current = temp;
-                        // temp.ToString() throws if the device returns null; that lands in the
+                        KPublicKey publicKey = signDevice.SignaturePublicKey;
+                        base.Current = publicKey;
+                        // publicKey.ToString() throws if the device returns null; that lands in the
                         // general handler below and disables the property.
-                        LG.Write("SignaturePublicKey", "GetSignaturePublicKey " + temp.ToString(), LG.TYPE_INFO);
+                        LG.Write("SignaturePublicKey", "GetSignaturePublicKey " + publicKey.ToString(), LG.TYPE_INFO);
                     }
                     catch (NotImplementedException ex)
                     {
@@ -311,9 +311,9 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
             // never reaches the device.
             get
             {
-                KPublicKey temp = base.Current;
-                LG.Write("SignaturePublicKeyProperty", "GetSignaturePublicKey " + temp.ToString(), LG.TYPE_INFO);
-                return temp;
+                KPublicKey publicKey = base.Current;
+                LG.Write("SignaturePublicKeyProperty", "GetSignaturePublicKey " + publicKey.ToString(), LG.TYPE_INFO);
+                return publicKey;
             }
         }
 

@@ -4,8 +4,8 @@ using de.belderio.VideoLibrary.Common;
 namespace de.belderio.VideoLibrary.Source.DXM.Controls
 {
     /// <summary>
-    /// Wraps the camera's exposure mode. Modes 1 and 2 count as triggered here, 3 and 4 enable the
-    /// Trigger property, so a change across that boundary needs special handling on write.
+    /// Wraps the camera's exposure mode. Modes 1 and 2 run free, 3 and 4 enable the Trigger
+    /// property, so a change across that boundary needs special handling on write.
     /// </summary>
     [Serializable]
 	public class ExposureModeProperty : KVL_Enum
@@ -98,13 +98,13 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                         bool reLink = false;
 						try
 						{
-                            bool oldIsTriggered = (oldVal == 1 || oldVal == 2);
-                            bool newIsTriggered = (value == 1 || value == 2);
-                            // True only when the change crosses between triggered (1, 2) and
-                            // untriggered modes, for example 1 to 3; 1 to 2 is not linked.
-                            bool isLinked = !(oldIsTriggered == newIsTriggered);
+                            bool oldIsFreeRunning = (oldVal == 1 || oldVal == 2);
+                            bool newIsFreeRunning = (value == 1 || value == 2);
+                            // True only when the change crosses between free-running (1, 2) and
+                            // other modes, for example 1 to 3; 1 to 2 keeps the link.
+                            bool freeRunningChanges = !(oldIsFreeRunning == newIsFreeRunning);
 
-                            if (isLinked && (baseCtrl.dynLinkControl != null))
+                            if (freeRunningChanges && (baseCtrl.dynLinkControl != null))
                             {
                                 // Unlink returns whether a link existed, so only an existing link
                                 // is restored afterwards, also when the write fails.
@@ -118,7 +118,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                                 base.Current = value;
                             UpdateDependentProperties();
 
-                            if (isLinked)
+                            if (freeRunningChanges)
                             {
                                 // Waits one readout in milliseconds before relinking, e.g.
                                 // ReadoutTime 40000 at PixelClock 20000000 gives 2 ms; the

@@ -558,28 +558,28 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 						// seconds; the requested exposure is compared against it below. Example:
 						// 2000 / 40 gives 50 in the same unit pairing as the comments on these
 						// lines.
-						double iPixel = Convert.ToDouble(device.PixelClock);						// [Mhz] = [10^6]/[s]
+						double pixelClock = Convert.ToDouble(device.PixelClock);						// [Mhz] = [10^6]/[s]
 						double iReadoutTime = Convert.ToDouble(device.ReadoutTime);			// [1/Mhz]
-						double dReadoutTime = iReadoutTime / iPixel;												// [s] = [10^6/Mhz] / [10^6]/[s]
+						double dReadoutTime = iReadoutTime / pixelClock;												// [s] = [10^6/Mhz] / [10^6]/[s]
 
 						// Exposure Time of Camera
-						double condBase = 0.001;
+						double timeBase = 0.001;
 						// Maps the exposure time base code to seconds. An unknown code keeps the 1
 						// ms default set above. Code 0 uses one pixel clock period, so it depends
 						// on the device clock.
 						switch (value.exBase)																				// [s]
 						{
-							case 0: condBase = (1.0 / iPixel); break;											// CLK		
-							case 1: condBase = 0.000001; break;														// us
-							case 2: condBase = 0.00001; break;														// 10us
-							case 3: condBase = 0.0001; break;															// 100us
-							case 4: condBase = 0.001; break;															// ms
-							case 5: condBase = 0.01; break;																// 10ms
-							case 6: condBase = 0.1; break;																// 100ms
-							case 7: condBase = 1; break;																	// s
+							case 0: timeBase = (1.0 / pixelClock); break;											// CLK		
+							case 1: timeBase = 0.000001; break;														// us
+							case 2: timeBase = 0.00001; break;														// 10us
+							case 3: timeBase = 0.0001; break;															// 100us
+							case 4: timeBase = 0.001; break;															// ms
+							case 5: timeBase = 0.01; break;																// 10ms
+							case 6: timeBase = 0.1; break;																// 100ms
+							case 7: timeBase = 1; break;																	// s
 						}
 						// Example: exCounter 5 with base code 5 (10 ms) gives 0.05 s.
-						double exTime = Convert.ToDouble(value.exCounter) * condBase;				// t = [How often is the base repeated]: e.g.: [5] * 10ms = [50ms]
+						double exTime = Convert.ToDouble(value.exCounter) * timeBase;				// t = [How often is the base repeated]: e.g.: [5] * 10ms = [50ms]
 
 						// If exTime > dReadoutTime: EXP mode fails
 						if (exTime > dReadoutTime)

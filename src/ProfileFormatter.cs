@@ -149,8 +149,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                                 // Indexed properties share one Name, so the list entry must equal
                                 // Name plus Index exactly. For example, Name "X" with Index 3
                                 // needs the entry "X3", and "X1" does not select "X10".
-                                object tempIndex = prop.Name + (prop as MeasureWindowProperty).Index.ToString();
-                                if (tempIndex.ToString() == listName)
+                                if (prop.Name + (prop as MeasureWindowProperty).Index.ToString() == listName)
                                 {
                                     // The index and its type are stored alongside the value so
                                     // Load can rebuild the property for the same slot.
@@ -160,8 +159,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                             }
                             else if (prop is MeasureValuesProperty)
                             {
-                                object tempIndex = prop.Name + (prop as MeasureValuesProperty).Index.ToString();
-                                if (tempIndex.ToString() == listName)
+                                if (prop.Name + (prop as MeasureValuesProperty).Index.ToString() == listName)
                                 {
                                     PropertyValue propVal = new PropertyValue(prop.Name, (prop as MeasureValuesProperty).Current.GetType(), (prop as MeasureValuesProperty).Current, (prop as MeasureValuesProperty).Index.GetType(), (prop as MeasureValuesProperty).Index);
                                     profileList.Add(propVal);
@@ -218,8 +216,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                             {
                                 // The same Name plus Index rule applies as for the measure
                                 // windows: one entry selects exactly one sequence slot.
-                                object tempIndex = prop.Name + (prop as ExposureSequenceListProperty).Index.ToString();
-                                if (tempIndex.ToString() == listName)
+                                if (prop.Name + (prop as ExposureSequenceListProperty).Index.ToString() == listName)
                                 {
                                     PropertyValue propVal = new PropertyValue(prop.Name, (prop as ExposureSequenceListProperty).Current.GetType(), (prop as ExposureSequenceListProperty).Current, (prop as ExposureSequenceListProperty).Index.GetType(), (prop as ExposureSequenceListProperty).Index);
                                     profileList.Add(propVal);
@@ -284,8 +281,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                             {
                                 // The same Name plus Index rule applies: one entry selects one
                                 // readout area domain.
-                                object tempIndex = prop.Name + (prop as ReadoutAreaDomainProperty).Index.ToString();
-                                if (tempIndex.ToString() == listName)
+                                if (prop.Name + (prop as ReadoutAreaDomainProperty).Index.ToString() == listName)
                                 {
                                     PropertyValue propVal = new PropertyValue(prop.Name, (prop as ReadoutAreaDomainProperty).Current.GetType(), (prop as ReadoutAreaDomainProperty).Current, (prop as ReadoutAreaDomainProperty).Index.GetType(), (prop as ReadoutAreaDomainProperty).Index);
                                     profileList.Add(propVal);
@@ -346,8 +342,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                                 // The line generator show, position and style properties follow
                                 // the Name plus Index rule. Size below is written for any entry
                                 // containing its name.
-                                object tempIndex = prop.Name + (prop as LineGeneratorShowProperty).Index.ToString();
-                                if (tempIndex.ToString() == listName)
+                                if (prop.Name + (prop as LineGeneratorShowProperty).Index.ToString() == listName)
                                 {
                                     PropertyValue propVal = new PropertyValue(prop.Name, (prop as LineGeneratorShowProperty).Current.GetType(), (prop as LineGeneratorShowProperty).Current, (prop as LineGeneratorShowProperty).Index.GetType(), (prop as LineGeneratorShowProperty).Index);
                                     profileList.Add(propVal);
@@ -355,8 +350,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                             }
                             else if (prop is LineGeneratorPositionProperty)
                             {
-                                object tempIndex = prop.Name + (prop as LineGeneratorPositionProperty).Index.ToString();
-                                if (tempIndex.ToString() == listName)
+                                if (prop.Name + (prop as LineGeneratorPositionProperty).Index.ToString() == listName)
                                 {
                                     PropertyValue propVal = new PropertyValue(prop.Name, (prop as LineGeneratorPositionProperty).Current.GetType(), (prop as LineGeneratorPositionProperty).Current, (prop as LineGeneratorPositionProperty).Index.GetType(), (prop as LineGeneratorPositionProperty).Index);
                                     profileList.Add(propVal);
@@ -364,8 +358,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                             }
                             else if (prop is LineGeneratorStyleProperty)
                             {
-                                object tempIndex = prop.Name + (prop as LineGeneratorStyleProperty).Index.ToString();
-                                if (tempIndex.ToString() == listName)
+                                if (prop.Name + (prop as LineGeneratorStyleProperty).Index.ToString() == listName)
                                 {
                                     PropertyValue propVal = new PropertyValue(prop.Name, (prop as LineGeneratorStyleProperty).Current.GetType(), (prop as LineGeneratorStyleProperty).Current, (prop as LineGeneratorStyleProperty).Index.GetType(), (prop as LineGeneratorStyleProperty).Index);
                                     profileList.Add(propVal);
@@ -410,8 +403,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                             {
                                 // The same Name plus Index rule applies: one entry selects one
                                 // temperature status slot.
-                                object tempIndex = prop.Name + (prop as TemperatureStatusProperty).Index.ToString();
-                                if (tempIndex.ToString() == listName)
+                                if (prop.Name + (prop as TemperatureStatusProperty).Index.ToString() == listName)
                                 {
                                     PropertyValue propVal = new PropertyValue(prop.Name, (prop as TemperatureStatusProperty).Current.GetType(), (prop as TemperatureStatusProperty).Current, (prop as TemperatureStatusProperty).Index.GetType(), (prop as TemperatureStatusProperty).Index);
                                     profileList.Add(propVal);
@@ -458,13 +450,13 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 
                 // Because the StreamWriter is disposed by using, the file is flushed and closed
                 // even if a WriteLine throws. Lines written before that point remain in the file.
-                using (StreamWriter sr = new StreamWriter(fileName))
+                using (StreamWriter writer = new StreamWriter(fileName))
                 {
                     foreach (PropertyValue line in profileList)
                     {
                         // Each line is the PropertyValue string form, which Load parses back
                         // through the same String property.
-                        sr.WriteLine(line.String);
+                        writer.WriteLine(line.String);
                     }
                 }
             }

@@ -767,7 +767,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Diagnostics {
 				measureWindow = measureWindowCtrl.Current;
 				// The tolerance is 1/40 of the area width. For example, an area from x 0 to 799
 				// gives a width of 799 and a tolerance of 19 in integer division.
-				int spotExtension = (aoi.end.x - aoi.start.x) / 40;
+				int tolerance = (aoi.end.x - aoi.start.x) / 40;
 				// Spot means every window corner lies within the tolerance of 1/4 and 3/4 of the
 				// area extent. For a width of 799, those targets are x 199 and x 599.
 				int dxSpot = Math.Abs(measureWindow.start.x - (aoi.end.x - aoi.start.x) / 4);
@@ -783,9 +783,9 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Diagnostics {
 				int dy2Integral = Math.Abs(measureWindow.end.y - (aoi.end.y - aoi.start.y)) - 16;
 				// Spot is tested first, so a window that fits both rules is shown as Spot.
 				// Anything that fits neither is shown as Specific.
-				if (dxSpot <= spotExtension && dySpot <= spotExtension && dx2Spot <= spotExtension && dy2Spot <= spotExtension) {
+				if (dxSpot <= tolerance && dySpot <= tolerance && dx2Spot <= tolerance && dy2Spot <= tolerance) {
 					newValue = resourceManager.GetString("mwModeSpot");
-				} else if (dxIntegral <= spotExtension && dyIntegral <= spotExtension && dx2Integral <= spotExtension && dy2Integral <= spotExtension) {
+				} else if (dxIntegral <= tolerance && dyIntegral <= tolerance && dx2Integral <= tolerance && dy2Integral <= tolerance) {
 					newValue = resourceManager.GetString("mwModeIntegral");
 				} else {
 					newValue = resourceManager.GetString("mwModeSpecific");

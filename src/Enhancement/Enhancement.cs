@@ -367,19 +367,19 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Enhancement
             }
         }
 
-        public void SetContrastTrackBarFormatHandler(ConvertEventHandler cnvtevhdlr)
+        public void SetContrastTrackBarFormatHandler(ConvertEventHandler formatHandler)
         {
-            trackBarWithLabel_Contrast.SetFormatHandler(cnvtevhdlr);
+            trackBarWithLabel_Contrast.SetFormatHandler(formatHandler);
         }
 
-        public void SetBrightnessTrackBarFormatHandler(ConvertEventHandler cnvtevhdlr)
+        public void SetBrightnessTrackBarFormatHandler(ConvertEventHandler formatHandler)
         {
-            trackBarWithLabel_Brightness.SetFormatHandler(cnvtevhdlr);
+            trackBarWithLabel_Brightness.SetFormatHandler(formatHandler);
         }
 
-        public void SetEdgesTrackBarFormatHandler(ConvertEventHandler cnvtevhdlr)
+        public void SetEdgesTrackBarFormatHandler(ConvertEventHandler formatHandler)
         {
-            trackBarWithLabel_Edges.SetFormatHandler(cnvtevhdlr);
+            trackBarWithLabel_Edges.SetFormatHandler(formatHandler);
         }
 
 

@@ -239,9 +239,9 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
 			}
 		}
 
-		public void SetTrackBarFormatHandler(ConvertEventHandler cnvtevhdlr)
+		public void SetTrackBarFormatHandler(ConvertEventHandler formatHandler)
 		{
-			trackBarWithLabel_Level.SetFormatHandler(cnvtevhdlr);
+			trackBarWithLabel_Level.SetFormatHandler(formatHandler);
 		}
 
 

@@ -424,9 +424,9 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
         #endregion
 
         #region public helper
-        public void SetTrackBarFormatHandler(ConvertEventHandler cnvtevhdlr)
+        public void SetTrackBarFormatHandler(ConvertEventHandler formatHandler)
         {
-            this.trackBarWithLabel_Counter.SetFormatHandler(cnvtevhdlr);
+            this.trackBarWithLabel_Counter.SetFormatHandler(formatHandler);
         }
         #endregion
 
@@ -509,22 +509,22 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
         /// </summary>
         private void ModeChanged(object sender, EventArgs e)
         {
-            RadioButton cb = sender as RadioButton;
+            RadioButton rb = sender as RadioButton;
             if (expModeCtrl != null)
             {
-                if (cb == this.radioButtonFrp)
+                if (rb == this.radioButtonFrp)
                 { 
-                    if(cb.Checked)
+                    if(rb.Checked)
                         expModeCtrl.Current = Convert.ToByte(DXMEnums.ExpMode.FreeRunningParallel);
                 }
-                if (cb == this.radioButtonFrs)
+                if (rb == this.radioButtonFrs)
                 {
-                    if (cb.Checked)
+                    if (rb.Checked)
                         expModeCtrl.Current = Convert.ToByte(DXMEnums.ExpMode.FreeRunningSequential);
                 }
-                if (cb == this.radioButtonT)
+                if (rb == this.radioButtonT)
                 {
-                    if (cb.Checked)
+                    if (rb.Checked)
                         expModeCtrl.Current = Convert.ToByte(DXMEnums.ExpMode.ResetRestart);
                 }
             }

@@ -166,10 +166,10 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
         /// <summary>
         /// Sets the format handler for the trackbar
         /// </summary>
-        /// <param name="cnvtevhdlr"></param>
-        public void SetTrackBarFormatHandler(ConvertEventHandler cnvtevhdlr)
+        /// <param name="formatHandler"></param>
+        public void SetTrackBarFormatHandler(ConvertEventHandler formatHandler)
         {
-            this.trackBarWithLabel_Gain.SetFormatHandler(cnvtevhdlr);
+            this.trackBarWithLabel_Gain.SetFormatHandler(formatHandler);
         }
         #endregion
         #region  Private member

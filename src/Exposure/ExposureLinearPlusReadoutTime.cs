@@ -215,7 +215,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
             // the thread that created them.
             if (this.trackBarWithLabelCounter.InvokeRequired)
             {
-                UpdateExposureDelegate1 theDelegate = new UpdateExposureDelegate1(UpdateExposure);
+                UpdateExposureDelegate theDelegate = new UpdateExposureDelegate(UpdateExposure);
                 object[] param = new object[] { paramType };
                 Invoke(theDelegate, param);
                 return;
@@ -470,7 +470,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
         #endregion
 
         #region delegates
-        private delegate void UpdateExposureDelegate1(string paramType);
+        private delegate void UpdateExposureDelegate(string paramType);
         private delegate void UpdateDelegate();
         #endregion
 
@@ -479,10 +479,10 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
         /// <summary>
         /// Add an handler to the trackbar
         /// </summary>
-        /// <param name="cnvtevhdlr"></param>
-        public void SetTrackBarFormatHandler(ConvertEventHandler cnvtevhdlr)
+        /// <param name="formatHandler"></param>
+        public void SetTrackBarFormatHandler(ConvertEventHandler formatHandler)
         {
-            this.trackBarWithLabelCounter.SetFormatHandler(cnvtevhdlr);
+            this.trackBarWithLabelCounter.SetFormatHandler(formatHandler);
         }
 
         /// <summary>

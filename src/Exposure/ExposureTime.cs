@@ -164,8 +164,8 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure {
       }
     }
 
-    public void SetTrackBarFormatHandler(ConvertEventHandler cnvtevhdlr) {
-      trackBarWithLabel_Time.SetFormatHandler(cnvtevhdlr);
+    public void SetTrackBarFormatHandler(ConvertEventHandler formatHandler) {
+      trackBarWithLabel_Time.SetFormatHandler(formatHandler);
     }
 
     public ExposureTime() {
@@ -366,21 +366,21 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure {
     private void SetExpTime(int value) {
       if(dxmExpTimeControl != null) {
         byte newBase = 0;
-        uint newTime = 0;
-        bool todo = false;
+        uint newCounter = 0;
+        bool freeRunning = false;
         // The LUT turns a slider index into the camera base and counter pair; ToIndexValue in
         // UpdateExposure goes the other way.
-        dxmExpTimeControl.ExpTimeLUT.ToCameraValues(value, out newBase, out newTime,out todo);
+        dxmExpTimeControl.ExpTimeLUT.ToCameraValues(value, out newBase, out newCounter,out freeRunning);
         if(exposureCtrl != null && expModeCtrl != null) {
           if(dxmExpTimeControl.ExpTimeLUT.TriggerMode == false) {
             // In free running mode the LUT decides between sequential and parallel readout for
             // this index; trigger modes keep the mode that was already set.
-            if(todo == true) expModeCtrl.Current = Convert.ToByte(DXMEnums.ExpMode.FreeRunningSequential);
+            if(freeRunning == true) expModeCtrl.Current = Convert.ToByte(DXMEnums.ExpMode.FreeRunningSequential);
             else expModeCtrl.Current = Convert.ToByte(DXMEnums.ExpMode.FreeRunningParallel);
           }
           KExposureTime expTime = new KExposureTime();
           expTime.exBase = newBase;
-          expTime.exCounter = newTime;
+          expTime.exCounter = newCounter;
           exposureCtrl.Current = expTime;
         }
       }

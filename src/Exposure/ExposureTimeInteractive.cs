@@ -201,7 +201,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
             this.Controls.Add(this.groupBoxTime);
             this.Name = "ExposureTimeInteractive";
             this.Size = new System.Drawing.Size(256, 112);
-            this.BackColorChanged += new System.EventHandler(this.ExposureTime_BackColorChanged);
+            this.BackColorChanged += new System.EventHandler(this.ExposureTimeInteractive_BackColorChanged);
             this.groupBoxMode.ResumeLayout(false);
             this.groupBoxMode.PerformLayout();
             this.groupBoxTime.ResumeLayout(false);
@@ -622,13 +622,13 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
             {
                 byte baseValue = 0;
                 UInt32 counterValue = 0;
-                bool freeRunning2 = false;
-                dxmExpTimeControl.ExpTimeLUT.ToCameraValues(value, out baseValue, out counterValue, out freeRunning2);
+                bool freeRunning = false;
+                dxmExpTimeControl.ExpTimeLUT.ToCameraValues(value, out baseValue, out counterValue, out freeRunning);
                 if (exposureCtrl != null && expModeCtrl != null)
                 {
                     if (!dxmExpTimeControl.ExpTimeLUT.TriggerMode)
                     {
-                        if (freeRunning2)
+                        if (freeRunning)
                         {
                             expModeCtrl.Current = Convert.ToByte(DXMEnums.ExpMode.FreeRunningSequential);
                         }
@@ -644,7 +644,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
                 }
             }
         }
-        private void ExposureTime_BackColorChanged(object sender, EventArgs e)
+        private void ExposureTimeInteractive_BackColorChanged(object sender, EventArgs e)
         {
             trackBarTime.BackColor = BackColor;
         }
@@ -668,19 +668,19 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
         {
             char[] carr = textBoxTime.Text.ToCharArray();
             string unit = "";
-            string unit2 = "";
+            string numberText = "";
             foreach (char c in carr)
             {
                 if (c == '.' || c == ',')
                 {
-                    unit2 += System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalSeparator;
+                    numberText += System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalSeparator;
                 }
                 else if (c == ' ')
                 {
                 }
                 else if (c >= '0' && c <= '9')
                 {
-                    unit2 += c;
+                    numberText += c;
                 }
                 else
                 {
@@ -690,22 +690,22 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
             if (unit == "")
             {
                 unit = "s";
-                textBoxTime.Text = unit2 + " " + unit;
+                textBoxTime.Text = numberText + " " + unit;
             }
             if (unit.ToLower() != "s" && unit.ToLower() != "ms" && unit.ToLower() != "µs")
             {
                 unit = "s";
-                textBoxTime.Text = unit2 + " " + unit;
+                textBoxTime.Text = numberText + " " + unit;
             }
             // Text with no digits changes nothing on the camera.
-            if (unit2 == "")
+            if (numberText == "")
             {
                 return;
             }
             // Text that is no number, such as a lone separator or several of them, changes
             // nothing either.
             double timeVal;
-            if (!double.TryParse(unit2, out timeVal))
+            if (!double.TryParse(numberText, out timeVal))
             {
                 return;
             }
@@ -836,17 +836,17 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
         /// <summary>
         /// Picks the finest base that keeps the counter below roughly 1000. Example: 0.0375 s gives
         /// Base_100µs with counter 375. Convert.ToUInt32 rounds to the nearest integer, with halves
-        /// going to even. freeRunning2 is true below 1 ms or above readoutTime. The method always
+        /// going to even. freeRunning is true below 1 ms or above readoutTime. The method always
         /// returns true, and anything at or above 10000 s becomes 10000 at Base_1s.
         /// </summary>
-        public bool TimeToCameraValues(Double time, out byte baseValue, out UInt32 counterValue, out bool freeRunning2)
+        public bool TimeToCameraValues(Double time, out byte baseValue, out UInt32 counterValue, out bool freeRunning)
         {
             baseValue = 0;
             counterValue = 0;
-            freeRunning2 = false;
+            freeRunning = false;
             if (time < 1e-3 || time > readoutTime)
             {
-                freeRunning2 = true;
+                freeRunning = true;
             }
 
             if (time < 1e-3)

@@ -134,15 +134,15 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Gamma
         private void binding_Format(object sender, ConvertEventArgs e)
         {                   
             if (e.DesiredType == typeof(string)){
-                double helpValue = Convert.ToDouble(trackBarWithLabel_GammaIndex.trackBar.Maximum + trackBarWithLabel_GammaIndex.trackBar.Minimum) - Convert.ToDouble(e.Value);
-                string stringValue = (0.9967 * Math.Exp(-0.0992 * helpValue)).ToString("0.00");
+                double deviceValue = Convert.ToDouble(trackBarWithLabel_GammaIndex.trackBar.Maximum + trackBarWithLabel_GammaIndex.trackBar.Minimum) - Convert.ToDouble(e.Value);
+                string stringValue = (0.9967 * Math.Exp(-0.0992 * deviceValue)).ToString("0.00");
                 e.Value=stringValue;
             } 
         }
 
-        public void SetTrackBarFormatHandler(ConvertEventHandler cnvtevhdlr)
+        public void SetTrackBarFormatHandler(ConvertEventHandler formatHandler)
         {
-            trackBarWithLabel_GammaIndex.SetFormatHandler(cnvtevhdlr);
+            trackBarWithLabel_GammaIndex.SetFormatHandler(formatHandler);
         }
 
         private void UpdateGammaIndex()

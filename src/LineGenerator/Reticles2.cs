@@ -557,11 +557,11 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.LineGenerator
         /// </summary>
         private void UpdateLgSize()
         {
-            KSizeLG configSizeRect = lgSizeCtrl.Current;
+            KSizeLG configSize = lgSizeCtrl.Current;
 
             // Width 0 means thin and any other width shows as thick. The device's width range is
             // collapsed onto two buttons.
-            switch( Convert.ToInt32(configSizeRect.width) ) 
+            switch( Convert.ToInt32(configSize.width) ) 
             {
                 case 0 :        // thin
                     radioButtonThin.Checked = true;
@@ -588,25 +588,25 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.LineGenerator
         /// </summary>
         private void UpdateLgStyle()
         {
-            KStyleLG configStyleRect;
+            KStyleLG configStyle;
 
             bool enabled = true;
             if (radioButtonRet1.Checked)
             {
-                configStyleRect = lgStyle1Ctrl.Current;
+                configStyle = lgStyle1Ctrl.Current;
                 enabled = lgStyle1Ctrl.Enabled;
             }
             else
             {
-                configStyleRect = lgStyle2Ctrl.Current;
+                configStyle = lgStyle2Ctrl.Current;
                 enabled = lgStyle2Ctrl.Enabled;
             }
 
             //Set lineStyle and lineColor before the buttons, whose handlers send both
-            lineStyle = configStyleRect.style;
-            lineColor = configStyleRect.color;
+            lineStyle = configStyle.style;
+            lineColor = configStyle.color;
 
-			int iLineStyle = Convert.ToInt32(configStyleRect.style);
+			int iLineStyle = Convert.ToInt32(configStyle.style);
 
 			switch( iLineStyle )
             {
@@ -638,7 +638,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.LineGenerator
                 radioButtonG75.BackColor = System.Drawing.Color.LightGray;
             }
 
-			int iColorIndex = Convert.ToInt32(configStyleRect.color);
+			int iColorIndex = Convert.ToInt32(configStyle.color);
 			// Indices 0..4 map to black, the three middle shades and white. Any other value shows
 			// as black but is still held in lineColor.
 			switch( iColorIndex)
@@ -777,8 +777,8 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.LineGenerator
 
             // This is the shift of the area's origin. A line that keeps its sensor position moves
             // by this amount in area-relative coordinates before scaling.
-            int xNew = currentAoi.start.x - aoiOld.start.x;
-            int yNew = currentAoi.start.y - aoiOld.start.y;
+            int xOffset = currentAoi.start.x - aoiOld.start.x;
+            int yOffset = currentAoi.start.y - aoiOld.start.y;
 
             // Both lines are clamped to line 1's Min/Max range, so this relies on the two lines
             // sharing the same limits.
@@ -801,7 +801,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.LineGenerator
                 // New position = (old x - origin shift) * factor, rounded, then clamped to the
                 // position range. For example, with old x = 300, shift = 100 and factor 0.5, the
                 // new x is 100.
-                x = Convert.ToInt32(configPos.x * faktorX - xNew * faktorX);
+                x = Convert.ToInt32(configPos.x * faktorX - xOffset * faktorX);
                 if (x < configMin.x)
                 {
                     x = configMin.x;
@@ -811,7 +811,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.LineGenerator
                     x = configMax.x;
                 }
 
-                y = Convert.ToInt32(configPos.y * faktorY - yNew * faktorY);
+                y = Convert.ToInt32(configPos.y * faktorY - yOffset * faktorY);
                 if (y < configMin.y)
                 {
                     y = configMin.y;
@@ -833,7 +833,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.LineGenerator
             {
                 KPosition configPos = lgPos2Ctrl.Current;
 
-                x = Convert.ToInt32(configPos.x * faktorX - xNew * faktorX);
+                x = Convert.ToInt32(configPos.x * faktorX - xOffset * faktorX);
                 if (x < configMin.x)
                 {
                     x = configMin.x;
@@ -843,7 +843,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.LineGenerator
                     x = configMax.x;
                 }
 
-                y = Convert.ToInt32(configPos.y * faktorY - yNew * faktorY);
+                y = Convert.ToInt32(configPos.y * faktorY - yOffset * faktorY);
                 if (y < configMin.y)
                 {
                     y = configMin.y;

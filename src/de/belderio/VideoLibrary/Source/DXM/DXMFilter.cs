@@ -210,14 +210,14 @@ namespace de.belderio.VideoLibrary.Source.DXM
             kvlGufi = objExternal as IGufi;
             kvlDXMDevice = objExternal as IDXMDevice2;
 
-            string deviceName = "";
-            string fillFactorMethodName = "";
+            string frameGrabberName = "";
+            string cameraName = "";
 
             IProfileParser parser = new ProfileParser() as IProfileParser;
             if (parser != null) {
                 parser.ProfileString = profile;
-                deviceName = parser.FGName;
-                fillFactorMethodName = parser.CamName;
+                frameGrabberName = parser.FGName;
+                cameraName = parser.CamName;
             }
 
             uint kvlPing=0;
@@ -227,7 +227,7 @@ namespace de.belderio.VideoLibrary.Source.DXM
                 // device checks are skipped and streaming starts at once.
                 if (kvlDXMDevice != null)
                     kvlPing = kvlDXMDevice.Ping;
-                else if (fillFactorMethodName == "null")
+                else if (cameraName == "null")
                 {
                     // capture pin can connect
                     bOpen = true;
@@ -252,7 +252,7 @@ namespace de.belderio.VideoLibrary.Source.DXM
 
             // Protocol 3 is required unless the frame grabber is "fw"; a camera without the device
             // interface is refused on any frame grabber.
-            if (kvlDXMDevice == null || (kvlPing != 3 && deviceName.ToLower() != "fw"))
+            if (kvlDXMDevice == null || (kvlPing != 3 && frameGrabberName.ToLower() != "fw"))
             {
                 ((IConnection)camFilter.FilterImpl.DsFilter).Close();
                 ((IConnection)fgFilter.FilterImpl.DsFilter).Close();
@@ -302,14 +302,14 @@ namespace de.belderio.VideoLibrary.Source.DXM
                 //reading out Camera-information:
                 if (kvlDeviceName.ToUpper() == "DX40S" || kvlDeviceName.ToUpper() == "DX4S")
                 {
-                    if (deviceName.ToUpper() == "VCE")
+                    if (frameGrabberName.ToUpper() == "VCE")
                     {
                         Logger.Write("DXMFilter", "Signature Camera on PCMCIA Device not supportet", Logger.TYPE_ERROR);
                     }
                 }
 
                 // must be reset
-                if (deviceName.ToLower() != "fw")
+                if (frameGrabberName.ToLower() != "fw")
                 {
                     KBinningHV kvlBinning;
 
@@ -320,13 +320,13 @@ namespace de.belderio.VideoLibrary.Source.DXM
                 }
 
 				// check for yuv422 support
-                if (IsYUV422Source(kvlDeviceName,deviceName) 
+                if (IsYUV422Source(kvlDeviceName,frameGrabberName) 
                     && kvlDXMDevice.ColorCoding == 101)
                 {
                     kvlDXMDevice.ColorCoding = 51;
                 }
 			
-                if (deviceName.ToLower() != "fw")
+                if (frameGrabberName.ToLower() != "fw")
                 {
                     // The readout area is set from the device's domain for argument 2, except on "fw".
                     KArea area = kvlDXMDevice.get_ReadoutAreaDomain(2);
