@@ -112,7 +112,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
             this.useOnlyYUVCodec = useOnlyYUVCodec;
 
             this.filter = filter;
-            dynLinkControl = (IDynLink)(filter as IDynLink);
+            dynLinkControl = filter as IDynLink;
 
             Object obj;
             (filter as DXMFilter).FindObject("Camera", out obj);

@@ -65,8 +65,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 
 				try
 				{
-					de.belderio.VideoLibrary.Helpers.ProfileParser x = new de.belderio.VideoLibrary.Helpers.ProfileParser();
-					de.belderio.VideoLibrary.Helpers.IProfileParser iparser = x as de.belderio.VideoLibrary.Helpers.IProfileParser;			
+					de.belderio.VideoLibrary.Helpers.IProfileParser iparser = new de.belderio.VideoLibrary.Helpers.ProfileParser();
 					iparser.ProfileString = profile;
 
 					// A camera name of "null" counts as initialized without any camera control,
@@ -233,8 +232,8 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 			else
 				if (mode == de.belderio.VideoLibrary.Helpers.StatisticMode.Line)
 			{
-				KVL_Position start = bc.LineGeneratorPosition(0) as KVL_Position;
-				KVL_Position end = bc.LineGeneratorPosition(1) as KVL_Position;
+				KVL_Position start = bc.LineGeneratorPosition(0);
+				KVL_Position end = bc.LineGeneratorPosition(1);
 				int start_x = start.Current.x;
 				int start_y = start.Current.y;
 				int end_x = end.Current.x;

@@ -494,7 +494,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 						// A failed read with NotImplementedException marks the property
 						// unsupported; any other failure disables it, and it is registered in
 						// propList either way.
-						base.Current = Convert.ToByte( device.StartupSettings );
+						base.Current = device.StartupSettings;
 					}
 					catch( NotImplementedException ex )
 					{

@@ -77,7 +77,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Acquire
             }
             else if (acquirebitmap.PixelFormat == System.Drawing.Imaging.PixelFormat.Format32bppRgb)
             {
-                rgbbitmap = new Bitmap(acquirebitmap as Image);
+                rgbbitmap = new Bitmap(acquirebitmap);
                 rawbitmap = null;
             }
 

@@ -33,7 +33,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
 		/// control's Min and Max.
 		/// </summary>
 		ushort min = 0;
-		ushort max = (ushort)(0xFF);
+		ushort max = 0xFF;
 
 		int startValue = 127;
 
@@ -44,7 +44,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
 
 			trackBarWithLabel_Level.trackBar.Minimum = min;
 			trackBarWithLabel_Level.trackBar.Maximum = max;
-			trackBarWithLabel_Level.trackBar.Value = (int)startValue;
+			trackBarWithLabel_Level.trackBar.Value = startValue;
 
 			// Shows the raw byte value as a percentage: 127 / 2.55 gives "49.8 %", 255 gives
 			// "100.0 %".
@@ -92,9 +92,9 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
 			DXMBaseControl bc = dxmComponent.BaseCameraControl;
 			if (bc != null)
 			{
-				autoLevelCtrl = (KVL_Byte)bc.AutomaticLevel;
-				agcCtrl = (KVL_Bool)bc.AGC;
-				aetCtrl = (KVL_Bool)bc.AET;
+				autoLevelCtrl = bc.AutomaticLevel;
+				agcCtrl = bc.AGC;
+				aetCtrl = bc.AET;
 
 				if (autoLevelCtrl != null)
 				{

@@ -293,7 +293,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
             if (dxmExpTimeControl != null)
             {
                 dxmExpTimeControl.ExpTimeLUT.ReadoutTime = readoutTime;
-                int lutIndex = dxmExpTimeControl.ExpTimeLUT.ToIndexValue((byte)kExpTime.exBase, kExpTime.exCounter);
+                int lutIndex = dxmExpTimeControl.ExpTimeLUT.ToIndexValue(kExpTime.exBase, kExpTime.exCounter);
                 // updateState stops trackBarTime_ValueChanged from writing this value, or the
                 // slider maximum it is capped to, back to the camera, so a camera change does not
                 // echo back as a new camera write.
@@ -333,7 +333,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
                     }
                     updateState = false;
                 }
-                textBoxTime.Text = BaseCounterToTimeString((byte)kExpTime.exBase, kExpTime.exCounter);
+                textBoxTime.Text = BaseCounterToTimeString(kExpTime.exBase, kExpTime.exCounter);
             }
             trackBarTime.Enabled = exposureCtrl.Enabled;
         }

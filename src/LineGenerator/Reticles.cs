@@ -634,11 +634,11 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.LineGenerator
 
                     if (radioButton == radioButtonThin)
                     {
-                        s.width = Convert.ToByte(0);
+                        s.width = 0;
                     }
                     else if (radioButton == radioButtonThick)
                     {
-                        s.width = Convert.ToByte(1);
+                        s.width = 1;
                     }
                     s.length = 0;
 

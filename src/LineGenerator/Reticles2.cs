@@ -1133,10 +1133,10 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.LineGenerator
             // Setting Value fires PosXChanged and PosYChanged, which store the new position
             // through SetNewLinePos. The Y value is not inverted here, unlike elsewhere, but the
             // middle gives the same result either way only when the extent is even.
-            trackBarPosX.Value = Convert.ToInt32((currentAoi.end.x - currentAoi.start.x) / 2);
-            trackBarPosY.Value = Convert.ToInt32((currentAoi.end.y - currentAoi.start.y) / 2);
-            labelPosX.Text = ((int)((currentAoi.end.x - currentAoi.start.x) / 2)).ToString();
-            labelPosY.Text = ((int)((currentAoi.end.y - currentAoi.start.y) / 2)).ToString();
+            trackBarPosX.Value = (currentAoi.end.x - currentAoi.start.x) / 2;
+            trackBarPosY.Value = (currentAoi.end.y - currentAoi.start.y) / 2;
+            labelPosX.Text = ((currentAoi.end.x - currentAoi.start.x) / 2).ToString();
+            labelPosY.Text = ((currentAoi.end.y - currentAoi.start.y) / 2).ToString();
         }
 
         /// <summary>
@@ -1213,11 +1213,11 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.LineGenerator
                     {
                         // Thick always writes width 1, so a larger width read from the device is
                         // replaced once the user picks Thin and then Thick again.
-                        config.width = Convert.ToByte(0);
+                        config.width = 0;
                     }
                     else if (rb == radioButtonThick)
                     {
-                        config.width = Convert.ToByte(1);
+                        config.width = 1;
                     }
 
                     // Length is always sent as 0. Only the width is selectable here.
@@ -1337,10 +1337,10 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.LineGenerator
             {
                 KPosition config = new KPosition();
 
-                config.x = Convert.ToInt32(trackBarPosX.Value);
+                config.x = trackBarPosX.Value;
                 // This undoes the inverted Y display, turning the slider value back into a device
                 // y coordinate.
-                config.y = Convert.ToInt32(trackBarPosY.Maximum - trackBarPosY.Value);
+                config.y = trackBarPosY.Maximum - trackBarPosY.Value;
 
                 if (radioButtonRet1.Checked)
                 {

@@ -226,13 +226,13 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.MeasureWindow
 
 			if (basecontrol != null)
 			{
-				m_ShowMeasureFrameCtrl = (KVL_Bool)basecontrol.ShowMeasureFrame;
-				m_MeasureFrameColorCtrl = (KVL_Enum)basecontrol.MeasureFrameColor;
+				m_ShowMeasureFrameCtrl = basecontrol.ShowMeasureFrame;
+				m_MeasureFrameColorCtrl = basecontrol.MeasureFrameColor;
 				m_MeasureWindowCtrl[0] = basecontrol.MeasureWindow(0);
 				m_MeasureWindowCtrl[1] = basecontrol.MeasureWindow(1);
-				m_MeasureValuesCtrl[0] = (KVL_UInt32)basecontrol.MeasureValues(0);
-				m_MeasureValuesCtrl[1] = (KVL_UInt32)basecontrol.MeasureValues(1);
-				m_MeasureValuesCtrl[2] = (KVL_UInt32)basecontrol.MeasureValues(2);
+				m_MeasureValuesCtrl[0] = basecontrol.MeasureValues(0);
+				m_MeasureValuesCtrl[1] = basecontrol.MeasureValues(1);
+				m_MeasureValuesCtrl[2] = basecontrol.MeasureValues(2);
 				m_AoiCtrl = basecontrol.ReadoutArea;
 
 
@@ -406,14 +406,14 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.MeasureWindow
 					KArea mw = new KArea(); 
 					// Spot coordinates are offsets from zero, not from the area start. For an area
 					// 0..1279 by 0..1023 this gives 319..959 by 255..767.
-					mw.start.x = System.Convert.ToInt32((m_CurrentAoi.end.x - m_CurrentAoi.start.x )/4);
+					mw.start.x = (m_CurrentAoi.end.x - m_CurrentAoi.start.x )/4;
 					if (mw.start.x < 0)
 						mw.start.x = 0;
-					mw.start.y = System.Convert.ToInt32((m_CurrentAoi.end.y - m_CurrentAoi.start.y )/4);
+					mw.start.y = (m_CurrentAoi.end.y - m_CurrentAoi.start.y )/4;
 					if (mw.start.y < 0)
 						mw.start.y = 0;
-					mw.end.x = System.Convert.ToInt32((m_CurrentAoi.end.x - m_CurrentAoi.start.x )*3/4);
-					mw.end.y = System.Convert.ToInt32((m_CurrentAoi.end.y - m_CurrentAoi.start.y )*3/4);
+					mw.end.x = (m_CurrentAoi.end.x - m_CurrentAoi.start.x )*3/4;
+					mw.end.y = (m_CurrentAoi.end.y - m_CurrentAoi.start.y )*3/4;
 					if (m_MeasureWindowCtrl[0] != null)
 						m_MeasureWindowCtrl[0].Current = mw;
 					if (m_MeasureWindowCtrl[1] != null)
@@ -423,16 +423,16 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.MeasureWindow
 				else if (rb == this.radioButtonIntegral)
 				{
 					KArea mw = new KArea();
-					mw.start.x = System.Convert.ToInt32(0);
+					mw.start.x = 0;
 					if (mw.start.x < 0)
 						mw.start.x = 0;
-					mw.start.y = System.Convert.ToInt32(0);
+					mw.start.y = 0;
 					if (mw.start.y < 0)
 						mw.start.y = 0;
 					// Integral covers the whole area as zero-based offsets, from 0 to end minus
 					// start.
-					mw.end.x = System.Convert.ToInt32(m_CurrentAoi.end.x - m_CurrentAoi.start.x );
-					mw.end.y = System.Convert.ToInt32(m_CurrentAoi.end.y - m_CurrentAoi.start.y );
+					mw.end.x = m_CurrentAoi.end.x - m_CurrentAoi.start.x;
+					mw.end.y = m_CurrentAoi.end.y - m_CurrentAoi.start.y;
 					if (m_MeasureWindowCtrl[0] != null)
 						m_MeasureWindowCtrl[0].Current = mw;
 					if (m_MeasureWindowCtrl[1] != null)
