@@ -124,35 +124,29 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
             if (val < 0) return "";
             if (val < 0.00001)
             {
-                double dispVal = val * 1000000.0;
-                return dispVal.ToString("0 µs");
+                return (val * 1000000.0).ToString("0 µs");
             }
             if (val < 0.0001)
             {
-                double dispVal = val * 1000000.0;
-                return dispVal.ToString("0 µs");
+                return (val * 1000000.0).ToString("0 µs");
             }
             if (val < 0.001)
             {
-                double dispVal = val * 1000000.0;
-                return dispVal.ToString("0 µs");
+                return (val * 1000000.0).ToString("0 µs");
             }
             if (val < 0.01)
             {
-                double dispVal = val * 1000.0;
                 // Decimals shrink as the value grows, so the text keeps about three significant
                 // digits. Example: 0.0034 s gives "3.40 ms".
-                return dispVal.ToString("0.00 ms");
+                return (val * 1000.0).ToString("0.00 ms");
             }
             if (val < 0.1)
             {
-                double dispVal = val * 1000.0;
-                return dispVal.ToString("0.0 ms");
+                return (val * 1000.0).ToString("0.0 ms");
             }
             if (val < 1)
             {
-                double dispVal = val * 1000.0;
-                return dispVal.ToString("0 ms");
+                return (val * 1000.0).ToString("0 ms");
             }
             if (val < 10)
             {

@@ -142,35 +142,29 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
             // The first three ranges all print whole µs, e.g. 0.000031 -> "31 µs".
             if (val < 1e-5)
             {
-                double tmp = val * 1e6;
-                return tmp.ToString("0 µs");
+                return (val * 1e6).ToString("0 µs");
             }
             else if (val < 1e-4)
             {
-                double tmp = val * 1e6;
-                return tmp.ToString("0 µs");
+                return (val * 1e6).ToString("0 µs");
             }
             else if (val < 1e-3)
             {
-                double tmp = val * 1e6;
-                return tmp.ToString("0 µs");
+                return (val * 1e6).ToString("0 µs");
             }
             else if (val < 1e-2)
             {
                 // Decimals drop as the magnitude grows, keeping about three significant digits,
                 // e.g. 0.0123 -> "12.3 ms".
-                double tmp = val * 1e3;
-                return tmp.ToString("0.00 ms");
+                return (val * 1e3).ToString("0.00 ms");
             }
              else if (val < 1e-1)
              {
-                 double tmp = val * 1e3;
-                 return tmp.ToString("0.0 ms");
+                 return (val * 1e3).ToString("0.0 ms");
              }
             else if (val < 1e0)
             {
-                double tmp = val * 1e3;
-                return tmp.ToString("0 ms");
+                return (val * 1e3).ToString("0 ms");
             }
             else if (val < 1e1)
             {

@@ -140,8 +140,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Color
 					{
 						try
 						{
-							string resourceStringVal = resourceManager.GetString("lightSource" + val);
-							comboBox.Items.Add(resourceStringVal);
+							comboBox.Items.Add(resourceManager.GetString("lightSource" + val));
 						}
 						catch (Exception)
 						{ // The name is not in the string table.
@@ -216,8 +215,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Color
 				{
 					// Enum.Parse throws if the stripped key is not a member of Range;
 					// Convert.ToByte throws if the value is outside 0 to 255.
-					byte val = Convert.ToByte(Enum.Parse(lightSourceCtrl.Range, key));
-					lightSourceCtrl.Current = val;
+					lightSourceCtrl.Current = Convert.ToByte(Enum.Parse(lightSourceCtrl.Range, key));
 				}
 			}
 		}

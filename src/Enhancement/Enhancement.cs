@@ -346,8 +346,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Enhancement
             {
                 // Shows the raw value divided by 32 as a gain. For example 32 shows as "1.00" and
                 // 33 as "1.03".
-                double tmp = (int)e.Value / 32d;
-                e.Value = tmp.ToString("0.00");
+                e.Value = ((int)e.Value / 32d).ToString("0.00");
             }
         }
 

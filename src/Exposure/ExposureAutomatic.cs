@@ -234,8 +234,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
 			if (e.DesiredType == typeof(string)) 
 			{
 				// I'm converting from double to string...
-				double dVal = Convert.ToDouble(e.Value) / 2.55;
-				e.Value = dVal.ToString("0.0") + " %";
+				e.Value = (Convert.ToDouble(e.Value) / 2.55).ToString("0.0") + " %";
 			}
 		}
 

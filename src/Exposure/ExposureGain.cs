@@ -157,9 +157,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
                 // Maps the raw slider position linearly onto 0 to 18 dB across the control's
                 // range, e.g. with max 1023 a position of 512 shows 9.0 dB. The scale follows max,
                 // so it changes once the camera reports its own maximum.
-                double count = 18.0 / this.max * Convert.ToDouble(e.Value);
-
-                e.Value = count.ToString("0.0 dB");
+                e.Value = (18.0 / this.max * Convert.ToDouble(e.Value)).ToString("0.0 dB");
             }
         }
 

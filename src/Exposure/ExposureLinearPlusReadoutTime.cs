@@ -215,9 +215,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
             // the thread that created them.
             if (this.trackBarWithLabelCounter.InvokeRequired)
             {
-                UpdateExposureDelegate theDelegate = new UpdateExposureDelegate(UpdateExposure);
-                object[] param = new object[] { paramType };
-                Invoke(theDelegate, param);
+                Invoke(new UpdateExposureDelegate(UpdateExposure), new object[] { paramType });
                 return;
             }
 
@@ -288,8 +286,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
                     this.trackBarWithLabelCounter.trackBar.Value = maxValue;
 
                 // The label shows the capped trackbar maximum, not the raw camera maximum.
-                double max = (double)maxValue / 100000;
-                this.labelMaxExpTime.Text = max.ToString("0.00000 s");
+                this.labelMaxExpTime.Text = ((double)maxValue / 100000).ToString("0.00000 s");
 
             }
         }
@@ -456,8 +453,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
             if(linExpTimeCtrl != null && !updateState)
             {
                 // Ticks to seconds, e.g. 2500 -> 0.025 s.
-                double tmp = Convert.ToDouble(sel.Value) / 100000;
-                this.linExpTimeCtrl.Current =  tmp; 
+                this.linExpTimeCtrl.Current = Convert.ToDouble(sel.Value) / 100000;
             }   
         }
 
@@ -498,9 +494,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
                 if(this.linExpTimeCtrl == null)
                     return;
 
-                double val = Convert.ToDouble(Convert.ToDouble(e.Value) / 100000);
-
-                e.Value = val.ToString("0.00000 s");
+                e.Value = (Convert.ToDouble(e.Value) / 100000).ToString("0.00000 s");
             }
 
         }

@@ -666,10 +666,9 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
         }
         private void buttonSetTime_Click(object sender, EventArgs e)
         {
-            char[] carr = textBoxTime.Text.ToCharArray();
             string unit = "";
             string numberText = "";
-            foreach (char c in carr)
+            foreach (char c in textBoxTime.Text)
             {
                 if (c == '.' || c == ',')
                 {
@@ -793,28 +792,23 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
             }
             if (time < 10e-6)
             {
-                double dTime = time * 1e+6;
-                return dTime.ToString("0 µs");
+                return (time * 1e+6).ToString("0 µs");
             }
             else if (time < 100e-6)
             {
-                double dTime = time * 1e+6;
-                return dTime.ToString("0 µs");
+                return (time * 1e+6).ToString("0 µs");
             }
             else if (time < 1e-3)
             {
-                double dTime = time * 1e+6;
-                return dTime.ToString("0 µs");
+                return (time * 1e+6).ToString("0 µs");
             }
             else if (time < 10e-3)
             {
-                double dTime = time * 1e+3;
-                return dTime.ToString("0.00 ms");
+                return (time * 1e+3).ToString("0.00 ms");
             }
             else if (time < 100e-3)
             {
-                double dTime = time * 1e+3;
-                return dTime.ToString("0.0 ms");
+                return (time * 1e+3).ToString("0.0 ms");
             }
             else if (time < 1)
             {

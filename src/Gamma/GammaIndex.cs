@@ -135,8 +135,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Gamma
         {                   
             if (e.DesiredType == typeof(string)){
                 double deviceValue = Convert.ToDouble(trackBarWithLabel_GammaIndex.trackBar.Maximum + trackBarWithLabel_GammaIndex.trackBar.Minimum) - Convert.ToDouble(e.Value);
-                string stringValue = (0.9967 * Math.Exp(-0.0992 * deviceValue)).ToString("0.00");
-                e.Value=stringValue;
+                e.Value = (0.9967 * Math.Exp(-0.0992 * deviceValue)).ToString("0.00");
             } 
         }
 

@@ -606,9 +606,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.LineGenerator
             lineStyle = configStyle.style;
             lineColor = configStyle.color;
 
-			int iLineStyle = Convert.ToInt32(configStyle.style);
-
-			switch( iLineStyle )
+			switch( Convert.ToInt32(configStyle.style) )
             {
                 case 0 :        // solid
                     radioButtonSolid.Checked = true;
@@ -638,10 +636,9 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.LineGenerator
                 radioButtonG75.BackColor = System.Drawing.Color.LightGray;
             }
 
-			int iColorIndex = Convert.ToInt32(configStyle.color);
 			// Indices 0..4 map to black, the three middle shades and white. Any other value shows
 			// as black but is still held in lineColor.
-			switch( iColorIndex)
+			switch( Convert.ToInt32(configStyle.color))
             {
                 case 0 :        // black
                     radioButtonBlack.Checked = true;

@@ -597,8 +597,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Measurement
             }
 
 
-            bool ret = iniFile.Open(iniPath, Inifile.Modes.Reading);
-            if (ret == true)
+            if (iniFile.Open(iniPath, Inifile.Modes.Reading))
             {
                 int index = 1;
                 while (true)

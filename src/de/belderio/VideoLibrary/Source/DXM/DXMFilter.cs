@@ -65,10 +65,8 @@ namespace de.belderio.VideoLibrary.Source.DXM
         /// </summary>
         public override bool HookConnect(IBasePin outPin)
         {
-            IFilter tfilter = outPin.Filter;
-            if (tfilter == camFilter && bOpen == true) {
-                IBasePin inpin = fgFilter.InputPins[0];
-                inpin.ConnectDirect(outPin);
+            if (outPin.Filter == camFilter && bOpen == true) {
+                fgFilter.InputPins[0].ConnectDirect(outPin);
                 return true;
             }
             return false;
@@ -107,10 +105,7 @@ namespace de.belderio.VideoLibrary.Source.DXM
         /// </summary>
         public override bool Ready2Render()
         {
-            bool baseReady = base.Ready2Render();
-            baseReady = baseReady && bOpen;
-
-            return baseReady;
+            return base.Ready2Render() && bOpen;
         }
 
         #endregion
@@ -181,8 +176,7 @@ namespace de.belderio.VideoLibrary.Source.DXM
             }
             catch (System.Exception)
             {
-                string text = "Cannot open FGFilter: " + fgFilter.FilterImpl.DsFilter.ToString() + " (" + profile + ")";
-                Logger.Write("DXMFilter", text, Logger.TYPE_ERROR);
+                Logger.Write("DXMFilter", "Cannot open FGFilter: " + fgFilter.FilterImpl.DsFilter.ToString() + " (" + profile + ")", Logger.TYPE_ERROR);
                 throw;
             }
 
@@ -194,8 +188,7 @@ namespace de.belderio.VideoLibrary.Source.DXM
             }
             catch (System.Exception)
             {
-                string text = "Cannot open CAMFilter: " + camFilter.FilterImpl.DsFilter.ToString() + " (" + profile + ")";
-                Logger.Write("DXMFilter", text, Logger.TYPE_ERROR);
+                Logger.Write("DXMFilter", "Cannot open CAMFilter: " + camFilter.FilterImpl.DsFilter.ToString() + " (" + profile + ")", Logger.TYPE_ERROR);
                 // abort framegrabber
                 ((IConnection) fgFilter.FilterImpl.DsFilter).Close();
                 throw;
@@ -329,8 +322,7 @@ namespace de.belderio.VideoLibrary.Source.DXM
                 if (frameGrabberName.ToLower() != "fw")
                 {
                     // The readout area is set from the device's domain for argument 2, except on "fw".
-                    KArea area = kvlDXMDevice.get_ReadoutAreaDomain(2);
-                    kvlDXMDevice.ReadoutArea = area;
+                    kvlDXMDevice.ReadoutArea = kvlDXMDevice.get_ReadoutAreaDomain(2);
                 }
             }
             catch (System.Exception)
@@ -367,15 +359,13 @@ namespace de.belderio.VideoLibrary.Source.DXM
 
             if (!(fgFilter.FilterImpl.DsFilter is IConnection))
             {
-                string text = "No FramegrabberFilter IConnection found";
-                Logger.Write("DXMFilter", text, Logger.TYPE_ERROR);
+                Logger.Write("DXMFilter", "No FramegrabberFilter IConnection found", Logger.TYPE_ERROR);
                 throw new System.InvalidCastException("FramegrabberFilter IConnection");
             }
 
             if (!(camFilter.FilterImpl.DsFilter is IConnection))
             {
-                string text = "No CameraFilter IConnection found";
-                Logger.Write("DXMFilter", text, Logger.TYPE_ERROR);
+                Logger.Write("DXMFilter", "No CameraFilter IConnection found", Logger.TYPE_ERROR);
                 throw new System.InvalidCastException("CameraFilter IConnection");
             }
 
