@@ -328,10 +328,10 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                 // Exposure time is stored as base and counter; the minimum is base 0 with counter
                 // 1.
                 KExposureTime minExpTime = new KExposureTime();
-                minExpTime.exBase = 0;
+                minExpTime.exBase = Convert.ToByte(DXMEnums.ExposureBase.Base_PixelClock);
                 minExpTime.exCounter = 1;
                 KExposureTime maxExpTime = new KExposureTime();
-                maxExpTime.exBase = 7;
+                maxExpTime.exBase = Convert.ToByte(DXMEnums.ExposureBase.Base_1s);
                 // Versions below 2 with minor 5 or more get counter 8191, version 1.0 gets 70000,
                 // and all others, including 1.1 to 1.4, get 2097151. The first test is checked
                 // first, so its order matters.
@@ -348,7 +348,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                     maxExpTime.exCounter = 2097151;
                 }
                 KExposureTime expTimeStep = new KExposureTime();
-                expTimeStep.exBase = 0;
+                expTimeStep.exBase = Convert.ToByte(DXMEnums.ExposureBase.Base_PixelClock);
                 expTimeStep.exCounter = 1;
                 this.m_exposure = new ExposureProperty(minExpTime, maxExpTime, expTimeStep, this);
                 this.m_aet      = new AETProperty(true, this);

@@ -62,27 +62,27 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
         {
             // Base 0 with counter 0 becomes one pixel clock tick, so the log in
             // ToIndexValue(double) never sees zero.
-            if (baseValue == 0 && counterValue == 0) counterValue = 1;
+            if (baseValue == (byte)DXMEnums.ExposureBase.Base_PixelClock && counterValue == 0) counterValue = 1;
             double secValue = Convert.ToDouble(counterValue);
             // Bases 1..7 are decades from 1 µs to 1 s. Base 0 counts pixel clock ticks. Any other
             // base leaves secValue as the raw counter in seconds.
             switch (Convert.ToInt32(baseValue))
             {
-                case 0: secValue *= pixelClock;
+                case (int)DXMEnums.ExposureBase.Base_PixelClock: secValue *= pixelClock;
                     break;
-                case 1: secValue *= 0.000001;
+                case (int)DXMEnums.ExposureBase.Base_1µs: secValue *= 0.000001;
                     break;
-                case 2: secValue *= 0.00001;
+                case (int)DXMEnums.ExposureBase.Base_10µs: secValue *= 0.00001;
                     break;
-                case 3: secValue *= 0.0001;
+                case (int)DXMEnums.ExposureBase.Base_100µs: secValue *= 0.0001;
                     break;
-                case 4: secValue *= 0.001;
+                case (int)DXMEnums.ExposureBase.Base_1ms: secValue *= 0.001;
                     break;
-                case 5: secValue *= 0.01;
+                case (int)DXMEnums.ExposureBase.Base_10ms: secValue *= 0.01;
                     break;
-                case 6: secValue *= 0.1;
+                case (int)DXMEnums.ExposureBase.Base_100ms: secValue *= 0.1;
                     break;
-                case 7: secValue *= 1;
+                case (int)DXMEnums.ExposureBase.Base_1s: secValue *= 1;
                     break;
             }
             return ToIndexValue(secValue);

@@ -119,7 +119,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
             double secValue = counterValue;
             // Divides by 10 once for each step below 7, e.g. base 4 with counter 500 -> 0.5; a
             // base above 7 skips the loop.
-            for (int i = 0; i < (7 - baseValue); i++)
+            for (int i = 0; i < ((int)DXMEnums.ExposureBase.Base_1s - baseValue); i++)
                 secValue = secValue / 10;
 
             return ToIndexValue(secValue);

@@ -569,14 +569,14 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 						// on the device clock.
 						switch (value.exBase)																				// [s]
 						{
-							case 0: timeBase = (1.0 / pixelClock); break;											// CLK		
-							case 1: timeBase = 0.000001; break;														// us
-							case 2: timeBase = 0.00001; break;														// 10us
-							case 3: timeBase = 0.0001; break;															// 100us
-							case 4: timeBase = 0.001; break;															// ms
-							case 5: timeBase = 0.01; break;																// 10ms
-							case 6: timeBase = 0.1; break;																// 100ms
-							case 7: timeBase = 1; break;																	// s
+							case (byte)DXMEnums.ExposureBase.Base_PixelClock: timeBase = (1.0 / pixelClock); break;											// CLK		
+							case (byte)DXMEnums.ExposureBase.Base_1µs: timeBase = 0.000001; break;														// us
+							case (byte)DXMEnums.ExposureBase.Base_10µs: timeBase = 0.00001; break;														// 10us
+							case (byte)DXMEnums.ExposureBase.Base_100µs: timeBase = 0.0001; break;															// 100us
+							case (byte)DXMEnums.ExposureBase.Base_1ms: timeBase = 0.001; break;															// ms
+							case (byte)DXMEnums.ExposureBase.Base_10ms: timeBase = 0.01; break;																// 10ms
+							case (byte)DXMEnums.ExposureBase.Base_100ms: timeBase = 0.1; break;																// 100ms
+							case (byte)DXMEnums.ExposureBase.Base_1s: timeBase = 1; break;																	// s
 						}
 						// Example: exCounter 5 with base code 5 (10 ms) gives 0.05 s.
 						double exTime = Convert.ToDouble(value.exCounter) * timeBase;				// t = [How often is the base repeated]: e.g.: [5] * 10ms = [50ms]

@@ -126,28 +126,28 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
                     {
                         switch (pos)
                         {
-                            case 0:
+                            case (int)DXMEnums.ExposureBase.Base_PixelClock:
                                 comboBox_Base.Items.Add(KVL_Exposure.baseEnum.ClockPeriod.ToString());
                                 break;
-                            case 1:
+                            case (int)DXMEnums.ExposureBase.Base_1µs:
                                 comboBox_Base.Items.Add(KVL_Exposure.baseEnum.Microsecond.ToString());
                                 break;
-                            case 2:
+                            case (int)DXMEnums.ExposureBase.Base_10µs:
                                 comboBox_Base.Items.Add(KVL_Exposure.baseEnum.TenMicrosecond.ToString());
                                 break;
-                            case 3:
+                            case (int)DXMEnums.ExposureBase.Base_100µs:
                                 comboBox_Base.Items.Add(KVL_Exposure.baseEnum.HundredMicrosecond.ToString());
                                 break;
-                            case 4:
+                            case (int)DXMEnums.ExposureBase.Base_1ms:
                                 comboBox_Base.Items.Add(KVL_Exposure.baseEnum.Millisecond.ToString());
                                 break;
-                            case 5:
+                            case (int)DXMEnums.ExposureBase.Base_10ms:
                                 comboBox_Base.Items.Add(KVL_Exposure.baseEnum.TenMillisecond.ToString());
                                 break;
-                            case 6:
+                            case (int)DXMEnums.ExposureBase.Base_100ms:
                                 comboBox_Base.Items.Add(KVL_Exposure.baseEnum.HundredMillisecond.ToString());
                                 break;
-                            case 7:
+                            case (int)DXMEnums.ExposureBase.Base_1s:
                                 comboBox_Base.Items.Add(KVL_Exposure.baseEnum.Second.ToString());
                                 break;
                             default: break;
@@ -219,7 +219,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
                 {
                     // Base 0 counts clock periods. For example, a 40 MHz pixel clock and a counter
                     // of 400 give 400 / 40,000,000 = 0.00001 s.
-                    case 0:
+                    case (byte)DXMEnums.ExposureBase.Base_PixelClock:
                         // If the pixel clock property is missing, the last known clock is used.
                         if (pixelClockCtrl != null)
                         {
@@ -230,27 +230,27 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
                         value = 1.0 / pixelClock;
                         value *= trackBarWithLabel_Counter.trackBar.Value;
                         break;
-                    case 1:
+                    case (byte)DXMEnums.ExposureBase.Base_1µs:
                         value = trackBarWithLabel_Counter.trackBar.Value / 1000000.0;
                         break;
-                    case 2:
+                    case (byte)DXMEnums.ExposureBase.Base_10µs:
                         // A unit of 10 µs means counter × 0.00001 s, which is the same as dividing
                         // by 100,000. A counter of 250 gives 0.0025 s.
                         value = trackBarWithLabel_Counter.trackBar.Value / (10.0 * 10000.0);
                         break;
-                    case 3:
+                    case (byte)DXMEnums.ExposureBase.Base_100µs:
                         value = trackBarWithLabel_Counter.trackBar.Value / (100.0 * 100.0);
                         break;
-                    case 4:
+                    case (byte)DXMEnums.ExposureBase.Base_1ms:
                         value = trackBarWithLabel_Counter.trackBar.Value / 1000.0;
                         break;
-                    case 5:
+                    case (byte)DXMEnums.ExposureBase.Base_10ms:
                         value = trackBarWithLabel_Counter.trackBar.Value / 100.0;
                         break;
-                    case 6:
+                    case (byte)DXMEnums.ExposureBase.Base_100ms:
                         value = trackBarWithLabel_Counter.trackBar.Value / 10.0;
                         break;
-                    case 7:
+                    case (byte)DXMEnums.ExposureBase.Base_1s:
                         value = trackBarWithLabel_Counter.trackBar.Value;
                         break;
                 }
@@ -314,7 +314,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
             string timeString = "";
             switch (exposureBase)
             {
-                case 0:
+                case (int)DXMEnums.ExposureBase.Base_PixelClock:
                     // With value 0.00001 (the clock example above), the first two tests fail, so
                     // the result is "10.0 µs".
                     if (value < 0.000001) { timeString = (value * 1000000.0).ToString("0.000 µs"); }
@@ -325,14 +325,14 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
                     else if (value < 0.1) { timeString = (value * 1000.0).ToString("0 ms"); }
                     else { timeString = value.ToString("0.00 s"); }
                     break;
-                case 1:
+                case (int)DXMEnums.ExposureBase.Base_1µs:
                     if (value < 0.0001) { timeString = (value * 1000000.0).ToString("0 µs"); }
                     else if (value < 0.001) { timeString = (value * 1000.0).ToString("0.000 ms"); }
                     else if (value < 0.01) { timeString = (value * 1000.0).ToString("0.00 ms"); }
                     else if (value < 0.1) { timeString = (value * 1000.0).ToString("0.0 ms"); }
                     else { timeString = value.ToString("0.00 s"); }
                     break;
-                case 2:
+                case (int)DXMEnums.ExposureBase.Base_10µs:
                     if (value < 0.001) { timeString = (value * 1000.0).ToString("0.00 ms"); }
                     else if (value < 0.01) { timeString = (value * 1000.0).ToString("0.00 ms"); }
                     else if (value < 0.1) { timeString = (value * 1000.0).ToString("0.0 ms"); }
@@ -340,29 +340,29 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
                     else if (value < 10) { timeString = value.ToString("0.0 s"); }
                     else { timeString = value.ToString("0 s"); }
                     break;
-                case 3:
+                case (int)DXMEnums.ExposureBase.Base_100µs:
                     if (value < 0.01) { timeString = (value * 1000.0).ToString("0.0 ms"); }
                     else if (value < 0.1) { timeString = (value * 1000.0).ToString("0.0 ms"); }
                     else if (value < 1) { timeString = value.ToString("0.00 s"); }
                     else if (value < 10) { timeString = value.ToString("0.0 s"); }
                     else { timeString = value.ToString("0 s"); }
                     break;
-                case 4:
+                case (int)DXMEnums.ExposureBase.Base_1ms:
                     if (value < 0.1) { timeString = (value * 1000.0).ToString("0 ms"); }
                     else if (value < 1) { timeString = value.ToString("0.00 s"); }
                     else if (value < 10) { timeString = value.ToString("0.0 s"); }
                     else { timeString = value.ToString("0 s"); }
                     break;
-                case 5:
+                case (int)DXMEnums.ExposureBase.Base_10ms:
                     if (value < 1) { timeString = value.ToString("0.00 s"); }
                     else if (value < 10) { timeString = value.ToString("0.0 s"); }
                     else { timeString = value.ToString("0 s"); }
                     break;
-                case 6:
+                case (int)DXMEnums.ExposureBase.Base_100ms:
                     if (value < 10) { timeString = value.ToString("0.0 s"); }
                     else { timeString = value.ToString("0 s"); }
                     break;
-                case 7:
+                case (int)DXMEnums.ExposureBase.Base_1s:
                     timeString = value.ToString("0 s");
                     break;
             }
@@ -383,7 +383,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
                 double value = 0.0;
                 switch (exposureCtrl.Current.exBase)
                 {
-                    case 0:
+                    case (byte)DXMEnums.ExposureBase.Base_PixelClock:
                         // Re-reads the pixel clock on each format, so that a clock change is
                         // reflected without a separate event. If the property is missing, the last
                         // known clock is used.
@@ -394,25 +394,25 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
                         value = 1.0 / pixelClock;
                         value *= (int)e.Value;
                         break;
-                    case 1:
+                    case (byte)DXMEnums.ExposureBase.Base_1µs:
                         value = (int)e.Value / 1000000.0;
                         break;
-                    case 2:
+                    case (byte)DXMEnums.ExposureBase.Base_10µs:
                         value = (int)e.Value / (10.0 * 10000.0);
                         break;
-                    case 3:
+                    case (byte)DXMEnums.ExposureBase.Base_100µs:
                         value = (int)e.Value / (100.0 * 100.0);
                         break;
-                    case 4:
+                    case (byte)DXMEnums.ExposureBase.Base_1ms:
                         value = (int)e.Value / 1000.0;
                         break;
-                    case 5:
+                    case (byte)DXMEnums.ExposureBase.Base_10ms:
                         value = (int)e.Value / 100.0;
                         break;
-                    case 6:
+                    case (byte)DXMEnums.ExposureBase.Base_100ms:
                         value = (int)e.Value / 10.0;
                         break;
-                    case 7:
+                    case (byte)DXMEnums.ExposureBase.Base_1s:
                         value = (int)e.Value;
                         break;
                 }

@@ -752,7 +752,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
         public string BaseCounterToTimeString(byte baseValue, UInt32 counterValue)
         {
             // The pair 0/0 is shown as one unit of the base rather than as zero.
-            if (baseValue == 0 && counterValue == 0)
+            if (baseValue == (byte)DXMEnums.ExposureBase.Base_PixelClock && counterValue == 0)
             {
                 counterValue = 1u;
             }
