@@ -136,26 +136,26 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
         /// </summary>
         private void UpdateDependentProperties()
         {
-            // Exposure is re-read only when ExposureMode is 1.
-            if (baseCtrl.ExposureMode.Current == 1)
+            // Exposure is re-read only in free-running parallel mode.
+            if (baseCtrl.ExposureMode.Current == (byte)DXMEnums.ExpMode.FreeRunningParallel)
             {
                 if (baseCtrl.Exposure != null) baseCtrl.Exposure.Current = device.Exposure;
             }
 
-            if (baseCtrl.ReadoutAreaDomain(3) != null)
+            if (baseCtrl.ReadoutAreaDomain((int)DXMEnums.ReadoutAreaIndexV20.min) != null)
             {
-                baseCtrl.ReadoutAreaDomain(3).Current = device.get_ReadoutAreaDomain(3);
+                baseCtrl.ReadoutAreaDomain((int)DXMEnums.ReadoutAreaIndexV20.min).Current = device.get_ReadoutAreaDomain((int)DXMEnums.ReadoutAreaIndexV20.min);
             }
-            if (baseCtrl.ReadoutAreaDomain(1) != null)
+            if (baseCtrl.ReadoutAreaDomain((int)DXMEnums.ReadoutAreaIndexV20.max) != null)
             {
-                baseCtrl.ReadoutAreaDomain(1).Current = device.get_ReadoutAreaDomain(1);
+                baseCtrl.ReadoutAreaDomain((int)DXMEnums.ReadoutAreaIndexV20.max).Current = device.get_ReadoutAreaDomain((int)DXMEnums.ReadoutAreaIndexV20.max);
             }
-            if (baseCtrl.ReadoutAreaDomain(2) != null)
+            if (baseCtrl.ReadoutAreaDomain((int)DXMEnums.ReadoutAreaIndexV20.active) != null)
             {
-                baseCtrl.ReadoutAreaDomain(2).Current = device.get_ReadoutAreaDomain(2);
+                baseCtrl.ReadoutAreaDomain((int)DXMEnums.ReadoutAreaIndexV20.active).Current = device.get_ReadoutAreaDomain((int)DXMEnums.ReadoutAreaIndexV20.active);
 
                 //Compute Area on mismatch
-                KArea area = baseCtrl.ReadoutAreaDomain(2).Current;
+                KArea area = baseCtrl.ReadoutAreaDomain((int)DXMEnums.ReadoutAreaIndexV20.active).Current;
 
                 // Overlay positions are relative to the readout area, so their range runs from 0,0
                 // to the area size. For example, start 0,0 and end 640,480 give a maximum of

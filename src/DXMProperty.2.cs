@@ -893,8 +893,8 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                             // Modes 1 and 2 add extra data to each image, and other modes do not.
                             // Only a move between these two groups changes the image size. For
                             // example, 0 to 1 changes it, but 1 to 2 does not.
-                            bool oldExtraResData = ((oldVal == 1) || (oldVal == 2));
-                            bool newExtraResData = ((value == 1) || (value == 2));
+                            bool oldExtraResData = ((oldVal == (byte)DXMEnums.SignatureMode.NoText) || (oldVal == (byte)DXMEnums.SignatureMode.Text));
+                            bool newExtraResData = ((value == (byte)DXMEnums.SignatureMode.NoText) || (value == (byte)DXMEnums.SignatureMode.Text));
                             bool resDataChanges = (oldExtraResData != newExtraResData);
 
                             // The video link is dropped before the mode is written because the

@@ -864,12 +864,12 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
             }
 
             #region Domain and Area
-            // The readout domain at index 2 is read from the device first. The area that ends up
+            // The active readout domain is read from the device first. The area that ends up
             // in ReadoutArea is taken from this domain, not from device.ReadoutArea.
-            if (baseCtrl.ReadoutAreaDomain(2) != null)
+            if (baseCtrl.ReadoutAreaDomain((int)DXMEnums.ReadoutAreaIndexV20.active) != null)
             {
-                baseCtrl.ReadoutAreaDomain(2).Current = device.get_ReadoutAreaDomain(2);
-                KArea area = baseCtrl.ReadoutAreaDomain(2).Current;
+                baseCtrl.ReadoutAreaDomain((int)DXMEnums.ReadoutAreaIndexV20.active).Current = device.get_ReadoutAreaDomain((int)DXMEnums.ReadoutAreaIndexV20.active);
+                KArea area = baseCtrl.ReadoutAreaDomain((int)DXMEnums.ReadoutAreaIndexV20.active).Current;
                 if (baseCtrl.ReadoutArea != null)
                 {
                     // This device value is only an intermediate assignment. It is overwritten

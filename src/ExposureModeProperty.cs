@@ -98,8 +98,8 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                         bool reLink = false;
 						try
 						{
-                            bool oldIsFreeRunning = (oldVal == 1 || oldVal == 2);
-                            bool newIsFreeRunning = (value == 1 || value == 2);
+                            bool oldIsFreeRunning = (oldVal == (byte)DXMEnums.ExpMode.FreeRunningParallel || oldVal == (byte)DXMEnums.ExpMode.FreeRunningSequential);
+                            bool newIsFreeRunning = (value == (byte)DXMEnums.ExpMode.FreeRunningParallel || value == (byte)DXMEnums.ExpMode.FreeRunningSequential);
                             // True only when the change crosses between free-running (1, 2) and
                             // other modes, for example 1 to 3; 1 to 2 keeps the link.
                             bool freeRunningChanges = !(oldIsFreeRunning == newIsFreeRunning);
@@ -178,19 +178,19 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 
             switch (Current)
             {
-                case 1:
+                case (byte)DXMEnums.ExpMode.FreeRunningParallel:
                     if (baseCtrl.Trigger != null)
                         baseCtrl.Trigger.Enabled = false;
                     break;
-                case 2:
+                case (byte)DXMEnums.ExpMode.FreeRunningSequential:
                     if (baseCtrl.Trigger != null)
                         baseCtrl.Trigger.Enabled = false;
                     break;
-                case 3:
+                case (byte)DXMEnums.ExpMode.ResetRestart:
                     if (baseCtrl.Trigger != null)
                         baseCtrl.Trigger.Enabled = true;
                     break;
-                case 4:
+                case (byte)DXMEnums.ExpMode.FrameOnDemand:
                     if (baseCtrl.Trigger != null)
                         baseCtrl.Trigger.Enabled = true;
                     break;

@@ -279,24 +279,24 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
 					baseCtrl.ShowMeasureFrame.Current = Convert.ToBoolean( device.ShowMeasureFrame );
 				}
 				catch( Exception ){}
-			// Readout area domains are read in the order 3, 1, 2, and the readout area itself
+			// Readout area domains are read in the order min, max, active, and the readout area itself
 			// after them.
-			if( baseCtrl.ReadoutAreaDomain( 3 ) != null )
+			if( baseCtrl.ReadoutAreaDomain( (int)DXMEnums.ReadoutAreaIndexV20.min ) != null )
 				try
 				{
-					baseCtrl.ReadoutAreaDomain( 3 ).Current = device.get_ReadoutAreaDomain( 3 );
+					baseCtrl.ReadoutAreaDomain( (int)DXMEnums.ReadoutAreaIndexV20.min ).Current = device.get_ReadoutAreaDomain( (int)DXMEnums.ReadoutAreaIndexV20.min );
 				}
 				catch( Exception ){}
-			if( baseCtrl.ReadoutAreaDomain( 1 ) != null )
+			if( baseCtrl.ReadoutAreaDomain( (int)DXMEnums.ReadoutAreaIndexV20.max ) != null )
 				try
 				{
-					baseCtrl.ReadoutAreaDomain( 1 ).Current = device.get_ReadoutAreaDomain( 1 );
+					baseCtrl.ReadoutAreaDomain( (int)DXMEnums.ReadoutAreaIndexV20.max ).Current = device.get_ReadoutAreaDomain( (int)DXMEnums.ReadoutAreaIndexV20.max );
 				}
 				catch( Exception ){}
-			if( baseCtrl.ReadoutAreaDomain( 2 ) != null )
+			if( baseCtrl.ReadoutAreaDomain( (int)DXMEnums.ReadoutAreaIndexV20.active ) != null )
 				try
 				{
-					baseCtrl.ReadoutAreaDomain( 2 ).Current = device.get_ReadoutAreaDomain( 2 );
+					baseCtrl.ReadoutAreaDomain( (int)DXMEnums.ReadoutAreaIndexV20.active ).Current = device.get_ReadoutAreaDomain( (int)DXMEnums.ReadoutAreaIndexV20.active );
 				}
 				catch( Exception ){}
 			if( baseCtrl.ReadoutArea != null )

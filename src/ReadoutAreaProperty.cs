@@ -134,7 +134,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                 baseCtrl.TimeBetweenFrames.Current = device.TimeBetweenFrames;
             }
 
-            if (baseCtrl.ExposureMode.Current == 1)
+            if (baseCtrl.ExposureMode.Current == (byte)DXMEnums.ExpMode.FreeRunningParallel)
             {
                 if (baseCtrl.Exposure != null) baseCtrl.Exposure.Current = device.Exposure;
             }

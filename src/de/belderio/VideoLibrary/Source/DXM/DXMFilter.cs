@@ -314,15 +314,15 @@ namespace de.belderio.VideoLibrary.Source.DXM
 
 				// check for yuv422 support
                 if (IsYUV422Source(kvlDeviceName,frameGrabberName) 
-                    && kvlDXMDevice.ColorCoding == 101)
+                    && kvlDXMDevice.ColorCoding == (byte)Controls.DXMEnums.ColorCodecColor21.RGB24)
                 {
-                    kvlDXMDevice.ColorCoding = 51;
+                    kvlDXMDevice.ColorCoding = (byte)Controls.DXMEnums.ColorCodecColor21.YUV422;
                 }
 			
                 if (frameGrabberName.ToLower() != "fw")
                 {
-                    // The readout area is set from the device's domain for argument 2, except on "fw".
-                    kvlDXMDevice.ReadoutArea = kvlDXMDevice.get_ReadoutAreaDomain(2);
+                    // The readout area is set from the device's active domain, except on "fw".
+                    kvlDXMDevice.ReadoutArea = kvlDXMDevice.get_ReadoutAreaDomain((int)Controls.DXMEnums.ReadoutAreaIndexV20.active);
                 }
             }
             catch (System.Exception)
