@@ -410,22 +410,22 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Diagnostics
 				switch (Convert.ToInt32(colorCoding))
 				{
 					// DXM Cameras:
-					case 51:
+					case (int)DXMEnums.ColorCodecColor21.YUV422:
  						format = DXMEnums.ColorCodecColor21.YUV422.ToString();
 						break;
-					case 101:
+					case (int)DXMEnums.ColorCodecColor21.RGB24:
  						format = DXMEnums.ColorCodecColor21.RGB24.ToString();
 						break;
-					case 151:
+					case (int)DXMEnums.ColorCodecColor21.D12:
  						format = DXMEnums.ColorCodecColor21.D12.ToString();
 						break;
-					case 4:
+					case (int)DXMEnums.ColorCodecMono.Y12:
  						format = DXMEnums.ColorCodecMono.Y12.ToString();
 						break;
-					case 8:
+					case (int)DXMEnums.ColorCodecMonoHDR.Y16:
  						format = DXMEnums.ColorCodecMonoHDR.Y16.ToString();
 						break;
-					case 0:
+					case (int)DXMEnums.ColorCodecMonoFW.Y8:
  						format = DXMEnums.ColorCodecMonoFW.Y8.ToString();
 						break;
 				}

@@ -377,7 +377,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Diagnostics {
 		private string ScaleTimeValues(double value, int exposureBase) {
 			string newValue = "";
 			switch (exposureBase){
-				case 0:
+				case (int)DXMEnums.ExposureBase.Base_PixelClock:
 					if (value < 1E-6){
 						newValue = (value * 1E6).ToString("0.000 µs");
 					}else if (value < 1E-5){
@@ -395,7 +395,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Diagnostics {
 					}
 					break;
 
-				case 1:
+				case (int)DXMEnums.ExposureBase.Base_1µs:
 					if (value < 1E-4){
 						newValue = (value * 1E6).ToString("0 µs");
 					}else if (value < 1E-3){
@@ -409,7 +409,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Diagnostics {
 					}
 					break;
 
-				case 2:
+				case (int)DXMEnums.ExposureBase.Base_10µs:
 					if (value < 1E-3){
 						newValue = (value * 1E3).ToString("0.00 ms");
 					}else if (value < 1E-2){
@@ -425,7 +425,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Diagnostics {
 					}
 					break;
 
-				case 3:
+				case (int)DXMEnums.ExposureBase.Base_100µs:
 					if (value < 1E-2){
 						newValue = (value * 1E3).ToString("0.0 ms");
 					}else if (value < 1E-1){
@@ -439,7 +439,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Diagnostics {
 					}
 					break;
 
-				case 4:
+				case (int)DXMEnums.ExposureBase.Base_1ms:
 					if (value < 1E-1){
 						newValue = (value * 1E3).ToString("0 ms");
 					}else if (value < 1){
@@ -451,7 +451,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Diagnostics {
 					}
 					break;
 
-				case 5:
+				case (int)DXMEnums.ExposureBase.Base_10ms:
 					if (value < 1){
 						newValue = value.ToString("0.00 s");
 					}else if (value < 10){
@@ -461,7 +461,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Diagnostics {
 					}
 					break;
 
-				case 6:
+				case (int)DXMEnums.ExposureBase.Base_100ms:
 					if (value < 10){
 						newValue = value.ToString("0.0 s");
 					}else{
@@ -469,7 +469,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Diagnostics {
 					}
 					break;
 
-				case 7:
+				case (int)DXMEnums.ExposureBase.Base_1s:
 					newValue = value.ToString("0 s");
 					break;
 			}
@@ -604,16 +604,16 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Diagnostics {
 				string newValue = "";
 				// Only values 0 to 3 have a name. Any other value shows an empty cell.
 				switch (Convert.ToInt32(this.lightSource)) {
-					case 0:
+					case (int)DXMEnums.LightSourceTypes.Daylight:
 						newValue = DXMEnums.LightSourceTypes.Daylight.ToString();
 						break;
-					case 1:
+					case (int)DXMEnums.LightSourceTypes.Halogen:
 						newValue = DXMEnums.LightSourceTypes.Halogen.ToString();
 						break;
-					case 2:
+					case (int)DXMEnums.LightSourceTypes.Led:
 						newValue = DXMEnums.LightSourceTypes.Led.ToString();
 						break;
-					case 3:
+					case (int)DXMEnums.LightSourceTypes.Linear:
 						newValue = DXMEnums.LightSourceTypes.Linear.ToString();
 						break;
 				}
@@ -873,10 +873,10 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Diagnostics {
 				string newValue =  "";
 				// 0 is solid and 1 is dashed. Other style values show an empty cell.
 				switch (Convert.ToInt32(this.lgStyle1.style)) {
-					case 1:
+					case (int)DXMEnums.LineStyles.Dashed:
 						newValue = resourceManager.GetString("dashed");
 						break;
-					case 0:
+					case (int)DXMEnums.LineStyles.Solid:
 						newValue = resourceManager.GetString("solid");
 						break;
 				}
@@ -904,37 +904,37 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Diagnostics {
 				// the gray steps.
 				if(this.dxmComponent.BaseCameraControl.IsColorCamera) {
 					switch (Convert.ToInt32(this.lgStyle1.color)) {
-						case 0:
+						case (int)DXMEnums.ColorsCol.Black:
 							newValue = resourceManager.GetString("black");
 							break;
-						case 3:
+						case (int)DXMEnums.ColorsCol.Blue:
 							newValue = resourceManager.GetString("blue");
 							break;
-						case 2:
+						case (int)DXMEnums.ColorsCol.Green:
 							newValue = resourceManager.GetString("green");
 							break;
-						case 1:
+						case (int)DXMEnums.ColorsCol.Red:
 							newValue = resourceManager.GetString("red");
 							break;
-						case 4:
+						case (int)DXMEnums.ColorsCol.White:
 							newValue = resourceManager.GetString("white");
 							break;
 					}
 				} else {
 					switch (Convert.ToInt32(this.lgStyle1.color)) {
-						case 0:
+						case (int)DXMEnums.ColorsMono.Black:
 							newValue = resourceManager.GetString("black");
 							break;
-						case 1:
+						case (int)DXMEnums.ColorsMono.Gray25:
 							newValue = resourceManager.GetString("gray25");
 							break;
-						case 2:
+						case (int)DXMEnums.ColorsMono.Gray50:
 							newValue = resourceManager.GetString("gray50");
 							break;
-						case 3:
+						case (int)DXMEnums.ColorsMono.Gray75:
 							newValue = resourceManager.GetString("gray75");
 							break;
-						case 4:
+						case (int)DXMEnums.ColorsMono.White:
 							newValue = resourceManager.GetString("white");
 							break;
 					}
@@ -1000,10 +1000,10 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Diagnostics {
 			if (item != null) {
 				string newValue =  "";
 				switch (Convert.ToInt32(this.lgStyle2.style)) {
-					case 1:
+					case (int)DXMEnums.LineStyles.Dashed:
 						newValue = resourceManager.GetString("dashed");
 						break;
-					case 0:
+					case (int)DXMEnums.LineStyles.Solid:
 						newValue = resourceManager.GetString("solid");
 						break;
 				}
@@ -1028,37 +1028,37 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Diagnostics {
 				string newValue =  "";
 				if(this.dxmComponent.BaseCameraControl.IsColorCamera) {
 					switch (Convert.ToInt32(this.lgStyle2.color)) {
-						case 0:
+						case (int)DXMEnums.ColorsCol.Black:
 							newValue = resourceManager.GetString("black");
 							break;
-						case 3:
+						case (int)DXMEnums.ColorsCol.Blue:
 							newValue = resourceManager.GetString("blue");
 							break;
-						case 2:
+						case (int)DXMEnums.ColorsCol.Green:
 							newValue = resourceManager.GetString("green");
 							break;
-						case 1:
+						case (int)DXMEnums.ColorsCol.Red:
 							newValue = resourceManager.GetString("red");
 							break;
-						case 4:
+						case (int)DXMEnums.ColorsCol.White:
 							newValue = resourceManager.GetString("white");
 							break;
 					}
 				} else {
 					switch (Convert.ToInt32(this.lgStyle2.color)) {
-						case 0:
+						case (int)DXMEnums.ColorsMono.Black:
 							newValue = resourceManager.GetString("black");
 							break;
-						case 1:
+						case (int)DXMEnums.ColorsMono.Gray25:
 							newValue = resourceManager.GetString("gray25");
 							break;
-						case 2:
+						case (int)DXMEnums.ColorsMono.Gray50:
 							newValue = resourceManager.GetString("gray50");
 							break;
-						case 3:
+						case (int)DXMEnums.ColorsMono.Gray75:
 							newValue = resourceManager.GetString("gray75");
 							break;
-						case 4:
+						case (int)DXMEnums.ColorsMono.White:
 							newValue = resourceManager.GetString("white");
 							break;
 					}
@@ -1088,16 +1088,16 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Diagnostics {
 				// The black-and-white test pattern names are used for every camera. Values outside
 				// 0 to 3 show an empty cell.
 				switch (Convert.ToInt32(this.patternGenerator)) {
-					case 0:
+					case (int)DXMEnums.TestPatternsBW.Off:
 						newValue = DXMEnums.TestPatternsBW.Off.ToString();
 						break;
-					case 1:
+					case (int)DXMEnums.TestPatternsBW.Bars:
 						newValue = DXMEnums.TestPatternsBW.Bars.ToString();
 						break;
-					case 2:
+					case (int)DXMEnums.TestPatternsBW.BarsAndBurst:
 						newValue = DXMEnums.TestPatternsBW.BarsAndBurst.ToString();
 						break;
-					case 3:
+					case (int)DXMEnums.TestPatternsBW.Burst:
 						newValue = DXMEnums.TestPatternsBW.Burst.ToString();
 						break;
 				}

@@ -608,12 +608,12 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.LineGenerator
 
 			switch( Convert.ToInt32(configStyle.style) )
             {
-                case 0 :        // solid
+                case (int)DXMEnums.LineStyles.Solid:
                     radioButtonSolid.Checked = true;
                     break;
 
 					
-				case 1 :		// dashed
+				case (int)DXMEnums.LineStyles.Dashed:
                     radioButtonDashed.Checked = true;
                     break;				
 
@@ -640,24 +640,24 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.LineGenerator
 			// as black but is still held in lineColor.
 			switch( Convert.ToInt32(configStyle.color))
             {
-                case 0 :        // black
+                case (int)DXMEnums.ColorsMono.Black:
                     radioButtonBlack.Checked = true;
                     break;
 
 					
-				case 1 :		// dark gray
+				case (int)DXMEnums.ColorsMono.Gray25:		// dark gray
                     radioButtonG25.Checked = true;
                     break;	
 			
-				case 2 :		// gray
+				case (int)DXMEnums.ColorsMono.Gray50:		// gray
                     radioButtonG50.Checked = true;
                     break;
 
-                case 3:         // light gray
+                case (int)DXMEnums.ColorsMono.Gray75:         // light gray
                     radioButtonG75.Checked = true;
                     break;
 					
-				case 4 :		// white
+				case (int)DXMEnums.ColorsMono.White:
                     radioButtonWhite.Checked = true;
                     break;	
 
