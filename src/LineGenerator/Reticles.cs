@@ -243,7 +243,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.LineGenerator
         /// </summary>
         public void ImageSizeChangedEvent(object sender, KVL_PropertyEventArgs args)
         {
-            // Nothing subscribes this handler in the shown code, and UpdateImageSize is empty.
+            // Nothing subscribes this handler, and UpdateImageSize is empty.
             if (imageSizeCtrl != null && lgPos1Ctrl != null && lgPos2Ctrl != null)
             {
                 UpdateImageSize();
