@@ -203,7 +203,6 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                         baseCtrl.FunctionModelVersion.Current.major == 2 && baseCtrl.FunctionModelVersion.Current.minor <= 2)
                     {//bugfix
                         area.start.x += 2;
-                        area.start.y += 0;
                         area.end.x   -= 2;
                         area.end.y   -= 4;
                     }

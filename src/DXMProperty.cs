@@ -885,7 +885,6 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                         // due to the underlying software of the cam the ReadoutArea 
                         // has wrong boundaries for CMOS Color cams
                         area.start.x = area.start.x + 2;
-                        area.start.y = area.start.y;
                         // For example, a domain of (0,0)-(1280,1024) becomes (2,0)-(1278,1020): 2
                         // pixels are trimmed on the left and right, and 4 at the bottom.
                         area.end.x = area.end.x - 2;

@@ -633,7 +633,7 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Diagnostics
 			if (e.initialized)
 			{
 				// (re)init
-				if (deviceNameCtrl == null && serialNumberCtrl == null && serialNumberCtrl == null && revisionCtrl == null &&
+				if (deviceNameCtrl == null && serialNumberCtrl == null && revisionCtrl == null &&
 					ccdTempCtrl == null && pcbTempCtrl == null && bitStatusCtrl == null && colorCodingCtrl == null &&
 					imageSizeCtrl == null && tbfCtrl == null && measureValuesCtrl[0] == null && measureValuesCtrl[1] == null &&
 					measureValuesCtrl[2] == null && patternGeneratorCtrl == null && dxmComponent != null)

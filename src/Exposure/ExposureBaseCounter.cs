@@ -236,10 +236,10 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
                     case (byte)DXMEnums.ExposureBase.Base_10µs:
                         // A unit of 10 µs means counter × 0.00001 s, which is the same as dividing
                         // by 100,000. A counter of 250 gives 0.0025 s.
-                        value = trackBarWithLabel_Counter.trackBar.Value / (10.0 * 10000.0);
+                        value = trackBarWithLabel_Counter.trackBar.Value / 100000.0;
                         break;
                     case (byte)DXMEnums.ExposureBase.Base_100µs:
-                        value = trackBarWithLabel_Counter.trackBar.Value / (100.0 * 100.0);
+                        value = trackBarWithLabel_Counter.trackBar.Value / 10000.0;
                         break;
                     case (byte)DXMEnums.ExposureBase.Base_1ms:
                         value = trackBarWithLabel_Counter.trackBar.Value / 1000.0;
@@ -398,10 +398,10 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls.Exposure
                         value = (int)e.Value / 1000000.0;
                         break;
                     case (byte)DXMEnums.ExposureBase.Base_10µs:
-                        value = (int)e.Value / (10.0 * 10000.0);
+                        value = (int)e.Value / 100000.0;
                         break;
                     case (byte)DXMEnums.ExposureBase.Base_100µs:
-                        value = (int)e.Value / (100.0 * 100.0);
+                        value = (int)e.Value / 10000.0;
                         break;
                     case (byte)DXMEnums.ExposureBase.Base_1ms:
                         value = (int)e.Value / 1000.0;
