@@ -277,8 +277,6 @@ namespace de.belderio.VideoLibrary.Source.DXM.Controls
                         // copy and do not query the device again.
                         KPublicKey publicKey = signDevice.SignaturePublicKey;
                         base.Current = publicKey;
-                        // publicKey.ToString() throws if the device returns null; that lands in the
-                        // general handler below and disables the property.
                         LG.Write("SignaturePublicKey", "GetSignaturePublicKey " + publicKey.ToString(), LG.TYPE_INFO);
                     }
                     catch (NotImplementedException ex)
